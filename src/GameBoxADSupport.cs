@@ -1,0 +1,11 @@
+using UnityEngine;
+using Client;
+using Logic;
+
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class GameBoxADSupport : MonoBehaviour
+{
+
+}

@@ -1,0 +1,148 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Logic;
+using Logic.Operation;
+
+
+/// <summary>
+/// Map-screen buttons: settings, return to world map, and slide-in/slide-out motion for the return
+/// and settings buttons.
+/// </summary>
+public class MissionTargetTrace : MonoBehaviour
+{
+    public CButton ShoppingBtn;
+    public CButton SettingBtn;
+    public CButton ReturnBtn;
+	public Texture targetTexture;
+    
+    public Vector3 ReturnBtnTargetPos = new Vector3(15.1f, 9.31f, 21.63f);
+    public Vector3 SettingBtnTargetPos = new Vector3(15.1f, 9.31f, 22.71f);
+    public Vector3 StartPos = new Vector3(15.1f, 9.31f, 20.53f);
+    public float ReturnBtnMovingSpeed = 20f;
+    public float SettingBtnMovingSpeed = 20f;
+
+    /// <summary>
+    /// When true, the buttons slide back to StartPos instead of out to their targets.
+    /// </summary>
+    private bool bReserve = false;	
+
+    void Awake()
+    {
+        Scheduler.Call(() =>
+        {
+            ShoppingBtn.ClickHandler += new CButton.Click(OpenShoppingUI);
+            SettingBtn.ClickHandler += new CButton.Click(OpenSettingUI);
+            ReturnBtn.ClickHandler += new CButton.Click(ReturnBigMapUI);
+
+            U3DUtil.FindChild(gameObject, "TraceTarget").GetComponent<CButton>().ClickHandler += (sender) =>
+            {
+                App.alart.Show("抱歉,本功能尚未开放");
+            };
+        });
+
+    }
+
+    void OpenShoppingUI(GameObject sender)
+    {
+        App.alart.Show("抱歉,本功能尚未开放");
+    }
+
+    void OpenSettingUI(GameObject sender)
+    {
+        ResourceCtr.DownLoad("prefabs/system/SystemMenu",(prefab) => 
+        {           
+            GameObjectLoader.Instantiate(prefab as GameObject, Camera.main.transform);
+        },ResourceCtr.PRIORITY.HIGHT);
+    }
+    
+    void ReturnBigMapUI(GameObject sender)
+    {
+        MenuFactory.ShowBoolDialog("", "确定要返回世界地图？", (GameObject dialog) =>
+        {
+            ReturnBigMap();
+        });
+    }
+
+    void ReturnBigMap()
+    {
+        // Goes to the room registered under the "世界地图" type.
+        CmdEnterRoom.Go(RoomM.GetRoomByType("世界地图").ToString());
+    }
+
+    public void ReturnBtnMoveAnimation()
+    {
+        Coroutine.DispatchService(ReturnBtnMove(), gameObject);
+    }
+
+    public IEnumerator ReturnBtnMove()
+    {
+        Vector3 targetPos;
+        
+        if(bReserve)
+        {
+            targetPos = StartPos;
+        }    
+        else
+        {
+            targetPos = ReturnBtnTargetPos;
+        }
+
+        // MoveTowards steps by speed × frame time without overshooting; the final assignment puts
+        // the button exactly on the target in case IsSamePoint accepts a near match.
+        while (!U3DUtil.IsSamePoint(ReturnBtn.transform.localPosition,targetPos))
+        {                        
+            ReturnBtn.transform.localPosition = Vector3.MoveTowards(ReturnBtn.transform.localPosition,targetPos,ReturnBtnMovingSpeed * Time.deltaTime);            
+        
+            yield return null;            
+        }
+
+        ReturnBtn.transform.localPosition = new Vector3(targetPos.x, targetPos.y, targetPos.z);          
+        
+    }
+    
+    public void SettingBtnMoveAnimation()
+    {
+        Coroutine.DispatchService(SettingBtnMove(), gameObject);
+    }
+
+    public IEnumerator SettingBtnMove()
+    {
+        Vector3 targetPos;
+
+        if (bReserve)
+        {
+            targetPos = StartPos;
+        }
+        else
+        {
+            targetPos = SettingBtnTargetPos;
+        }
+
+        while (!U3DUtil.IsSamePoint(SettingBtn.transform.localPosition, targetPos))
+        {
+            SettingBtn.transform.localPosition = Vector3.MoveTowards(SettingBtn.transform.localPosition, targetPos, SettingBtnMovingSpeed * Time.deltaTime);           
+
+            yield return null;
+        }
+
+        SettingBtn.transform.localPosition = new Vector3(targetPos.x, targetPos.y, targetPos.z);
+
+    }
+
+    public void Move()
+    {
+        bReserve = false;
+        ReturnBtnMoveAnimation();
+        SettingBtnMoveAnimation();
+    }
+
+    public void ReverseMove()
+    {
+        // Both coroutines read bReserve as they start, so the flag is set before they are
+        // dispatched.
+        bReserve = true;
+        ReturnBtnMoveAnimation();
+        SettingBtnMoveAnimation();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using Logic;
+using Logic.LPC;
+using Client;
+using Jim;
+
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+public class SDK91_iphone
+{
+}
