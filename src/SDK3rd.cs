@@ -5,7 +5,6 @@ using Logic;
 using Logic.LPC;
 using System;
 using Client;
-using Jim;
 
 public class Appsflyer
 {

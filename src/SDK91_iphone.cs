@@ -2,7 +2,6 @@ using UnityEngine;
 using Logic;
 using Logic.LPC;
 using Client;
-using Jim;
 
 /// <summary>
 /// Empty class with no members.

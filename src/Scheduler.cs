@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using Logic;
 
 /// <summary>
 /// 调度器，负责切换场景逻辑，关闭连接，资源清理等操作的时机选择

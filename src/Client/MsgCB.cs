@@ -1,0 +1,76 @@
+using Logic;
+using Logic.LPC;
+using UnityEngine;
+
+namespace Client
+{
+    /// <summary>
+    /// 登记收到各消息时要做的事
+    /// </summary>
+    public static class MsgCB
+    {
+        public static void Init()
+        {
+            MsgM.RegisterMsgHandler("MSG_LOGIN_NOTIFY_GS", OnNotifyGS);
+            MsgM.RegisterMsgHandler("MSG_LOGIN_FAILED", OnLoginFailed);
+            MsgM.RegisterMsgHandler("MSG_SERVER_TIME", delegate(string cmd, LPCValue para)
+            {
+                Communicate.ServerTime = para.AsMapping["time"].AsInt;
+            });
+            MsgM.RegisterMsgHandler("MSG_ENTER_GAME", OnEnterGame);
+            MsgM.RegisterMsgHandler("MSG_UPDATE_ATTRIB", OnUpdateAttrib);
+            MsgM.eventDisconnect += delegate()
+            {
+                ME.isInGame = false;
+            };
+        }
+
+        // 帐号服务器验证通过，转到它指定的游戏服务器
+        static void OnNotifyGS(string cmd, LPCValue para)
+        {
+            LPCMapping m = para.AsMapping;
+            ME.serverID = m["server_id"].AsInt;
+            Communicate.AAAConnector.Close();
+            PhoneTool.OnLogin("帐号验证通过，连接游戏服务器");
+            if (!Communicate.GSConnector.Connect(m["ip"].AsString, m["port"].AsInt))
+            {
+                PhoneTool.OnLogin("连接服务器失败");
+                MsgM.OnDisconnect();
+                return;
+            }
+            Operation.CmdLoginGS.Go(Communicate.AccountInfo.Query("account", string.Empty), m["cookie"].AsString);
+        }
+
+        static void OnLoginFailed(string cmd, LPCValue para)
+        {
+            PhoneTool.OnLogin(para.AsMapping["reason"].AsString);
+            App.alart.Show(para.AsMapping["reason"].AsString);
+        }
+
+        // 玩家数据到达，进入游戏
+        static void OnEnterGame(string cmd, LPCValue para)
+        {
+            ME.user = new Property(para.AsMapping["data"]);
+            ME.isInGame = true;
+            PhoneTool.OnLogin("进入游戏：" + ME.user.GetRid());
+            if (ME.eventLoginOK != null)
+            {
+                ME.eventLoginOK();
+            }
+        }
+
+        // 对象属性变化：逐个字段写入 dbase，触发登记的任务
+        static void OnUpdateAttrib(string cmd, LPCValue para)
+        {
+            if (ME.user == null || para.AsMapping["rid"].AsString != ME.user.GetRid())
+            {
+                return;
+            }
+            LPCMapping dbase = para.AsMapping["dbase"].AsMapping;
+            foreach (LPCValue key in dbase.Keys)
+            {
+                ME.user.dbase.Set(key.AsString, dbase[key]);
+            }
+        }
+    }
+}

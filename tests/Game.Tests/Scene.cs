@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>A fresh first scene, started as the example starts it.</summary>
+    public class Scene : IDisposable
+    {
+        public readonly ExampleGame game = new ExampleGame();
+
+        public Scene(bool waitInit = true)
+        {
+            Engine.Reset();
+            GameInitCtr.init = false;
+            game.BuildScene();
+            if (waitInit) Assert.True(game.RunUntil(() => GameInitCtr.init));
+        }
+
+        public void Dispose()
+        {
+            Logic.Communicate.Disconnect();
+            Application.streamingAssetsPath = null;
+            Engine.Reset();
+        }
+
+        public static GameServer.Server StartServer()
+        {
+            string settings = Application.streamingAssetsPath + "/setting.ini";
+            var ini = IniFile.ReadWholeIni(File.ReadAllText(settings))["server"];
+            var server = new GameServer.Server(File.ReadAllText(Application.projectPath + "/stubs/GameServer/player.lpc"),
+                ini["aaa_ip"], int.Parse(ini["aaa_port"]), int.Parse(ini["gs_port"]), TextWriter.Null);
+            server.Start();
+            return server;
+        }
+    }
+}
