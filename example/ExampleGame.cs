@@ -19,8 +19,12 @@ namespace Example
             GameObject model = new GameObject("Model");
             model.AddComponent<UIRoot>();
             GameObject ui = new GameObject("新界面");
+            ui.layer = LayerMask.NameToLayer("newUI");
             ui.AddComponent<UIRoot>();
-            new GameObject("全屏界面挂载点").transform.parent = ui.transform;
+            GameObject hardPoint = new GameObject("全屏界面挂载点");
+            hardPoint.transform.parent = ui.transform;
+            hardPoint.AddComponent<FullScreenHardPoint>();
+            new GameObject("PlayerSelector").AddComponent<PlayerSelector>().transform.parent = ui.transform;
             loginButton = new GameObject("LoginButton");
             loginButton.AddComponent<BoxCollider>();
             loginButton.transform.parent = ui.transform;

@@ -1,29 +1,28 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 按钮变灰：变灰时碰撞盒关闭，点不到
+/// 按钮变灰：对象和子对象上的控件都变成灰色，恢复时还原颜色
 /// </summary>
 public class GrayCtr : MonoBehaviour
 {
-    bool gray = false;
+    Dictionary<UIWidget, Color> colors = new Dictionary<UIWidget, Color>();
 
     public static void StartGray(GameObject go)
     {
-        Set(go, true);
+        if (go == null || IsGray(go))
+        {
+            return;
+        }
+        GrayCtr g = go.AddComponent<GrayCtr>();
+        foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
+        {
+            g.colors[w] = w.color;
+            w.color = new Color(0.5f, 0.5f, 0.5f, w.color.a);
+        }
     }
 
     public static void StopGray(GameObject go)
-    {
-        Set(go, false);
-    }
-
-    public static bool IsGray(GameObject go)
-    {
-        GrayCtr g = go.GetComponent<GrayCtr>();
-        return g != null && g.gray;
-    }
-
-    static void Set(GameObject go, bool gray)
     {
         if (go == null)
         {
@@ -32,12 +31,20 @@ public class GrayCtr : MonoBehaviour
         GrayCtr g = go.GetComponent<GrayCtr>();
         if (g == null)
         {
-            g = go.AddComponent<GrayCtr>();
+            return;
         }
-        g.gray = gray;
-        foreach (BoxCollider c in go.GetComponentsInChildren<BoxCollider>(true))
+        foreach (KeyValuePair<UIWidget, Color> c in g.colors)
         {
-            c.enabled = !gray;
+            if (c.Key != null)
+            {
+                c.Key.color = c.Value;
+            }
         }
+        DestroyImmediate(g);
+    }
+
+    public static bool IsGray(GameObject go)
+    {
+        return go != null && go.GetComponent<GrayCtr>() != null;
     }
 }

@@ -19,6 +19,10 @@ namespace Client
             });
             MsgM.RegisterMsgHandler("MSG_ENTER_GAME", OnEnterGame);
             MsgM.RegisterMsgHandler("MSG_UPDATE_ATTRIB", OnUpdateAttrib);
+            MsgM.RegisterMsgHandler("MSG_BONUS", delegate(string cmd, LPCValue para)
+            {
+                RewardDialog.ShowReward(para.AsMapping["bonus"]);
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

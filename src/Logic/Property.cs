@@ -8,10 +8,12 @@ namespace Logic
     public class Property
     {
         public Dbase dbase;
+        public Status status;
 
         public Property(LPCValue data)
         {
             dbase = new Dbase(data);
+            status = new Status(this);
         }
 
         public LPCValue Query(string path)

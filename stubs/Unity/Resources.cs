@@ -281,6 +281,8 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
         byte[] data;
+        AssetBundle bundle;
+        public ThreadPriority threadPriority = ThreadPriority.Normal;
         public string url { get; private set; }
         public string error { get; private set; }
 
@@ -291,6 +293,12 @@ namespace UnityEngine
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
                 Finish(null, "Malformed URL: " + url);
+            }
+            else if (uri.IsFile && uri.AbsolutePath.EndsWith(".assetbundle"))
+            {
+                bundle = AssetBundle.Find(Uri.UnescapeDataString(uri.AbsolutePath));
+                if (bundle != null) Finish(new byte[0], null);
+                else Finish(null, "Couldn't open file " + uri.AbsolutePath);
             }
             else if (uri.IsFile)
             {
@@ -330,24 +338,52 @@ namespace UnityEngine
         public byte[] bytes { get { return done ? data : new byte[0]; } }
         public int size { get { return bytes.Length; } }
         public Texture2D texture { get { return new Texture2D(Path.GetFileNameWithoutExtension(url)); } }
-        public AssetBundle assetBundle { get { return done && error == null ? new AssetBundle() : null; } }
+        public AssetBundle assetBundle { get { return done ? bundle : null; } }
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
     }
 
-    /// <summary>An asset bundle serves the same assets as Resources.</summary>
+    /// <summary>
+    /// An asset bundle serves the same assets as Resources: the bundle file folder/name.assetbundle,
+    /// under StreamingAssets or anywhere, holds the Resources asset folder/name. A prefab bundle
+    /// (a folder named prefabs) needs its prefab file; any other bundle is art, a blank placeholder.
+    /// </summary>
     public class AssetBundle : Object
     {
-        public Object mainAsset { get { return null; } }
-        public Object Load(string name) { return Resources.Load(name); }
-        public Object Load(string name, Type type) { return Resources.Load(name, type); }
-        public AssetBundleRequest LoadAsync(string name, Type type)
+        Type type;
+
+        internal static AssetBundle Find(string file)
         {
-            return new AssetBundleRequest { asset = Resources.Load(name, type), isDone = true };
+            string path = file.Substring(0, file.Length - ".assetbundle".Length).Replace('\\', '/');
+            string root = Application.streamingAssetsPath + "/";
+            if (path.StartsWith(root)) path = path.Substring(root.Length);
+            string[] parts = path.Split('/');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string rel = string.Join("/", parts.Skip(i));
+                if (File.Exists(Application.dataPath + "/Resources/" + rel + ".json")) return new AssetBundle { name = rel, type = typeof(GameObject) };
+            }
+            if (parts.Contains("prefabs")) return null;
+            bool effect = parts.Any(p => p.Contains("Effect") || p.Contains("efecs"));
+            return new AssetBundle { name = path, type = effect ? typeof(GameObject) : typeof(Texture2D) };
         }
-        public bool Contains(string name) { return true; }
+
+        public static AssetBundle CreateFromFile(string path) { return path.EndsWith(".assetbundle") ? Find(path) : null; }
+
+        public Object mainAsset { get { return Resources.Load(name, type); } }
+        public Object Load(string assetName) { return Load(assetName, type); }
+        public Object Load(string assetName, Type t)
+        {
+            string dir = name.Contains("/") ? name.Substring(0, name.LastIndexOf('/') + 1) : string.Empty;
+            return Resources.Load(dir + assetName, t == typeof(Object) ? type : t);
+        }
+        public AssetBundleRequest LoadAsync(string assetName, Type t)
+        {
+            return new AssetBundleRequest { asset = Load(assetName, t), isDone = true };
+        }
+        public bool Contains(string assetName) { return true; }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
     public class AssetBundleRequest : AsyncOperation

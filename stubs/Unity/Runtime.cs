@@ -144,6 +144,7 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static int systemMemorySize { get { return 2048; } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
     }
 
     public static class QualitySettings
@@ -300,6 +301,21 @@ namespace UnityEngine
         public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
+    public enum ThreadPriority { Low, BelowNormal, Normal, High }
+
+    /// <summary>Plays nothing: a clip counts as playing until its length has passed.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1f;
+        float end = -1f;
+        public bool isPlaying { get { return loop ? end >= 0 : Time.time < end; } }
+        public void Play() { end = clip == null ? -1f : Time.time + clip.length; }
+        public void Stop() { end = -1f; }
+        public void PlayOneShot(AudioClip c) { clip = c; Play(); }
+    }
+
     public class TextAsset : Object
     {
         readonly byte[] data;

@@ -1,0 +1,34 @@
+namespace Logic
+{
+    /// <summary>
+    /// 宠物，来自配置表 monster
+    /// </summary>
+    public static class PetM
+    {
+        public static string GetRecommendDesc(int classId)
+        {
+            IRow row = GameConfig_monster.instance.FindByKey("class_id", classId);
+            return row == null ? string.Empty : row.Query<string>("recommend");
+        }
+
+        /// <summary>
+        /// 宠物品质按颜色号：8 绿、2 蓝、3 黄、7 暗金，其余为普通
+        /// </summary>
+        public static string GetPetTypeByColor(int color)
+        {
+            switch (color)
+            {
+                case 8:
+                    return "优秀";
+                case 2:
+                    return "精良";
+                case 3:
+                    return "史诗";
+                case 7:
+                    return "传说";
+                default:
+                    return "普通";
+            }
+        }
+    }
+}

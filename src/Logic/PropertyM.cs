@@ -1,0 +1,22 @@
+using Logic.LPC;
+
+namespace Logic
+{
+    public static class PropertyM
+    {
+        /// <summary>
+        /// 怪物（宠物）的基础数据，来自配置表 monster
+        /// </summary>
+        public static Dbase QueryMonsterBase(int classId)
+        {
+            Dbase d = new Dbase();
+            IRow row = GameConfig_monster.instance.FindByKey("class_id", classId);
+            if (row != null)
+            {
+                d.Set("name", LPCValueFactory.Create(row.Query<string>("name")));
+                d.Set("icon", LPCValueFactory.Create(row.Query<string>("icon")));
+            }
+            return d;
+        }
+    }
+}
