@@ -422,6 +422,7 @@ namespace UnityEngine
             else rotation = Quaternion.Euler(euler) * rotation;
         }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
         public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
         public void LookAt(Vector3 target) { }
     }
