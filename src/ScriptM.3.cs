@@ -1,9 +1,7 @@
 using UnityEngine;
 using Logic;
-using Logic.Bom;
 using Logic.LPC;
 using System;
-using K;
 
 public partial class ScriptM {
 

@@ -19,6 +19,22 @@ namespace Logic
             return dbase.Query(path);
         }
 
+        /// <summary>
+        /// 取路径上的值，转为 int、string 或 LPCValue；没有或类型不符时为 0、空串或 null
+        /// </summary>
+        public T Query<T>(string path)
+        {
+            if (typeof(T) == typeof(int))
+            {
+                return (T)(object)dbase.Query(path, 0);
+            }
+            if (typeof(T) == typeof(string))
+            {
+                return (T)(object)dbase.Query(path, string.Empty);
+            }
+            return (T)(object)dbase.Query(path);
+        }
+
         public int QueryAttrib(string name)
         {
             return dbase.Query(name, 0);

@@ -1,0 +1,22 @@
+namespace Logic
+{
+    /// <summary>
+    /// 拼图
+    /// </summary>
+    public static class JigsawM
+    {
+        // 拼图套装表 etc/config/jigsaw：id 为套装编号，chip_num 为碎片数
+        class GameConfig_jigsaw : ConfigTable<GameConfig_jigsaw>
+        {
+        }
+
+        /// <summary>
+        /// 拼图套装的碎片数，表中没有的套装为 0
+        /// </summary>
+        public static int GetJigsawChipNum(int suitId)
+        {
+            IRow row = GameConfig_jigsaw.instance.FindByKey("id", suitId);
+            return row == null ? 0 : row.Query<int>("chip_num");
+        }
+    }
+}
