@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Property;
-using Utils;
-using Ui.Window;
 using Logic;
 
 /// <summary>

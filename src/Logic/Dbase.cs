@@ -9,7 +9,8 @@ namespace Logic
     public class Dbase
     {
         LPCValue data;
-        Dictionary<string, KeyValuePair<string[], Task>> triggers = new Dictionary<string, KeyValuePair<string[], Task>>();
+        // 同一个 key 可登记多次，RemoveTriggerField 一并去掉
+        Dictionary<string, List<KeyValuePair<string[], Task>>> triggers = new Dictionary<string, List<KeyValuePair<string[], Task>>>();
 
         public Dbase()
             : this(LPCValueFactory.CreateMapping())
@@ -81,7 +82,11 @@ namespace Logic
 
         public void RegisterTriggerField(string key, string[] fields, Task task)
         {
-            triggers[key] = new KeyValuePair<string[], Task>(fields, task);
+            if (!triggers.ContainsKey(key))
+            {
+                triggers[key] = new List<KeyValuePair<string[], Task>>();
+            }
+            triggers[key].Add(new KeyValuePair<string[], Task>(fields, task));
         }
 
         public void RemoveTriggerField(string key)
@@ -91,7 +96,12 @@ namespace Logic
 
         void Trigger(string field, LPCValue value)
         {
-            foreach (KeyValuePair<string[], Task> t in new List<KeyValuePair<string[], Task>>(triggers.Values))
+            List<KeyValuePair<string[], Task>> all = new List<KeyValuePair<string[], Task>>();
+            foreach (List<KeyValuePair<string[], Task>> l in triggers.Values)
+            {
+                all.AddRange(l);
+            }
+            foreach (KeyValuePair<string[], Task> t in all)
             {
                 if (System.Array.IndexOf(t.Key, field) >= 0)
                 {

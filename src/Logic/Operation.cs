@@ -65,6 +65,17 @@ namespace Logic
             }
         }
 
+        /// <summary>
+        /// 银行：用钻石兑换金币 times 次
+        /// </summary>
+        public static class CmdBankExchange
+        {
+            public static bool Go(int times)
+            {
+                return MsgM.SendMsg("CMD_BANK_EXCHANGE", LPCValueFactory.Create(times));
+            }
+        }
+
         public static class CmdLogout
         {
             public static bool Go()

@@ -42,6 +42,14 @@ namespace Logic
             return dbase.Query(name, 0);
         }
 
+        /// <summary>
+        /// 钻石：gem 加上绑定的 bind_gem
+        /// </summary>
+        public int QueryGem()
+        {
+            return QueryAttrib("gem") + QueryAttrib("bind_gem");
+        }
+
         public string GetRid()
         {
             return dbase.Query("rid", string.Empty);

@@ -61,6 +61,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RewardMessageOpensThePopupUnderModel()
+        {
+            Login();
+            server.SendLine("MSG_BONUS ({([\"bonus_type\":\"gem\",\"amount\":20,]),})");
+            Assert.True(scene.game.RunUntil(() => GameObject.Find("/Model/rewardDialog(Clone)/rewardDialogPanel/detail") != null));
+            Assert.Equal("[ffc75a]钻石 +20\n", GameObject.Find("/Model/rewardDialog(Clone)/rewardDialogPanel/detail").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
         public void PlatformLogoutSendsLogoutAndDisconnects()
         {
             Login();

@@ -17,6 +17,8 @@ namespace Game.Tests
         {
             Engine.Reset();
             GameInitCtr.init = false;
+            // A new run: no quit has been allowed yet.
+            typeof(App).GetField("allowQuit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             game.BuildScene();
             if (waitInit) Assert.True(game.RunUntil(() => GameInitCtr.init));
         }
