@@ -29,6 +29,11 @@ namespace Example
             loginButton.AddComponent<BoxCollider>();
             loginButton.transform.parent = ui.transform;
 
+            GameObject preload = new GameObject("ResourcePreload");
+            preload.SetActive(false);
+            preload.AddComponent<ResourcePreload>().resources = new[] { "prefabs/Bank/BankUI", "prefabs/BlackSmith/SelectDialog" };
+            preload.SetActive(true);
+
             game = new GameObject("Game");
             game.SetActive(false);
             game.AddComponent<Scheduler>();

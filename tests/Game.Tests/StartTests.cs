@@ -19,6 +19,10 @@ namespace Game.Tests
                 Assert.True(s.game.game.GetComponent<GameInitCtr>().serverlistGot);
                 Assert.True(Sdk3rd.isLoad);
                 Assert.False(App.dynamicFont);
+                // A second after start the preload has queued its screens through the download controller.
+                s.game.Wait(1.2f);
+                Assert.NotNull(GameObject.Find("ResourceDownload"));
+                Assert.True(s.game.RunUntil(() => !ResourceCtr.IsDowning()));
             }
         }
 
