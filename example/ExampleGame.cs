@@ -47,11 +47,7 @@ namespace Example
         /// <summary>Runs frames for this much game time, giving the network a moment between frames.</summary>
         public void Wait(float seconds)
         {
-            for (float t = 0; t < seconds && !Application.hasQuit; t += Engine.frameTime)
-            {
-                Engine.Frame();
-                Thread.Sleep(1);
-            }
+            RunUntil(() => false, seconds);
         }
 
         /// <summary>Runs frames until the condition holds or the game time runs out.</summary>

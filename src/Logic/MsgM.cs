@@ -25,14 +25,9 @@ namespace Logic
         /// </summary>
         public static void LoadMessageFile(string name, string[] lines)
         {
-            foreach (string line in lines)
+            foreach (KeyValuePair<string, string[]> d in PktAnalyser.ReadDesc(lines))
             {
-                string[] words = line.Trim().Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0 || words[0].StartsWith("#"))
-                {
-                    continue;
-                }
-                sendArgs[words[0]] = words.Length - 1;
+                sendArgs[d.Key] = d.Value.Length;
             }
         }
 

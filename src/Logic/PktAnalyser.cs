@@ -17,7 +17,19 @@ namespace Logic
 
         public static void LoadCommDescFile(string name, string text, EncapType type)
         {
-            foreach (string line in GameUtil.Explode(text, "\n"))
+            foreach (KeyValuePair<string, string[]> d in ReadDesc(GameUtil.Explode(text, "\n")))
+            {
+                descs[d.Key] = d.Value;
+            }
+        }
+
+        /// <summary>
+        /// 逐行读出 名字 -> 各参数名，跳过空行和 # 开头的行；命令表也用这一格式
+        /// </summary>
+        public static Dictionary<string, string[]> ReadDesc(string[] lines)
+        {
+            Dictionary<string, string[]> r = new Dictionary<string, string[]>();
+            foreach (string line in lines)
             {
                 string[] words = line.Trim().Split(new char[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0 || words[0].StartsWith("#"))
@@ -26,8 +38,9 @@ namespace Logic
                 }
                 string[] fields = new string[words.Length - 1];
                 System.Array.Copy(words, 1, fields, 0, fields.Length);
-                descs[words[0]] = fields;
+                r[words[0]] = fields;
             }
+            return r;
         }
 
         /// <summary>
