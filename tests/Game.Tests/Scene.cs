@@ -30,11 +30,12 @@ namespace Game.Tests
             Engine.Reset();
         }
 
-        public static GameServer.Server StartServer()
+        /// <summary>The server stand-in on the settings' ports, sending the player file (a path from the project's root).</summary>
+        public static GameServer.Server StartServer(string playerFile = "stubs/GameServer/player.lpc")
         {
             string settings = Application.streamingAssetsPath + "/setting.ini";
             var ini = IniFile.ReadWholeIni(File.ReadAllText(settings))["server"];
-            var server = new GameServer.Server(File.ReadAllText(Application.projectPath + "/stubs/GameServer/player.lpc"),
+            var server = new GameServer.Server(File.ReadAllText(Application.projectPath + "/" + playerFile),
                 ini["aaa_ip"], int.Parse(ini["aaa_port"]), int.Parse(ini["gs_port"]), TextWriter.Null);
             server.Start();
             return server;
