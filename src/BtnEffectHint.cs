@@ -15,6 +15,11 @@ public class BtnEffectHint : MonoBehaviour
         return h;
     }
 
+    public bool isPlaying
+    {
+        get { return GetComponent<EffectHintTool>() != null && GetComponent<EffectHintTool>().effectOb != null; }
+    }
+
     public void Play()
     {
         EffectHintTool.Get(gameObject).AttachEffect("EffectPrefabs/ef_ui_040a", transform, new Vector3(0f, 0f, -50f));

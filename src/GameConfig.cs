@@ -10,3 +10,16 @@ public class GameConfig_equip_pos : ConfigTable<GameConfig_equip_pos> { }
 public class GameConfig_activity_equip : ConfigTable<GameConfig_activity_equip> { }
 public class GameConfig_festival : ConfigTable<GameConfig_festival> { }
 public class GameConfig_enchase : ConfigTable<GameConfig_enchase> { }
+public class GameConfig_rno2instance : ConfigTable<GameConfig_rno2instance> { }
+public class GameConfig_instance_bonus : ConfigTable<GameConfig_instance_bonus> { }
+public class GameConfig_abyss : ConfigTable<GameConfig_abyss> { }
+public class GameConfig_demon_city : ConfigTable<GameConfig_demon_city> { }
+public class GameConfig_room : ConfigTable<GameConfig_room> { }
+public class GameConfig_group_step : ConfigTable<GameConfig_group_step> { }
+public class GameConfig_instance : ConfigTable<GameConfig_instance>
+{
+    public static IRow FindByName(string name)
+    {
+        return instance.FindByKey("name", name);
+    }
+}

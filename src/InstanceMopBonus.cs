@@ -17,7 +17,7 @@ public class InstanceMopBonus : MonoBehaviour {
 
         Scheduler.Call(delegate {
             Dbase d = InstanceM.GetScore();
-            if (d.Query("score_table/attrib_bonus/") == null)
+            if (d.Query("score_table/attrib_bonus") == null)
                 return;
 
             LPCArray nodesValue = d.Query("score_table/attrib_bonus").AsArray as LPCArray;

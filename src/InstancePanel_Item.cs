@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 
 public class InstancePanel_Item : MonoBehaviour
 {

@@ -1,7 +1,26 @@
+using Logic;
+using Logic.LPC;
+
 public static class NewBie
 {
     public static void Init()
     {
         App.log.Trace("NewBie.cs", "初始化");
+    }
+
+    /// <summary>
+    /// 新手引导进行到的步骤（玩家数据 newbie_step）
+    /// </summary>
+    public static int Step
+    {
+        get { return ME.user.QueryAttrib("newbie_step"); }
+    }
+
+    /// <summary>
+    /// 记下玩家做过的操作（ME.dbase 的 newbie_op/操作），供引导查看
+    /// </summary>
+    public static void RecordNewbieOp(string op, string arg)
+    {
+        ME.dbase.Set("newbie_op/" + op, LPCValueFactory.Create(arg));
     }
 }

@@ -166,6 +166,35 @@ public partial class ScriptM {
     }
 
     /// <summary>
+    /// Returns [costType, costValue] for the n-th activity sweep of the day: runs 1-5 cost 5000
+    /// money, 6-8 cost 10 gems and 9-10 cost 20 gems. Counts outside 1-10 give ["money", 0], as
+    /// the day allows 10 runs.
+    /// </summary>
+    static object CALC_ACTIVITY_INSTANCE_MOP_UP_COST(int iCurNum)
+    {
+        LPCValue cost = LPCValueFactory.CreateArray();
+        string costType = "money";
+        int costValue = 0;
+        if (iCurNum >= 1 && iCurNum <= 5)
+        {
+            costValue = 5000;
+        }
+        else if (iCurNum >= 6 && iCurNum <= 8)
+        {
+            costType = "gem";
+            costValue = 10;
+        }
+        else if (iCurNum >= 9 && iCurNum <= 10)
+        {
+            costType = "gem";
+            costValue = 20;
+        }
+        cost.AsArray.Add(LPCValueFactory.Create(costType));
+        cost.AsArray.Add(LPCValueFactory.Create(costValue));
+        return cost;
+    }
+
+    /// <summary>
     /// The daily quick-clear limit starts at 15 and goes up by 5 per VIP level until VIP 7 caps it
     /// at 50. VIP 3 gives 30.
     /// </summary>

@@ -58,4 +58,13 @@ public partial class ScriptM
         int rate = 1000 + 100 * Math.Max(1, level);
         return Formula<int>("CALC_BANK_EXCHANGE_COST", new object[] { n }) * rate;
     }
+
+    /// <summary>
+    /// Money awarded for beating an alliance-invasion stage whose monsters are at that level: 100
+    /// per level, so level 12 gives 1200. Levels below 1 count as level 1.
+    /// </summary>
+    private static object CALC_ALLIANCE_AWARD(int level)
+    {
+        return 100 * Math.Max(1, level);
+    }
 }

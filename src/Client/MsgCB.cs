@@ -23,6 +23,14 @@ namespace Client
             {
                 RewardDialog.ShowReward(para.AsMapping["bonus"]);
             });
+            MsgM.RegisterMsgHandler("MSG_INSTANCE_SCORE", delegate(string cmd, LPCValue para)
+            {
+                InstanceM.SetScore(para);
+                FullScreenUICtr.Open("prefabs/Instance/ComfirmReport", delegate(GameObject prefab)
+                {
+                    FullScreenHardPoint.Attack(prefab);
+                });
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

@@ -1,3 +1,5 @@
+using Logic.LPC;
+
 namespace Logic
 {
     /// <summary>
@@ -5,6 +7,29 @@ namespace Logic
     /// </summary>
     public static class ActivityM
     {
+        // 节日活动的种类，即玩家数据 festival_type（配置表 festival 的 type）
+        public enum FestivalType
+        {
+            Anniversary,
+            NationalDays,
+            ChristmasDay,
+            SpringDay,
+        }
+
+        public static FestivalType curFestivalType
+        {
+            get { return (FestivalType)ME.user.dbase.Query("festival_type", 0); }
+        }
+
+        /// <summary>
+        /// 同盟入侵的这一关今天已被跳过（玩家数据 invade_skip：关的列表）
+        /// </summary>
+        public static bool IsTodayBeSkill(int step)
+        {
+            LPCValue skip = ME.user.Query("invade_skip");
+            return skip != null && skip.IsArray && skip.AsArray.Contains(LPCValueFactory.Create(step));
+        }
+
         /// <summary>
         /// 当前节日活动（玩家数据 festival_type）的碎片名称，来自配置表 festival
         /// </summary>

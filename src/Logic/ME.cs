@@ -11,6 +11,8 @@ namespace Logic
         public static bool isInGame = false;
         public static int serverID = 0;
         public static LoginOKHook eventLoginOK;
+        // 客户端自己记下的状态（如 world_map）
+        public static Dbase dbase = new Dbase();
 
         public static string GetRid()
         {

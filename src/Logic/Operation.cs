@@ -83,5 +83,93 @@ namespace Logic
                 return MsgM.SendMsg("CMD_LOGOUT");
             }
         }
+
+        /// <summary>
+        /// 进入副本关卡
+        /// </summary>
+        public static class CmdEnterInstance
+        {
+            public static bool Go(string name)
+            {
+                return MsgM.SendMsg("CMD_ENTER_INSTANCE", LPCValueFactory.Create(name));
+            }
+        }
+
+        /// <summary>
+        /// 进入任务副本（如深渊 abyss 的第 step 层）
+        /// </summary>
+        public static class CmdEnterTaskInstance
+        {
+            public static bool Go(string type, int step)
+            {
+                return MsgM.SendMsg("CMD_ENTER_TASK_INSTANCE", LPCValueFactory.Create(type), LPCValueFactory.Create(step));
+            }
+        }
+
+        /// <summary>
+        /// 按 INSTANCE_TELEPORT 条件传送回副本
+        /// </summary>
+        public static class CmdInstanceTeleport
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_INSTANCE_TELEPORT");
+            }
+        }
+
+        /// <summary>
+        /// 扫荡副本关卡
+        /// </summary>
+        public static class CmdInstanceMopUp
+        {
+            public static bool Go(string name)
+            {
+                return MsgM.SendMsg("CMD_INSTANCE_MOP_UP", LPCValueFactory.Create(name));
+            }
+        }
+
+        /// <summary>
+        /// 活动扫荡副本关卡
+        /// </summary>
+        public static class CmdActivityInstanceMopUp
+        {
+            public static bool Go(string name)
+            {
+                return MsgM.SendMsg("CMD_ACTIVITY_INSTANCE_MOP_UP", LPCValueFactory.Create(name));
+            }
+        }
+
+        /// <summary>
+        /// 领取关卡某一进度的奖励
+        /// </summary>
+        public static class CmdInstaceBonus
+        {
+            public static bool Go(string name, string progress)
+            {
+                return MsgM.SendMsg("CMD_INSTANCE_BONUS", LPCValueFactory.Create(name), LPCValueFactory.Create(progress));
+            }
+        }
+
+        /// <summary>
+        /// 新手引导进到 step 步
+        /// </summary>
+        public static class CmdNewbieChangeState
+        {
+            public static bool Go(int step)
+            {
+                return MsgM.SendMsg("CMD_NEWBIE_CHANGE_STATE", LPCValueFactory.Create(step));
+            }
+        }
+
+        /// <summary>
+        /// 挑战同盟入侵的第 step 关
+        /// </summary>
+        public static class CmdUpgradeCampSkill
+        {
+            public static bool Go(int step)
+            {
+                return MsgM.SendMsg("CMD_UPGRADE_CAMP_SKILL", LPCValueFactory.Create(step));
+            }
+        }
     }
 }

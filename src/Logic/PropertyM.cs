@@ -18,5 +18,13 @@ namespace Logic
             }
             return d;
         }
+
+        /// <summary>
+        /// 编号的基础数据（怪物表）中的一项，没有时为 null
+        /// </summary>
+        public static LPCValue BasicQuery(int classId, string path)
+        {
+            return QueryMonsterBase(classId).Query(path);
+        }
     }
 }
