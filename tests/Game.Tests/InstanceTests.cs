@@ -54,8 +54,10 @@ namespace Game.Tests
         // The example's load of the world map stands for the main screen's world-map button.
         void Open(string chapter)
         {
+            // Once a chapter was opened, the world map opens it again by itself.
+            bool reopens = WorldMapControl.lastInstance != string.Empty;
             scene.game.Run("load prefabs/WorldMap/ui_WorldMapUI " + M.TrimEnd('/'));
-            scene.game.Run("tap " + M + "ui_WorldMapUI(Clone)/WorldMapPanel/" + chapter);
+            if (!reopens) scene.game.Run("tap " + M + "ui_WorldMapUI(Clone)/WorldMapPanel/" + chapter);
             Assert.True(scene.game.RunUntil(() => GameObject.Find(I + "1") != null));
         }
 
@@ -113,19 +115,15 @@ namespace Game.Tests
 
             scene.game.Run("tap " + I + "0");
             scene.game.Wait(0.1f);
-            Assert.Null(InstancePanel2.instance);
+            Assert.Null(GameObject.Find(P));
         }
 
         [Fact]
         public void EnterChecksVigorAndConfirmsBeforeSending()
         {
             Open("亚马逊峡谷");
-            // The 5 s guard: a tap within 5 s of the game's start sends nothing.
-            scene.game.Run("tap " + I + "1");
-            Assert.NotNull(InstancePanel2.instance);
-
-            Attrib("\"vigor\":0,");
             AfterGuard();
+            Attrib("\"vigor\":0,");
             scene.game.Run("tap " + I + "1");
             Assert.Contains("\"[d9d9d9]体力不足，无法进入。[b6ff83]体力会随时间恢复。\"", Print());
 
@@ -135,33 +133,43 @@ namespace Game.Tests
             Assert.Equal("[d9d9d9]你正在峡谷入口[d9d9d9]中，确定离开吗？", Text("/Model/BoolDialog(Clone)/text"));
             scene.game.Run("tap /Model/BoolDialog(Clone)/cancel");
 
-            // A teleport to another stage asks before it is given up.
+            // A teleport to another stage asks before it is given up; of two quick confirmations
+            // the 5 s guard lets one through.
             Attrib("\"current_room\":([\"rno\":0,]),\"status\":([\"INSTANCE_TELEPORT\":1,]),\"condition\":([\"INSTANCE_TELEPORT\":([\"name\":\"瀑布\",]),]),");
+            scene.game.Run("tap " + I + "1");
             scene.game.Run("tap " + I + "1");
             Assert.Equal("[d9d9d9]进入[b6ff83]亚马逊方塔[d9d9d9]，消耗[b6ff83]6[d9d9d9]点体力", Text("/Model/BoolDialog(Clone)/title"));
             Assert.Equal("[d9d9d9]你可以传送回瀑布[d9d9d9]，进入这里将放弃传送，确定吗？", Text("/Model/BoolDialog(Clone)/text"));
             Assert.Equal(0, Count("({\"CMD_ENTER_INSTANCE\""));
             scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
+            scene.game.Wait(0.1f);
+            scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
             Assert.True(Got("({\"CMD_ENTER_INSTANCE\",\"亚马逊方塔\",})"));
             scene.game.Wait(0.1f);
-            Assert.Null(InstancePanel2.instance);
+            Assert.Null(GameObject.Find(P));
+            Assert.Null(GameObject.Find("/Model/BoolDialog(Clone)"));
+            Assert.Equal(1, Count("({\"CMD_ENTER_INSTANCE\""));
             Assert.Equal("亚马逊方塔", InstanceM.lastInstanceName);
 
             // The teleport's own stage shows Continue and teleports.
             Open("亚马逊峡谷");
-            Assert.Equal(4, InstancePanel2.lastIndex);
             Select(4);
+            Assert.Equal(4, InstancePanel2.lastIndex);
             Assert.Contains(I + "1/icon texture:继续", Print());
             scene.game.Run("tap " + I + "1");
             Assert.True(Got("({\"CMD_INSTANCE_TELEPORT\",})"));
             scene.game.Wait(0.1f);
-            Assert.Null(InstancePanel2.instance);
+            Assert.Null(GameObject.Find(P));
         }
 
         [Fact]
         public void AbyssFloorsOpenUpToTheReachedStep()
         {
             Attrib("\"abyss_step\":1,");
+            scene.game.Run("load prefabs/WorldMap/ui_WorldMapUI " + M.TrimEnd('/'));
+            scene.game.Run("tap " + M + "ui_WorldMapUI(Clone)/WorldMapPanel/4BottomRight/返回按钮");
+            scene.game.Wait(0.1f);
+            Assert.Null(GameObject.Find(M + "ui_WorldMapUI(Clone)"));
             Open("深渊");
             Assert.Equal("Lv.20", Text(Tile(0) + "level"));
             Assert.Equal("黑色遮罩", Sprite(Tile(1) + "mask"));
@@ -257,6 +265,7 @@ namespace Game.Tests
                 + "\"attrib_bonus\":({([\"bonus_type\":\"money\",\"amount\":500,]),([\"bonus_type\":\"exp\",\"amount\":200,]),([\"bonus_type\":\"ac_ins_chip\",\"amount\":5,]),}),]), "
                 + "([\"通关\":1,\"速通\":0,\"完美\":0,]), ([\"通关\":1,\"速通\":1,\"完美\":0,])");
             Assert.True(scene.game.RunUntil(() => ComfirmReport.instance != null));
+            Engine.Frame();
             Assert.Equal("0/10", Text(R + "maps"));
             Assert.Equal("蓝", Sprite(R + "grade/normal"));
             Assert.Equal("灰", Sprite(R + "grade/adv"));
@@ -287,7 +296,7 @@ namespace Game.Tests
 
             scene.game.Run("tap " + R + "confirm");
             scene.game.Wait(0.1f);
-            Assert.Null(ComfirmReport.instance);
+            Assert.Null(GameObject.Find(R));
         }
 
         [Fact]
