@@ -1,7 +1,6 @@
 using UnityEngine;
 using Logic.LPC;
 using System.Collections.Generic;
-using Property;
 
 public class AnimRewardItem:MonoBehaviour
 {

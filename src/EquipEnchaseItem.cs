@@ -1,9 +1,6 @@
 using System;
-using Proto;
-using Ghost.Utils;
 using System.Security.Cryptography;
 using Logic;
-using Slate;
 using UnityEngine;
 
 /// <summary>

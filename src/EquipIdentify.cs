@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Logic;
 using System;
 using System.Security.Cryptography;
-using Proto;
-using UI_Gacha;
-using Ghost.Utils;
-using LuaInterface;
-using UnityEngine.UI;
 
 /// <summary>
 /// The identify screen. It shows MAX_IDENTIFY_NUM rows, one per identify tier, and refreshes them

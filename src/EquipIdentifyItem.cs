@@ -3,11 +3,6 @@ using UnityEngine;
 using Logic;
 using System;
 using System.Security.Cryptography;
-using Proto;
-using UI_Gacha;
-using Ghost.Utils;
-using LuaInterface;
-using UnityEngine.UI;
 
 /// <summary>
 /// One identify tier row. It shows the current or potential property, whether the tier can be used,

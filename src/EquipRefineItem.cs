@@ -2,11 +2,6 @@ using UnityEngine;
 
 using Logic;
 using System.Security.Cryptography;
-using Proto;
-using UI_Gacha;
-using Ghost.Utils;
-using LuaInterface;
-using UnityEngine.UI;
 
 /// <summary>
 /// One refine level row. It is either done (greyed out), the next level (with cost), or a later

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Logic;
 using System;
 using System.Security.Cryptography;
-using Proto;
-using UI_Gacha;
-using Ghost.Utils;
-using LuaInterface;
-using UnityEngine.UI;
 
 /// <summary>
 /// The refine screen. It has MAX_REFINE_NUM rows: done levels first, then the next level with its

@@ -10,3 +10,4 @@ public class GameConfig_equip_pos : ConfigTable<GameConfig_equip_pos> { }
 public class GameConfig_activity_equip : ConfigTable<GameConfig_activity_equip> { }
 public class GameConfig_festival : ConfigTable<GameConfig_festival> { }
 public class GameConfig_enchase : ConfigTable<GameConfig_enchase> { }
+public class GameConfig_blacksmith_identify : ConfigTable<GameConfig_blacksmith_identify> { }

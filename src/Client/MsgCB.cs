@@ -63,17 +63,18 @@ namespace Client
             }
         }
 
-        // 对象属性变化：逐个字段写入 dbase，触发登记的任务
+        // 对象（玩家或其物品）属性变化：逐个字段写入 dbase，触发登记的任务
         static void OnUpdateAttrib(string cmd, LPCValue para)
         {
-            if (ME.user == null || para.AsMapping["rid"].AsString != ME.user.GetRid())
+            Property ob = Rid.FindObjectByRid(para.AsMapping["rid"].AsString);
+            if (ob == null)
             {
                 return;
             }
             LPCMapping dbase = para.AsMapping["dbase"].AsMapping;
             foreach (LPCValue key in dbase.Keys)
             {
-                ME.user.dbase.Set(key.AsString, dbase[key]);
+                ob.dbase.Set(key.AsString, dbase[key]);
             }
         }
     }

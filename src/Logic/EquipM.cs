@@ -17,5 +17,13 @@ namespace Logic
                 return d;
             }
         }
+
+        /// <summary>
+        /// 装备类型绑定的部位：类型号即配置表 equip_pos 的 pos
+        /// </summary>
+        public static string[] GetBindInfo(int equipType)
+        {
+            return new string[] { equipType.ToString() };
+        }
     }
 }

@@ -83,5 +83,16 @@ namespace Logic
                 return MsgM.SendMsg("CMD_LOGOUT");
             }
         }
+
+        /// <summary>
+        /// 铁匠铺：对装备做 action（refine 强化、identify 鉴定、buy_enchant 买附魔材料），参数在 args 中
+        /// </summary>
+        public static class CmdBlackSmithAction
+        {
+            public static bool Go(string action, LPCValue args)
+            {
+                return MsgM.SendMsg("CMD_BLACKSMITH_ACTION", LPCValueFactory.Create(action), args);
+            }
+        }
     }
 }

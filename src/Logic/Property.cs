@@ -54,5 +54,13 @@ namespace Logic
         {
             return dbase.Query("rid", string.Empty);
         }
+
+        /// <summary>
+        /// 物品、宠物的编号（物品表的 class_id）
+        /// </summary>
+        public int GetClassID()
+        {
+            return dbase.Query("class_id", 0);
+        }
     }
 }

@@ -52,16 +52,16 @@ namespace Game.Tests
 
             // The exchange button ignores presses within 5 s of the last one, and of the game's start.
             scene.game.Wait(5.5f - Time.realtimeSinceStartup);
-            scene.game.Run("tap " + B + "InfoPanel(Clone)/1");
+            scene.game.Run("tap " + B + "InfoPanel(Clone)/Panel/按钮(右->左)/1");
             Assert.True(scene.game.RunUntil(() => { lock (received) return received.Contains("({\"CMD_BANK_EXCHANGE\",5,})"); }));
 
             server.SendLine("MSG_UPDATE_ATTRIB \"u1001\", ([\"bank_times\":2,\"gem\":0,\"bind_gem\":0,])");
             Assert.True(scene.game.RunUntil(() => Text(B + "remain").EndsWith("4")));
             Assert.Equal("[d9d9d9]1", Text(B + "excNum"));
-            scene.game.Run("tap " + B + "InfoPanel(Clone)/1");
+            scene.game.Run("tap " + B + "InfoPanel(Clone)/Panel/按钮(右->左)/1");
             Assert.Contains("\"" + L.Bank_2 + "\"", Example.ExampleGame.Print());
 
-            scene.game.Run("tap " + B + "InfoPanel(Clone)/0");
+            scene.game.Run("tap " + B + "InfoPanel(Clone)/Panel/按钮(右->左)/0");
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(B));
             lock (received) Assert.Single(received, r => r.StartsWith("({\"CMD_BANK_EXCHANGE\""));

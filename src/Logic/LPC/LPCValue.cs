@@ -1,3 +1,4 @@
+global using LPC = Logic.LPC; // 一些文件以 LPC.LPCValue 称呼本命名空间
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Logic.LPC;
+
+namespace Logic
+{
+    /// <summary>
+    /// 物品的说明文字（信息栏中显示）
+    /// </summary>
+    public static class PropertyDescM
+    {
+        /// <summary>
+        /// 带颜色的名称（物品表），装备再加上强化等级和已鉴定的属性，每项一行
+        /// </summary>
+        public static string GetDesc(Property ob, string userRid)
+        {
+            List<string> lines = new List<string>();
+            Dictionary<string, string> desc = ItemM.GetDescTable(ob.GetClassID());
+            string name;
+            if (desc.TryGetValue("name", out name))
+            {
+                lines.Add(ColorLPC.GetNGUIColor(desc["color"]) + name);
+            }
+            if (ob.Query("equip_type") != null)
+            {
+                lines.Add(string.Format(L.PropertyDescM_1, ob.QueryAttrib("refine_level")));
+            }
+            LPCValue identified = ob.Query("prop_ex/identified");
+            if (identified != null && identified.IsArray)
+            {
+                foreach (LPCValue v in identified.AsArray)
+                {
+                    lines.Add(string.Format(L.PropertyDescM_2, PropM.GetPropDesc(v)));
+                }
+            }
+            return string.Join("\n", lines);
+        }
+    }
+}
