@@ -23,3 +23,4 @@ public class GameConfig_instance : ConfigTable<GameConfig_instance>
         return instance.FindByKey("name", name);
     }
 }
+public class GameConfig_blacksmith_identify : ConfigTable<GameConfig_blacksmith_identify> { }

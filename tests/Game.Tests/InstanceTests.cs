@@ -58,7 +58,7 @@ namespace Game.Tests
             bool reopens = WorldMapControl.lastInstance != string.Empty;
             scene.game.Run("load prefabs/WorldMap/ui_WorldMapUI " + M.TrimEnd('/'));
             if (!reopens) scene.game.Run("tap " + M + "ui_WorldMapUI(Clone)/WorldMapPanel/" + chapter);
-            Assert.True(scene.game.RunUntil(() => GameObject.Find(I + "1") != null));
+            Assert.True(scene.game.RunUntil(() => GameObject.Find(I + "Panel/按钮(右->左)/1") != null));
         }
 
         void Select(int n)
@@ -90,30 +90,30 @@ namespace Game.Tests
             // The panel opens on the last open stage.
             Assert.Equal("关卡选中遮罩", Sprite(Tile(6) + "mask"));
             Assert.Equal("亚马逊峡谷·亚马逊方塔  消耗体力：6", Text(P + "Top/Panel/title"));
-            Assert.Null(GameObject.Find(I + "2"));
+            Assert.Null(GameObject.Find(I + "Panel/按钮(右->左)/2"));
 
             Select(5);
             Assert.Null(GameObject.Find(Tile(6) + "mask"));
             print = Print();
-            Assert.Contains(I + "0/icon texture:返回", print);
-            Assert.Contains(I + "1/icon texture:挑战", print);
-            Assert.Contains(I + "2/icon texture:扫荡", print);
-            Assert.Contains(I + "2/cost/icon texture:money", print);
-            Assert.Contains(I + "3/icon texture:领奖x2", print);
-            Assert.Equal("1500", Text(I + "2/cost/num"));
+            Assert.Contains(I + "Panel/按钮(右->左)/0/icon texture:返回", print);
+            Assert.Contains(I + "Panel/按钮(右->左)/1/icon texture:挑战", print);
+            Assert.Contains(I + "Panel/按钮(右->左)/2/icon texture:扫荡", print);
+            Assert.Contains(I + "Panel/按钮(右->左)/2/cost/icon texture:money", print);
+            Assert.Contains(I + "Panel/按钮(右->左)/3/icon texture:领奖x2", print);
+            Assert.Equal("1500", Text(I + "Panel/按钮(右->左)/2/cost/num"));
             Assert.Equal("\n岩石巨人守卫着巨石阵。\n[8e8e8e]扫荡一次消耗1500金币，今日还可扫荡15次\n\n[46bfb8]通关：[46bfb8]通关 [8e8e8e]金币+1500", Text(I + "text"));
 
             // AmazonCanyon's stages up to index 4 are never swept.
             Select(4);
-            Assert.Contains(I + "1/icon texture:挑战", Print());
-            Assert.Null(GameObject.Find(I + "2"));
+            Assert.Contains(I + "Panel/按钮(右->左)/1/icon texture:挑战", Print());
+            Assert.Null(GameObject.Find(I + "Panel/按钮(右->左)/2"));
 
             // A locked stage selects the last open one.
             Select(7);
             Assert.Equal("关卡选中遮罩", Sprite(Tile(6) + "mask"));
             Assert.Equal("黑色遮罩", Sprite(Tile(7) + "mask"));
 
-            scene.game.Run("tap " + I + "0");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/0");
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(P));
         }
@@ -124,20 +124,20 @@ namespace Game.Tests
             Open("亚马逊峡谷");
             AfterGuard();
             Attrib("\"vigor\":0,");
-            scene.game.Run("tap " + I + "1");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
             Assert.Contains("\"[d9d9d9]体力不足，无法进入。[b6ff83]体力会随时间恢复。\"", Print());
 
             // Inside another instance's room, leaving asks first.
             Attrib("\"vigor\":30,\"current_room\":([\"rno\":1101,]),");
-            scene.game.Run("tap " + I + "1");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
             Assert.Equal("[d9d9d9]你正在峡谷入口[d9d9d9]中，确定离开吗？", Text("/Model/BoolDialog(Clone)/text"));
             scene.game.Run("tap /Model/BoolDialog(Clone)/cancel");
 
             // A teleport to another stage asks before it is given up; of two quick confirmations
             // the 5 s guard lets one through.
             Attrib("\"current_room\":([\"rno\":0,]),\"status\":([\"INSTANCE_TELEPORT\":1,]),\"condition\":([\"INSTANCE_TELEPORT\":([\"name\":\"瀑布\",]),]),");
-            scene.game.Run("tap " + I + "1");
-            scene.game.Run("tap " + I + "1");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
             Assert.Equal("[d9d9d9]进入[b6ff83]亚马逊方塔[d9d9d9]，消耗[b6ff83]6[d9d9d9]点体力", Text("/Model/BoolDialog(Clone)/title"));
             Assert.Equal("[d9d9d9]你可以传送回瀑布[d9d9d9]，进入这里将放弃传送，确定吗？", Text("/Model/BoolDialog(Clone)/text"));
             Assert.Equal(0, Count("({\"CMD_ENTER_INSTANCE\""));
@@ -155,8 +155,8 @@ namespace Game.Tests
             Open("亚马逊峡谷");
             Select(4);
             Assert.Equal(4, InstancePanel2.lastIndex);
-            Assert.Contains(I + "1/icon texture:继续", Print());
-            scene.game.Run("tap " + I + "1");
+            Assert.Contains(I + "Panel/按钮(右->左)/1/icon texture:继续", Print());
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
             Assert.True(Got("({\"CMD_INSTANCE_TELEPORT\",})"));
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(P));
@@ -176,7 +176,7 @@ namespace Game.Tests
             Assert.Equal("深渊", Text(P + "Top/Panel/title"));
             Assert.Equal("第一层的守卫并不强大。\n", Text(I + "text"));
             AfterGuard();
-            scene.game.Run("tap " + I + "1");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/1");
             Assert.True(Got("({\"CMD_ENTER_TASK_INSTANCE\",\"abyss\",1,})"));
         }
 
@@ -186,35 +186,35 @@ namespace Game.Tests
             Open("亚马逊峡谷");
             Select(5);
             AfterGuard();
-            scene.game.Run("tap " + I + "2");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.True(Got("({\"CMD_INSTANCE_MOP_UP\",\"巨石阵\",})"));
             Assert.NotNull(GameObject.Find(P + "forbidden"));
-            Assert.Contains(I + "0 [grey]", Print());
+            Assert.Contains(I + "Panel/按钮(右->左)/0 [grey]", Print());
             scene.game.Wait(1.2f);
-            Assert.DoesNotContain(I + "0 [grey]", Print());
-            Assert.Contains(I + "1 [grey]", Print());
+            Assert.DoesNotContain(I + "Panel/按钮(右->左)/0 [grey]", Print());
+            Assert.Contains(I + "Panel/按钮(右->左)/1 [grey]", Print());
             Assert.Equal(5, InstancePanel2.lastIndex);
 
             // The 21st sweep costs a gem; short of gems, of money or of vigor nothing is sent.
-            scene.game.Run("tap " + I + "0");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/0");
             Attrib("\"ins_mop_up\":20,\"mop_up_times\":10,\"gem\":0,\"bind_gem\":0,");
             Open("亚马逊峡谷");
             Select(5);
-            Assert.Contains(I + "2/cost/icon texture:gem", Print());
-            scene.game.Run("tap " + I + "2");
+            Assert.Contains(I + "Panel/按钮(右->左)/2/cost/icon texture:gem", Print());
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.Contains("\"钻石不足，无法扫荡\"", Print());
             Attrib("\"ins_mop_up\":0,\"money\":100,");
-            scene.game.Run("tap " + I + "2");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.Contains("\"金币不足，无法扫荡\"", Print());
             Attrib("\"vigor\":0,");
-            scene.game.Run("tap " + I + "2");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.Contains("\"[d9d9d9]体力不足，无法扫荡。[b6ff83]体力会随时间恢复。\"", Print());
 
             // No sweeps left: the button is grey and takes no tap.
             Attrib("\"vigor\":30,\"money\":35000,\"mop_up_times\":0,\"ins_mop_up\":15,");
             Select(5);
-            Assert.Contains(I + "2 [grey]", Print());
-            scene.game.Run("tap " + I + "2");
+            Assert.Contains(I + "Panel/按钮(右->左)/2 [grey]", Print());
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.Equal(1, Count("({\"CMD_INSTANCE_MOP_UP\""));
         }
 
@@ -226,10 +226,10 @@ namespace Game.Tests
             Assert.Equal("Lv.10", Text(Tile(0) + "level"));
             Assert.Equal("黑色遮罩", Sprite(Tile(1) + "mask"));
             Assert.Equal("国庆挑战一  消耗体力：8", Text(P + "Top/Panel/title"));
-            Assert.Equal("5000", Text(I + "2/cost/num"));
+            Assert.Equal("5000", Text(I + "Panel/按钮(右->左)/2/cost/num"));
             Assert.Equal("国庆期间开放的挑战。\n\n[46bfb8]通关：[8e8e8e]通关 [8e8e8e]国庆碎片+5", Text(I + "text"));
             AfterGuard();
-            scene.game.Run("tap " + I + "2");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/2");
             Assert.True(Got("({\"CMD_ACTIVITY_INSTANCE_MOP_UP\",\"国庆挑战一\",})"));
         }
 
@@ -239,19 +239,19 @@ namespace Game.Tests
             Open("亚马逊峡谷");
             Select(5);
             AfterGuard();
-            scene.game.Run("tap " + I + "3");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/3");
             Assert.True(Got("({\"CMD_INSTANCE_BONUS\",\"巨石阵\",\"通关\",})"));
 
             // The server marks it claimed; the stage's buttons follow.
             Attrib("\"ins_bonus\":([\"16\":3,\"17\":1,]),");
             Select(5);
-            Assert.Contains(I + "3/icon texture:领奖x1", Print());
-            scene.game.Run("tap " + I + "3");
+            Assert.Contains(I + "Panel/按钮(右->左)/3/icon texture:领奖x1", Print());
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/3");
             Assert.True(Got("({\"CMD_INSTANCE_BONUS\",\"巨石阵\",\"速通\",})"));
 
             Attrib("\"ins_bonus\":([\"16\":3,\"17\":3,\"18\":1,]),\"baggage_size\":0,");
             Select(5);
-            scene.game.Run("tap " + I + "3");
+            scene.game.Run("tap " + I + "Panel/按钮(右->左)/3");
             Assert.Equal(L.InstanceMapRound_1, Text("/新界面/Message(Clone)/Label"));
             Assert.Equal(2, Count("({\"CMD_INSTANCE_BONUS\""));
         }
@@ -336,11 +336,11 @@ namespace Game.Tests
             items[1].background.SendMessage("OnClick");
             Assert.False(items[0].selectedIcon.gameObject.activeSelf);
             Assert.True(items[1].selectedIcon.gameObject.activeSelf);
-            Assert.Contains(H + "InfoPanel(Clone)/2/icon texture:挑战", Print());
-            Assert.Null(GameObject.Find(H + "InfoPanel(Clone)/3"));
+            Assert.Contains(H + "InfoPanel(Clone)/Panel/按钮(右->左)/2/icon texture:挑战", Print());
+            Assert.Null(GameObject.Find(H + "InfoPanel(Clone)/Panel/按钮(右->左)/3"));
             Assert.Equal("[ffc75a]兽人战团包围了同盟的哨塔。" + L.HumanInvadeItem_1 + L.HumanInvadeItem_2
                 + "\n[ffc75a]击退奖励：1500金币\n[ffc75a]首次奖励：1500金币", Text(H + "InfoPanel(Clone)/text"));
-            scene.game.Run("tap " + H + "InfoPanel(Clone)/2");
+            scene.game.Run("tap " + H + "InfoPanel(Clone)/Panel/按钮(右->左)/2");
             Assert.True(Got("({\"CMD_UPGRADE_CAMP_SKILL\",2,})"));
         }
 
