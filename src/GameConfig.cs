@@ -10,3 +10,6 @@ public class GameConfig_equip_pos : ConfigTable<GameConfig_equip_pos> { }
 public class GameConfig_activity_equip : ConfigTable<GameConfig_activity_equip> { }
 public class GameConfig_festival : ConfigTable<GameConfig_festival> { }
 public class GameConfig_enchase : ConfigTable<GameConfig_enchase> { }
+public class GameConfig_online_bonus : ConfigTable<GameConfig_online_bonus> { }
+public class GameConfig_portrait : ConfigTable<GameConfig_portrait> { }
+public class GameConfig_room : ConfigTable<GameConfig_room> { }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Logic;
-using Logic.Operation;
+using static Logic.Operation;
 
 
 /// <summary>

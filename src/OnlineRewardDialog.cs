@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 
 /// <summary>
 /// Small chat strip that shows the latest messages and opens the full chat on click.

@@ -40,6 +40,11 @@ public static class SceneM
 
     public static bool IsLoading = false;
 
+    public delegate void SceneHook(string scene);
+    // 场景载入完成、卸载时
+    public static SceneHook eventLoaded;
+    public static SceneHook eventUnload;
+
     public static void RegisterScene(string name, Scene scene)
     {
         scenes[name] = scene;

@@ -23,6 +23,18 @@ namespace Client
             {
                 RewardDialog.ShowReward(para.AsMapping["bonus"]);
             });
+            MsgM.RegisterMsgHandler("msg_channel", delegate(string cmd, LPCValue para)
+            {
+                ChatUIM.smallMessage = para.AsMapping["message"].AsString;
+                if (ChatRoomM.eventNewChat != null)
+                {
+                    ChatRoomM.eventNewChat(para);
+                }
+            });
+            MsgM.RegisterMsgHandler("MSG_NOTICE", delegate(string cmd, LPCValue para)
+            {
+                NoticeMsgUI.ShowPanel(para.AsMapping["text"].AsString);
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

@@ -1,3 +1,5 @@
+using Logic.LPC;
+
 namespace Logic
 {
     /// <summary>
@@ -37,6 +39,101 @@ namespace Logic
                 return r.Query<string>("type") == type && r.Query<int>("id") == id && r.Query<int>("step") == step;
             });
             return row == null ? 0 : row.Query<int>("class_id");
+        }
+
+        /// <summary>
+        /// 首充奖励还没领（charge_vip/fc_bonus 为 0）时显示首充活动
+        /// </summary>
+        public static bool GetChargeRewardStatus()
+        {
+            return ME.user.dbase.Query("charge_vip/fc_bonus", 0) == 0;
+        }
+
+        /// <summary>
+        /// 已充值（charge_vip/sum_score 大于 0）而首充奖励还没领
+        /// </summary>
+        public static bool CanGetChargeReward()
+        {
+            return ME.user.dbase.Query("charge_vip/sum_score", 0) > 0 && GetChargeRewardStatus();
+        }
+
+        /// <summary>
+        /// 钻石投资的次数（玩家数据 gem_invest/step）
+        /// </summary>
+        public static int GetGemInvestStep()
+        {
+            return ME.user.dbase.Query("gem_invest/step", 0);
+        }
+
+        /// <summary>
+        /// 最近一次投资已结束
+        /// </summary>
+        public static bool IsInvestFinished()
+        {
+            return IsInvestFinished(GetGemInvestStep() - 1);
+        }
+
+        public static bool IsInvestFinished(int step)
+        {
+            return GetInvest(step, "finished") == 1;
+        }
+
+        /// <summary>
+        /// 第 step 次投资的第 type 种返利已领
+        /// </summary>
+        public static bool IsGetInvestRebate(int type, int step)
+        {
+            return GetInvest(step, "rebate" + type) == 1;
+        }
+
+        /// <summary>
+        /// 第 step 次投资按第 type 种返利计的天数
+        /// </summary>
+        public static int GetGemInvestDays(int type, int step)
+        {
+            return GetInvest(step, "days" + type);
+        }
+
+        public static bool IsGetRabate(int step)
+        {
+            return GetInvest(step, "rebate") == 1;
+        }
+
+        public static bool IsGetFinalRebat(int step)
+        {
+            return GetInvest(step, "final_rebate") == 1;
+        }
+
+        // 第 step 次投资（玩家数据 gem_invest/list 的第 step 项）的一个值，没有时为 0
+        static int GetInvest(int step, string key)
+        {
+            LPCValue list = ME.user.Query("gem_invest/list");
+            if (step < 0 || list == null || !list.IsArray || step >= list.AsArray.Count || list.AsArray[step].AsMapping[key] == null)
+            {
+                return 0;
+            }
+            return list.AsArray[step].AsMapping[key].AsInt;
+        }
+
+        /// <summary>
+        /// 次日登录奖励（玩家数据 morrow_bonus：1 可领取，2 已领取）已领
+        /// </summary>
+        public static bool IsMorrowRewardFinish()
+        {
+            return ME.user.dbase.Query("morrow_bonus", 0) == 2;
+        }
+
+        public static bool HaveMorrowReward()
+        {
+            return ME.user.dbase.Query("morrow_bonus", 0) == 1;
+        }
+
+        /// <summary>
+        /// 七日任务已全部完成（玩家数据 seven_days_task/finish）
+        /// </summary>
+        public static bool IsSevenDaysTaskFinish()
+        {
+            return ME.user.dbase.Query("seven_days_task/finish", 0) != 0;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Logic.LPC;
 
 namespace Logic
@@ -15,6 +16,43 @@ namespace Logic
         public static LPCValue GetGambleCost()
         {
             return ME.user == null ? null : ME.user.Query("gamble_cost");
+        }
+
+        /// <summary>
+        /// 各关卡、副本的进度（玩家数据 checkpoints：名字 -> 0 已开启，1 已通关，2 未开启）
+        /// </summary>
+        public static Dictionary<string, int> CheckPoints
+        {
+            get
+            {
+                Dictionary<string, int> points = new Dictionary<string, int>();
+                LPCValue v = ME.user.Query("checkpoints");
+                if (v != null && v.IsMapping)
+                {
+                    foreach (LPCValue key in v.AsMapping.Keys)
+                    {
+                        points[key.AsString] = v.AsMapping[key].AsInt;
+                    }
+                }
+                return points;
+            }
+        }
+
+        /// <summary>
+        /// 这一章（副本）已通关
+        /// </summary>
+        public static bool CheckChapterFinished(string name)
+        {
+            return isFinishMoor(name);
+        }
+
+        /// <summary>
+        /// 这一关卡已通关
+        /// </summary>
+        public static bool isFinishMoor(string name)
+        {
+            Dictionary<string, int> points = CheckPoints;
+            return points.ContainsKey(name) && points[name] == 1;
         }
     }
 }

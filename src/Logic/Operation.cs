@@ -83,5 +83,82 @@ namespace Logic
                 return MsgM.SendMsg("CMD_LOGOUT");
             }
         }
+
+        /// <summary>
+        /// 进入竞技场
+        /// </summary>
+        public static class CmdStartArena
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_START_ARENA");
+            }
+        }
+
+        /// <summary>
+        /// 请求聚魂的信息
+        /// </summary>
+        public static class CmdRequestEvocationInfo
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_REQUEST_EVOCATION_INFO");
+            }
+        }
+
+        /// <summary>
+        /// 领取在线奖励
+        /// </summary>
+        public static class CmdGetOnlineBonus
+        {
+            public static bool Go(int type)
+            {
+                return MsgM.SendMsg("CMD_GET_ONLINE_BONUS", LPCValueFactory.Create(type));
+            }
+        }
+
+        /// <summary>
+        /// 取聊天中链接的内容
+        /// </summary>
+        public static class CmdGetTagContent
+        {
+            public static bool Go(string tag)
+            {
+                return MsgM.SendMsg("CMD_GET_TAG_CONTENT", LPCValueFactory.Create(tag));
+            }
+        }
+
+        /// <summary>
+        /// 进入房间
+        /// </summary>
+        public static class CmdEnterRoom
+        {
+            public static bool Go(string rno)
+            {
+                return MsgM.SendMsg("CMD_ENTER_ROOM", LPCValueFactory.Create(rno));
+            }
+        }
+
+        /// <summary>
+        /// 领取待领的奖励
+        /// </summary>
+        public static class CmdReceiveBonus
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_RECEIVE_BONUS");
+            }
+        }
+
+        /// <summary>
+        /// 选择服务器菜单中的一项
+        /// </summary>
+        public static class CmdSelectMenuItem
+        {
+            public static bool Go(LPCValue item)
+            {
+                return MsgM.SendMsg("CMD_SELECT_MENU_ITEM", item);
+            }
+        }
     }
 }
