@@ -182,7 +182,8 @@ namespace UnityEngine
         }
 
         // The fields Unity serializes: public ones and [SerializeField] private ones, of the
-        // component's own classes.
+        // component's own classes; generic types other than List<T> (a Dictionary...) are not
+        // serialized, so a copy keeps its own initial value.
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
         internal static FieldInfo[] Fields(Type type)
         {
@@ -194,6 +195,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() != typeof(List<>)) continue;
                     if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) list.Add(f);
                 }
             }
