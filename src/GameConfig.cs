@@ -24,3 +24,5 @@ public class GameConfig_instance : ConfigTable<GameConfig_instance>
     }
 }
 public class GameConfig_blacksmith_identify : ConfigTable<GameConfig_blacksmith_identify> { }
+public class GameConfig_online_bonus : ConfigTable<GameConfig_online_bonus> { }
+public class GameConfig_portrait : ConfigTable<GameConfig_portrait> { }

@@ -56,6 +56,30 @@ namespace Logic
             }
         }
 
+        /// <summary>
+        /// 这一章（副本 en）的关卡都已通关
+        /// </summary>
+        public static bool CheckChapterFinished(string name)
+        {
+            List<IRow> rounds = GameConfig_instance.instance.Values.FindAll(delegate(IRow r)
+            {
+                return r.Query<string>("en").StartsWith(name + "_");
+            });
+            return rounds.Count > 0 && rounds.TrueForAll(delegate(IRow r)
+            {
+                return isFinishMoor(r.Query<string>("name"));
+            });
+        }
+
+        /// <summary>
+        /// 这一关卡已通关
+        /// </summary>
+        public static bool isFinishMoor(string name)
+        {
+            Dictionary<string, int> points = CheckPoints;
+            return points.ContainsKey(name) && points[name] == 1;
+        }
+
         // 配置表 instance 中的关卡：en 为 副本_序号
         static IRow Row(string field, object value)
         {

@@ -10,5 +10,14 @@ namespace Logic
             IRow row = GameConfig_room.instance.FindByKey("rno", rno);
             return row != null && row.Query<string>("type") == "世界地图";
         }
+
+        /// <summary>
+        /// 这一类型的房间号，没有时为 0
+        /// </summary>
+        public static int GetRoomByType(string type)
+        {
+            IRow row = GameConfig_room.instance.FindByKey("type", type);
+            return row == null ? 0 : row.Query<int>("rno");
+        }
     }
 }
