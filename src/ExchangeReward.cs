@@ -66,6 +66,7 @@ public class ExchangeReward : ActivityPanel
         if (string.IsNullOrEmpty(cardNum))
         {
             MessageM.ShowMessage(L.ExchangeReward_1);
+            return;
         }
         
         // The input is cleared before the code is sent, so a failed redeem leaves the field empty.

@@ -169,7 +169,8 @@ public class HolidayFeedback : ActivityPanel
     }
 
     /// <summary>
-    /// No VIP rank, or an index past the end, is never reached. Index 0 is reached at any VIP rank.
+    /// No VIP rank, or an index outside the entries (-1: nothing selected), is never reached.
+    /// Index 0 is reached at any VIP rank.
     /// Other indexes are reached when the rank meets their requirement or exceeds the previous
     /// entry's. For example, with tiers 1, 3 and 5, rank 4 reaches all three, because 4 &gt; 3
     /// unlocks the tier-5 entry.
@@ -179,7 +180,7 @@ public class HolidayFeedback : ActivityPanel
         LPCValue trs = GetRewardData();
         int vipLevel = VipM.GetUserVipRankLevel();
 
-        if (vipLevel == 0 || id >= trs.AsArray.Count)
+        if (vipLevel == 0 || id < 0 || id >= trs.AsArray.Count)
             return false;
 
         if (id == 0)    // vip0开启，可以领

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 using UnityEngine;
 
 /// <summary>
@@ -45,12 +45,10 @@ public class RankRewardDialog : MonoBehaviour
         var prefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/dialog/RankRewardDialog");
         var go = GameObjectLoader.InstantiateLayer(prefab, GameObject.Find("Model").transform);
         var creditRewardDialog = go.GetComponent<RankRewardDialog>();
-        // This runs before the static fields below are set, so it reads selectPacket from any
-        // earlier showing when picking the tip text.
-        creditRewardDialog.ShowSelectItems(selected);
         packages = all;
         startPackage = selected;
         selectPacket = packageId;
+        creditRewardDialog.ShowSelectItems(selected);
         creditRewardDialog.SetArrowStatus(creditRewardDialog.page);
     }
 

@@ -24,4 +24,19 @@ public class SDKDOWNJOY : SdkBase
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("init", gameObject.name);
     }
+
+    /// <summary>
+    /// 充值：打开平台的充值界面，结果由平台回调 onRechargeFinished
+    /// </summary>
+    public override bool Charge(int amount)
+    {
+        if (!base.Charge(amount))
+        {
+            return false;
+        }
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call("recharge", amount);
+        return true;
+    }
 }

@@ -23,6 +23,15 @@ namespace Client
             {
                 RewardDialog.ShowReward(para.AsMapping["bonus"]);
             });
+            // 补偿钻石和活动时间的通知写入玩家数据，活动面板从那里读
+            MsgM.RegisterMsgHandler("msg_notify_gem_compensate_info", delegate(string cmd, LPCValue para)
+            {
+                ME.user.dbase.Set("gem_compensate", para);
+            });
+            MsgM.RegisterMsgHandler("msg_notify_activity_time", delegate(string cmd, LPCValue para)
+            {
+                ME.user.dbase.Set("activity_time", para.AsMapping["activity_time"]);
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

@@ -24,5 +24,22 @@ namespace Logic
         {
             get { return (int)(Time.realtimeSinceStartup * 1000); }
         }
+
+        /// <summary>
+        /// 时刻 time 与服务器的现在是否同一天，每天从 hour 点开始；用来判断今天是否已领过
+        /// </summary>
+        public static bool IsGetReward(int time, int hour)
+        {
+            DateTime now = DateTimeOffset.FromUnixTimeSeconds(Communicate.ServerTime).LocalDateTime.AddHours(-hour);
+            return DateTimeOffset.FromUnixTimeSeconds(time).LocalDateTime.AddHours(-hour).Date == now.Date;
+        }
+
+        /// <summary>
+        /// 从服务器的现在到时刻 time 的时长，已过去时为负
+        /// </summary>
+        public static TimeSpan GetTimeSpan(int time)
+        {
+            return TimeSpan.FromSeconds(time - Communicate.ServerTime);
+        }
     }
 }

@@ -9,11 +9,13 @@ namespace Logic
     {
         public Dbase dbase;
         public Status status;
+        public Baggage baggage;
 
         public Property(LPCValue data)
         {
             dbase = new Dbase(data);
             status = new Status(this);
+            baggage = new Baggage(this);
         }
 
         public LPCValue Query(string path)

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Android bridge (AndroidJavaClass, AndroidJavaObject) and, behind it, the
 // DownJoy platform SDK: the platform's login window is the account the user typed (DownJoy.account),
-// and its answers come back as Unity messages to the object the game named at init.
+// and its answers come back as Unity messages to the object the game named at init; a charge
+// always answers unpaid.
 using System;
 
 namespace UnityEngine
@@ -57,6 +58,10 @@ namespace UnityEngine
                     break;
                 case "logout":
                     Send("OnLogout", "Logout");
+                    break;
+                case "recharge":
+                    // Billing: nothing is ever paid.
+                    Send("onRechargeFinished", "unpaid");
                     break;
                 default:
                     base.Call(methodName, args);
