@@ -3,6 +3,14 @@ using Logic.LPC;
 
 public static class NewBie
 {
+    /// <summary>
+    /// 新手引导中用到的步骤
+    /// </summary>
+    public enum StepVal
+    {
+        ActivityPanelGetBoundReward = 1400,
+    }
+
     public static void Init()
     {
         App.log.Trace("NewBie.cs", "初始化");

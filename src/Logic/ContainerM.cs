@@ -3,19 +3,19 @@ using Logic.LPC;
 namespace Logic
 {
     /// <summary>
-    /// 容器：玩家数据 baggage 为物品列表，物品的 pos 为 "页-0-格号"，物品页（第 1 页）有 baggage_size 格
+    /// 容器：玩家数据 baggage 为物品列表，物品的 pos 为 "页-0-格号"，每页的格数在 baggage_size（页 → 格数）
     /// </summary>
     public static class ContainerM
     {
         /// <summary>
-        /// 物品页第一个空位，没有时为空串
+        /// 第 page 页（物品页为第 1 页）的第一个空位，没有时为空串
         /// </summary>
-        public static string GetFreePos(Property who)
+        public static string GetFreePos(Property who, int page = 1)
         {
             LPCValue baggage = who.Query("baggage");
-            for (int i = 0; i < who.QueryAttrib("baggage_size"); i++)
+            for (int i = 0; i < who.dbase.Query("baggage_size/" + page, 0); i++)
             {
-                string pos = "1-0-" + i;
+                string pos = page + "-0-" + i;
                 bool used = false;
                 if (baggage != null && baggage.IsArray)
                 {

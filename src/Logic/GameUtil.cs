@@ -40,20 +40,29 @@ namespace Logic
         }
 
         /// <summary>
-        /// 从现在（服务器时间）到 time 还剩的时间，已过时为 0
-        /// </summary>
-        public static TimeSpan GetTimeSpan(int time)
-        {
-            return TimeSpan.FromSeconds(Math.Max(0, time - Communicate.ServerTime));
-        }
-
-        /// <summary>
         /// 今天 hour 点（本地时间）的服务器时间
         /// </summary>
         public static int GetTodayTime(int hour)
         {
             DateTime now = DateTimeOffset.FromUnixTimeSeconds(Communicate.ServerTime).LocalDateTime;
             return Communicate.ServerTime - (int)(now - now.Date.AddHours(hour)).TotalSeconds;
+        }
+
+        /// <summary>
+        /// 时刻 time 与服务器的现在是否同一天，每天从 hour 点开始；用来判断今天是否已领过
+        /// </summary>
+        public static bool IsGetReward(int time, int hour)
+        {
+            DateTime now = DateTimeOffset.FromUnixTimeSeconds(Communicate.ServerTime).LocalDateTime.AddHours(-hour);
+            return DateTimeOffset.FromUnixTimeSeconds(time).LocalDateTime.AddHours(-hour).Date == now.Date;
+        }
+
+        /// <summary>
+        /// 从服务器的现在到时刻 time 的时长，已过去时为负
+        /// </summary>
+        public static TimeSpan GetTimeSpan(int time)
+        {
+            return TimeSpan.FromSeconds(time - Communicate.ServerTime);
         }
     }
 }

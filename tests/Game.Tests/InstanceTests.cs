@@ -249,7 +249,7 @@ namespace Game.Tests
             scene.game.Run("tap " + I + "Panel/按钮(右->左)/3");
             Assert.True(Got("({\"CMD_INSTANCE_BONUS\",\"巨石阵\",\"速通\",})"));
 
-            Attrib("\"ins_bonus\":([\"16\":3,\"17\":3,\"18\":1,]),\"baggage_size\":0,");
+            Attrib("\"ins_bonus\":([\"16\":3,\"17\":3,\"18\":1,]),\"baggage_size\":([\"1\":0,]),");
             Select(5);
             scene.game.Run("tap " + I + "Panel/按钮(右->左)/3");
             Assert.Equal(L.InstanceMapRound_1, Text("/新界面/Message(Clone)/Label"));

@@ -142,9 +142,10 @@ namespace Game.Tests
             Assert.True(Opened("prefabs/Activity/ui_ActivityUI", H + "ui_ActivityUI(Clone)"));
             scene.game.Wait(0.6f);
             // SevenDaysTask keeps its own screen.
+            ActivityUI.quickSelectMenu = null;
             scene.game.Run("tap " + Menu + "grid/SevenDaysTask");
             Assert.True(scene.game.RunUntil(() => Active(H + "ui_SevenDaysTask(Clone)")));
-            Assert.Equal("InvestGem", ActivityUI.quickSelectMenu);
+            Assert.Null(ActivityUI.quickSelectMenu);
             scene.game.Wait(0.6f);
             MainMenu.instance.qqVipBtn.SetActive(true);
             scene.game.Run("tap " + Menu + "QQVip");
@@ -179,9 +180,9 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("ChargeReward", "\"charge_vip\":([\"sum_score\":0,\"fc_bonus\":0,]),", true, false)]
-        [InlineData("ChargeReward", "\"charge_vip\":([\"sum_score\":60,\"fc_bonus\":0,]),", true, true)]
-        [InlineData("ChargeReward", "\"charge_vip\":([\"sum_score\":60,\"fc_bonus\":1,]),", false, false)]
+        [InlineData("ChargeReward", "\"charge_vip\":([\"cost\":0,\"fc_bonus\":0,]),", true, false)]
+        [InlineData("ChargeReward", "\"charge_vip\":([\"cost\":60,\"fc_bonus\":0,]),", true, true)]
+        [InlineData("ChargeReward", "\"charge_vip\":([\"cost\":60,\"fc_bonus\":1,]),", false, false)]
         [InlineData("InvestGem", "", true, true)]
         [InlineData("InvestGem", "\"gem_invest\":([\"step\":1,\"list\":({([\"rebate\":1,\"rebate1\":1,\"rebate2\":1,\"days0\":5,]),}),]),", true, false)]
         [InlineData("InvestGem", "\"gem_invest\":([\"step\":1,\"list\":({([\"rebate\":1,\"rebate1\":1,\"days2\":5,]),}),]),", true, true)]
