@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Logic;
+using Logic.LPC;
 
 public class AnimationRewardItem : MonoBehaviour {
 	public UISprite imgBackground;

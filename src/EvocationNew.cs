@@ -118,7 +118,7 @@ public class EvocationNew : PetStore
             // Both registrations share the instance-id key, so the single RemoveTriggerField call
             // in ClearOnDestroy drops both.
             Logic.ME.user.dbase.RegisterTriggerField(this.gameObject.GetInstanceID().ToString(), new string[] { "sp", "bsp", "gsp"}, new Task(this.UpdateSp));
-            Logic.ME.user.dbase.RegisterTriggerField(this.gameObject.GetInstanceID().ToString(), new string[] { "chargeVip", "daily_sp", "bsp_free"}, new Task(this.updateGatherInfo));
+            Logic.ME.user.dbase.RegisterTriggerField(this.gameObject.GetInstanceID().ToString(), new string[] { "charge_vip", "daily_sp", "bsp_free"}, new Task(this.updateGatherInfo));
 
             // A fresh summon result from the server opens the reward animation; the hook name must
             // match the one removed in ClearOnDestroy.
@@ -251,6 +251,7 @@ public class EvocationNew : PetStore
                 panelGather.SetActive(true);
             }
             ShowGatherInfo();
+            UpdateSp(null, null);
         }
         else
         {
@@ -522,7 +523,7 @@ public class EvocationNew : PetStore
     }
 
     /// <summary>
-    /// Called by the trigger on chargeVip, daily_sp or bsp_free, and once at start, so the button
+    /// Called by the trigger on charge_vip, daily_sp or bsp_free, and once at start, so the button
     /// labels follow the server state.
     /// </summary>
     public void updateGatherInfo(System.Object para, System.Object[] list)

@@ -4,4 +4,12 @@ public static class NewBie
     {
         App.log.Trace("NewBie.cs", "初始化");
     }
+
+    /// <summary>
+    /// 记下玩家在某界面的操作，新手引导据此前进
+    /// </summary>
+    public static void RecordNewbieOp(string ui, string op)
+    {
+        App.log.Trace("NewBie.cs", "操作 {0} {1}", ui, op);
+    }
 }

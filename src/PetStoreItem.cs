@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Logic;
-using Logic.Operation;
+using static Logic.Operation;
 using UnityEngine;
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 public partial class ScriptM
 {
@@ -57,5 +58,25 @@ public partial class ScriptM
     {
         int rate = 1000 + 100 * Math.Max(1, level);
         return Formula<int>("CALC_BANK_EXCHANGE_COST", new object[] { n }) * rate;
+    }
+
+    /// <summary>
+    /// The summon screen's info lines: the white summon (free while today's free pull is left,
+    /// else its money price) and the blue summon (VIP only; free once the free pull is back, else
+    /// its gem price).
+    /// </summary>
+    private static object CALC_EVOCATION_NEW(bool isVip, bool bFree, bool bBack)
+    {
+        List<string> desc = new List<string>();
+        desc.Add(bFree ? L.CALC_EVOCATION_NEW_1 : L.CALC_EVOCATION_NEW_2);
+        if (!isVip)
+        {
+            desc.Add(L.CALC_EVOCATION_NEW_3);
+        }
+        else
+        {
+            desc.Add(bBack ? L.CALC_EVOCATION_NEW_4 : L.CALC_EVOCATION_NEW_5);
+        }
+        return desc;
     }
 }

@@ -23,6 +23,10 @@ namespace Client
             {
                 RewardDialog.ShowReward(para.AsMapping["bonus"]);
             });
+            MsgM.RegisterMsgHandler("msg_evocation_info_new", delegate(string cmd, LPCValue para)
+            {
+                EvocationM.evocationNew = para;
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

@@ -24,5 +24,23 @@ namespace Logic
         {
             get { return (int)(Time.realtimeSinceStartup * 1000); }
         }
+
+        /// <summary>
+        /// 字符串开头的整数，没有时为 0
+        /// </summary>
+        public static int atoi(string s)
+        {
+            int n;
+            int.TryParse(s, out n);
+            return n;
+        }
+
+        /// <summary>
+        /// 从服务器时间到 time 还剩的时间；时数不按天折算，可到 72 小时
+        /// </summary>
+        public static TimeSpan get72HourTimeSpan(int time)
+        {
+            return TimeSpan.FromSeconds(time - Communicate.ServerTime);
+        }
     }
 }

@@ -83,5 +83,82 @@ namespace Logic
                 return MsgM.SendMsg("CMD_LOGOUT");
             }
         }
+
+        /// <summary>
+        /// 聚魂：请求旧版聚魂界面的信息
+        /// </summary>
+        public static class CmdRequestEvocationInfo
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_REQUEST_EVOCATION_INFO");
+            }
+        }
+
+        /// <summary>
+        /// 聚魂：attrib 为 "sp"（白魂）或 "bsp"（蓝魂），fast_mode 为 1 时十连
+        /// </summary>
+        public static class CmdDoEvocationNew
+        {
+            public static bool Go(string attrib, int fastMode)
+            {
+                return MsgM.SendMsg("CMD_DO_EVOCATION_NEW", LPCValueFactory.Create(attrib), LPCValueFactory.Create(fastMode));
+            }
+        }
+
+        /// <summary>
+        /// 魂点转换：把 amount 份 attrib（"sp" 或 "bsp"）转成高一级的魂点
+        /// </summary>
+        public static class Cmd_sp_exchange
+        {
+            public static bool Go(string attrib, int amount)
+            {
+                return MsgM.SendMsg("cmd_sp_exchange", LPCValueFactory.Create(attrib), LPCValueFactory.Create(amount));
+            }
+        }
+
+        /// <summary>
+        /// 灵宠出战：pos 为 0 时下阵
+        /// </summary>
+        public static class CmdEmbattle
+        {
+            public static bool Go(string rid, int pos)
+            {
+                return MsgM.SendMsg("CMD_EMBATTLE", LPCValueFactory.Create(rid), LPCValueFactory.Create(pos));
+            }
+        }
+
+        /// <summary>
+        /// 交换两个携带位置上的物件
+        /// </summary>
+        public static class CmdSwitchProperty
+        {
+            public static bool Go(string srcPos, string dstPos)
+            {
+                return MsgM.SendMsg("CMD_SWITCH_PROPERTY", LPCValueFactory.Create(srcPos), LPCValueFactory.Create(dstPos));
+            }
+        }
+
+        /// <summary>
+        /// 出战灵宠与背包灵宠互换
+        /// </summary>
+        public static class CmdFormationExchange
+        {
+            public static bool Go(string rid, string otherRid)
+            {
+                return MsgM.SendMsg("CMD_FORMATION_EXCHANGE", LPCValueFactory.Create(rid), LPCValueFactory.Create(otherRid));
+            }
+        }
+
+        /// <summary>
+        /// 炼化灵宠
+        /// </summary>
+        public static class CmdPetRefine
+        {
+            public static bool Go(string rid)
+            {
+                return MsgM.SendMsg("CMD_PET_REFINE", LPCValueFactory.Create(rid));
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using Logic.LPC;
+
 namespace Logic
 {
     /// <summary>
@@ -5,6 +7,15 @@ namespace Logic
     /// </summary>
     public static class PetM
     {
+        /// <summary>
+        /// 灵宠是否在玩家的出战阵容（formation）中
+        /// </summary>
+        public static bool IsFighter(string rid)
+        {
+            LPCValue formation = ME.user.Query("formation");
+            return formation != null && formation.AsArray.Exists(r => r.AsString == rid);
+        }
+
         public static string GetRecommendDesc(int classId)
         {
             IRow row = GameConfig_monster.instance.FindByKey("class_id", classId);

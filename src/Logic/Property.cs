@@ -9,11 +9,13 @@ namespace Logic
     {
         public Dbase dbase;
         public Status status;
+        public Baggage baggage;
 
         public Property(LPCValue data)
         {
             dbase = new Dbase(data);
             status = new Status(this);
+            baggage = new Baggage(this);
         }
 
         public LPCValue Query(string path)
@@ -53,6 +55,16 @@ namespace Logic
         public string GetRid()
         {
             return dbase.Query("rid", string.Empty);
+        }
+
+        public string GetName()
+        {
+            return dbase.Query("name", string.Empty);
+        }
+
+        public int GetClassID()
+        {
+            return dbase.Query("class_id", 0);
         }
     }
 }
