@@ -31,7 +31,7 @@ namespace Example
 
             GameObject preload = new GameObject("ResourcePreload");
             preload.SetActive(false);
-            preload.AddComponent<ResourcePreload>().resources = new[] { "prefabs/Bank/BankUI", "prefabs/BlackSmith/SelectDialog" };
+            preload.AddComponent<ResourcePreload>().resources = new[] { "prefabs/Bank/BankUI", "prefabs/BlackSmith/SelectDialog", "EffectPrefabs/SoulSphere", "EffectPrefabs/white/SP_ToSuper" };
             preload.SetActive(true);
 
             game = new GameObject("Game");
