@@ -6,7 +6,7 @@ public static class NewBie
     }
 
     /// <summary>
-    /// 记下玩家在某界面的操作，新手引导据此前进
+    /// 记下玩家在某界面的操作（写入日志）
     /// </summary>
     public static void RecordNewbieOp(string ui, string op)
     {

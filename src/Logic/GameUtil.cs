@@ -26,7 +26,7 @@ namespace Logic
         }
 
         /// <summary>
-        /// 字符串开头的整数，没有时为 0
+        /// 字符串表示的整数，不是整数时为 0
         /// </summary>
         public static int atoi(string s)
         {
