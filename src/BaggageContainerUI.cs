@@ -4,7 +4,7 @@ using Logic;
 using Logic.LPC;
 
 /// <summary>
-/// 包裹中的物品（dbase baggage 中位置以 "1-" 开头的），每页 items.Count 个，pageSwitch 翻页
+/// 包裹中的物品（携带栏第 1 页的），每页 items.Count 个，pageSwitch 翻页
 /// </summary>
 public class BaggageContainerUI : MonoBehaviour
 {
@@ -36,14 +36,11 @@ public class BaggageContainerUI : MonoBehaviour
     public void Redraw()
     {
         List<string> rids = new List<string>();
-        LPCValue baggage = ME.user.Query("baggage");
-        if (baggage != null && baggage.IsArray)
+        for (int i = 0; i < ME.user.baggage.GetPageSize(1); i++)
         {
-            foreach (LPCValue item in baggage.AsArray)
-            {
-                if (item.AsMapping["pos"].AsString.StartsWith("1-"))
-                    rids.Add(item.AsMapping["rid"].AsString);
-            }
+            Property item = ME.user.baggage.GetCarryByPos(POS.Make(0, 1, i));
+            if (item != null)
+                rids.Add(item.GetRid());
         }
         pageSwitch.MAX_PAGE = Mathf.Max(1, (rids.Count + items.Count - 1) / items.Count);
         pageSwitch.page = Mathf.Clamp(pageSwitch.page, 0, pageSwitch.MAX_PAGE - 1);

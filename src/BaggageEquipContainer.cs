@@ -15,19 +15,10 @@ public class BaggageEquipContainer : MonoBehaviour
     {
         Scheduler.Call(() =>
         {
-            LPCValue baggage = ME.user.Query("baggage");
             for (int i = 0; i < items.Count; i++)
             {
-                string rid = null;
-                if (baggage != null && baggage.IsArray)
-                {
-                    foreach (LPCValue item in baggage.AsArray)
-                    {
-                        if (item.AsMapping["pos"].AsString == "0-0-" + i)
-                            rid = item.AsMapping["rid"].AsString;
-                    }
-                }
-                items[i].SetItem(rid);
+                Property item = ME.user.baggage.GetCarryByPos(POS.Make(0, 0, i));
+                items[i].SetItem(item == null ? null : item.GetRid());
             }
         });
     }

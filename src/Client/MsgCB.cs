@@ -52,6 +52,10 @@ namespace Client
             {
                 ME.user.dbase.Set("activity_time", para.AsMapping["activity_time"]);
             });
+            MsgM.RegisterMsgHandler("msg_evocation_info_new", delegate(string cmd, LPCValue para)
+            {
+                EvocationM.evocationNew = para;
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

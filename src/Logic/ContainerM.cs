@@ -1,9 +1,7 @@
-using Logic.LPC;
-
 namespace Logic
 {
     /// <summary>
-    /// 容器：玩家数据 baggage 为物品列表，物品的 pos 为 "页-0-格号"，每页的格数在 baggage_size（页 → 格数）
+    /// 容器：玩家的携带栏见 Baggage
     /// </summary>
     public static class ContainerM
     {
@@ -12,24 +10,7 @@ namespace Logic
         /// </summary>
         public static string GetFreePos(Property who, int page = 1)
         {
-            LPCValue baggage = who.Query("baggage");
-            for (int i = 0; i < who.dbase.Query("baggage_size/" + page, 0); i++)
-            {
-                string pos = page + "-0-" + i;
-                bool used = false;
-                if (baggage != null && baggage.IsArray)
-                {
-                    foreach (LPCValue item in baggage.AsArray)
-                    {
-                        used = used || (item.IsMapping && item.AsMapping["pos"] != null && item.AsMapping["pos"].AsString == pos);
-                    }
-                }
-                if (!used)
-                {
-                    return pos;
-                }
-            }
-            return string.Empty;
+            return who.baggage.GetFreePos(page);
         }
     }
 }

@@ -57,6 +57,11 @@ namespace Logic
             return dbase.Query("rid", string.Empty);
         }
 
+        public string GetName()
+        {
+            return dbase.Query("name", string.Empty);
+        }
+
         /// <summary>
         /// 物品、宠物的编号（物品表的 class_id）
         /// </summary>

@@ -210,10 +210,10 @@ namespace Game.Tests
 
             Attrib("\"charge_vip\":([\"cost\":60,\"fc_bonus\":0,]),", () => !Grey(R));
             Assert.Equal(L.ChargeReward_2, Text(A + "panels/ChargeReward/chargeBtn/Label"));
-            Attrib("\"baggage_size\":([\"1\":0,]),", () => ME.user.baggage.GetFreePos(1) == string.Empty);
+            Attrib("\"page_size\":([\"1\":0,]),", () => ME.user.baggage.GetFreePos(1) == string.Empty);
             scene.game.Run("tap " + R);
             Assert.Equal(L.ChargeReward_1, Text("/新界面/Message(Clone)/Label"));
-            Attrib("\"baggage\":({}),\"baggage_size\":([\"1\":1,]),", () => ME.user.baggage.GetFreePos(1) == "1-0-0");
+            Attrib("\"carry\":([]),\"page_size\":([\"1\":1,]),", () => ME.user.baggage.GetFreePos(1) == "0-1-0");
             scene.game.Run("tap " + R);
             Assert.True(Got("({\"CMD_FETCH_FIRST_CHARGE_BONUS\",})"));
             Assert.Equal(1, Count("({\"CMD_FETCH_FIRST_CHARGE_BONUS\""));

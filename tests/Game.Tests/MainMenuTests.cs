@@ -122,7 +122,7 @@ namespace Game.Tests
             scene.game.Wait(0.6f);
             scene.game.Run("tap " + Menu + "RightMenu/聚魂");
             Assert.True(Got("({\"CMD_REQUEST_EVOCATION_INFO\",})"));
-            Assert.True(Opened("prefabs/Evocation/ui_EvocationUI", H + "ui_EvocationUI(Clone)"));
+            Assert.True(scene.game.RunUntil(() => Active(H + "ui_EvocationUI(Clone)")));
             lock (received) Assert.Single(received, r => r == "({\"CMD_START_ARENA\",})");
         }
 
@@ -139,7 +139,7 @@ namespace Game.Tests
             scene.game.Wait(0.6f);
             scene.game.Run("tap " + Menu + "grid/InvestGem");
             Assert.Equal("InvestGem", ActivityUI.quickSelectMenu);
-            Assert.True(Opened("prefabs/Activity/ui_ActivityUI", H + "ui_ActivityUI(Clone)"));
+            Assert.True(scene.game.RunUntil(() => Active(H + "ui_ActivityUI(Clone)")));
             scene.game.Wait(0.6f);
             // SevenDaysTask keeps its own screen.
             ActivityUI.quickSelectMenu = null;
