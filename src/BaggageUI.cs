@@ -17,6 +17,7 @@ public class BaggageUI : MonoBehaviour
     public Texture equipTex;
     public Texture sellTex;
     public Texture refitTex;
+    public Texture useTex;
     public Texture moneyTex;
     public Texture gemTex;
 
@@ -51,6 +52,14 @@ public class BaggageUI : MonoBehaviour
         Property p = Rid.FindObjectByRid(item.rid);
         infoPanel.UpdateText(PropertyDescM.GetDesc(p, ME.user.GetRid()));
         ClearButtons();
+        // 带神技的物品（神技卷轴）：出战灵宠学习神技
+        if (p.Query("ex_skill_id") != null)
+        {
+            infoPanel.AddButton(useTex, (int index) =>
+            {
+                PetExSkillUI.Show(Rid.FindObjectByRid(ME.user.Query("formation").AsArray[0].AsString), p);
+            });
+        }
         if (p.Query("equip_type") == null)
             return;
 

@@ -56,6 +56,11 @@ namespace Client
             {
                 EvocationM.evocationNew = para;
             });
+            // 玩家成为神后由服务器通知选择称号
+            MsgM.RegisterMsgHandler("MSG_CHOICE_GOD_RANK", delegate(string cmd, LPCValue para)
+            {
+                GodKingdomUI.OpenSelectRankDialog();
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

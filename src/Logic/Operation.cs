@@ -490,5 +490,71 @@ namespace Logic
                 return MsgM.SendMsg("CMD_PET_REFINE", LPCValueFactory.Create(rid));
             }
         }
+
+        /// <summary>
+        /// 神之王国的记录
+        /// </summary>
+        public static class CmdGetGodKingdomLog
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_GET_GOD_KINGDOM_LOG");
+            }
+        }
+
+        /// <summary>
+        /// 花钻石点燃神火
+        /// </summary>
+        public static class CmdLightUserGodFire
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_LIGHT_USER_GOD_FIRE");
+            }
+        }
+
+        /// <summary>
+        /// 挑战神
+        /// </summary>
+        public static class CmdStartGodCombat
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_START_GOD_COMBAT");
+            }
+        }
+
+        /// <summary>
+        /// 神选择称号
+        /// </summary>
+        public static class CmdChoiceGodRank
+        {
+            public static bool Go(string rank)
+            {
+                return MsgM.SendMsg("CMD_CHOICE_GOD_RANK", LPCValueFactory.Create(rank));
+            }
+        }
+
+        /// <summary>
+        /// 用物品让灵宠学习神技，替换它的神技 skillId（0 为空位）
+        /// </summary>
+        public static class CmdAddPetExSkill
+        {
+            public static bool Go(string petRid, string itemRid, int skillId)
+            {
+                return MsgM.SendMsg("CMD_ADD_PET_EX_SKILL", LPCValueFactory.Create(petRid), LPCValueFactory.Create(itemRid), LPCValueFactory.Create(skillId));
+            }
+        }
+
+        /// <summary>
+        /// 购买头像
+        /// </summary>
+        public static class CmdBuyPortrait
+        {
+            public static bool Go(int id)
+            {
+                return MsgM.SendMsg("CMD_BUY_PORTRAIT", LPCValueFactory.Create(id));
+            }
+        }
     }
 }

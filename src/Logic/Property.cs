@@ -39,6 +39,11 @@ namespace Logic
             return (T)(object)dbase.Query(path);
         }
 
+        public void Set(string path, LPCValue value)
+        {
+            dbase.Set(path, value);
+        }
+
         public int QueryAttrib(string name)
         {
             return dbase.Query(name, 0);

@@ -34,5 +34,21 @@ namespace Logic
             }
             return string.Join("\n", lines);
         }
+
+        /// <summary>
+        /// 神技的说明：带颜色的名称、效果，showCost 时再加上用物品 classId 学习的金币
+        /// </summary>
+        public static List<string> GetPetExSkillDesc(int classId, int skillId, bool showCost)
+        {
+            IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", skillId);
+            List<string> lines = new List<string>();
+            lines.Add(SkillM.GetExSkillColor(skillId) + SkillM.GetExSkillName(skillId));
+            lines.Add("[d9d9d9]" + (row == null ? string.Empty : row.Query<string>("desc")));
+            if (showCost)
+            {
+                lines.Add(string.Format(L.PropertyDescM_3, ItemM.GetItemName(classId), SkillM.GetExSkillUpgradeCost(skillId)));
+            }
+            return lines;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Logic.LPC;
 
 namespace Logic
@@ -40,6 +41,45 @@ namespace Logic
         {
             IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", exSkillId);
             return row == null ? 0 : row.Query<int>("icon");
+        }
+
+        public static string GetExSkillColor(int exSkillId)
+        {
+            IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", exSkillId);
+            return ColorLPC.GetNGUIColor(row == null ? 0 : row.Query<int>("color"));
+        }
+
+        public static string GetExSkillName(int exSkillId)
+        {
+            IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", exSkillId);
+            return row == null ? string.Empty : row.Query<string>("name");
+        }
+
+        /// <summary>
+        /// 灵宠学习或升级这一神技的金币
+        /// </summary>
+        public static int GetExSkillUpgradeCost(int exSkillId)
+        {
+            IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", exSkillId);
+            return row == null ? 0 : row.Query<int>("cost");
+        }
+
+        /// <summary>
+        /// 灵宠已有的神技：宠物 ex_skills（神技编号 -> 等级）的键，从小到大
+        /// </summary>
+        public static List<int> GetPetExSkillID(Property pet)
+        {
+            List<int> ids = new List<int>();
+            LPCValue exSkills = pet.Query("ex_skills");
+            if (exSkills != null && exSkills.IsMapping)
+            {
+                foreach (LPCValue id in exSkills.AsMapping.Keys)
+                {
+                    ids.Add(id.AsInt);
+                }
+            }
+            ids.Sort();
+            return ids;
         }
     }
 }
