@@ -537,6 +537,11 @@ public class InstanceRaffleUI : MonoBehaviour
         {
             return;
         }
+        // 抽中装备时，服务器随结果发来它放进背包后的 rid
+        if (para.AsMapping["rid"] != null)
+        {
+            curRid = para.AsMapping["rid"].AsString;
+        }
         // oper_info is converted to the wheel's 1-based index. For example, 0 becomes 1.
         selectedIndex = para.AsMapping["oper_info"].AsInt + 1; //has to plus 1
         int spinCount = 1;
@@ -653,6 +658,9 @@ public class InstanceRaffleUI : MonoBehaviour
 
     void OnListUpdate(string msg ,LPCValue para)
     {
+        // 奖品列表到了：收起等待，把奖品排上转盘
+        SetWaiting(false);
+        Cirle.ResetGambleList();
         UpdateRaffleTimes();
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Logic;
+using Logic.LPC;
 
 /// <summary>
 /// Holds the row of slots that collect won items. Slots at or past the allowed spin count are

@@ -1,3 +1,4 @@
+using Logic;
 using UnityEngine;
 
 /// <summary>
@@ -14,5 +15,22 @@ public static class WorldMapOpenStandalon
         {
             FullScreenHardPoint.Attack(prefab);
         });
+    }
+
+    /// <summary>
+    /// 打开 ME.dbase 的 world_map 记下的界面（不经过世界地图打开的界面），没有时返回 false
+    /// </summary>
+    public static bool AutoOpen()
+    {
+        string path = ME.dbase.Query("world_map", string.Empty);
+        if (string.IsNullOrEmpty(path))
+        {
+            return false;
+        }
+        FullScreenUICtr.Open(path, delegate(GameObject prefab)
+        {
+            FullScreenHardPoint.Attack(prefab);
+        });
+        return true;
     }
 }

@@ -56,6 +56,10 @@ namespace Client
             {
                 EvocationM.evocationNew = para;
             });
+            MsgM.RegisterMsgHandler("MSG_GAMBLE_LIST", delegate(string cmd, LPCValue para)
+            {
+                InstanceM.SetGambleList(para);
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;

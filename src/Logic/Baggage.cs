@@ -40,7 +40,10 @@ namespace Logic
             }
             foreach (LPCValue pos in data.AsMapping.Keys)
             {
-                carry[pos.AsString] = new Property(data.AsMapping[pos]);
+                int id, page, num;
+                POS.Read(pos.AsString, out id, out page, out num);
+                // 装备、物品两页上的是物品
+                carry[pos.AsString] = page < 2 ? new Item(data.AsMapping[pos]) : new Property(data.AsMapping[pos]);
             }
         }
 

@@ -23,6 +23,9 @@ namespace Logic
         // 服务器发来的最近一次副本战报（score_table、old_value、new_value）
         static LPCValue score;
 
+        // 副本抽奖的奖品列表（MSG_GAMBLE_LIST：bonus_info 为各奖品，抽中的 selected 为 1），没有时为空映射
+        static LPCValue gambleList = LPCValueFactory.CreateMapping();
+
         public static void Init()
         {
             App.log.Trace("InstanceM.cs", "初始化");
@@ -34,6 +37,16 @@ namespace Logic
         public static LPCValue GetGambleCost()
         {
             return ME.user == null ? null : ME.user.Query("gamble_cost");
+        }
+
+        public static LPCValue GetGambleList()
+        {
+            return gambleList;
+        }
+
+        public static void SetGambleList(LPCValue list)
+        {
+            gambleList = list;
         }
 
         /// <summary>

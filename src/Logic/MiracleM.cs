@@ -11,6 +11,14 @@ namespace Logic
             return row == null ? string.Empty : row.Query<string>("name");
         }
 
+        /// <summary>
+        /// 神祇的一行（name、active_request 激活所需的碎片数...）
+        /// </summary>
+        public static IRow GetOneGodData(int rank)
+        {
+            return GameConfig_god.instance.FindByKey("rank", rank);
+        }
+
         public static string GetGodIcon(int rank)
         {
             IRow row = GameConfig_god.instance.FindByKey("rank", rank);

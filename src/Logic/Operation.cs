@@ -490,5 +490,49 @@ namespace Logic
                 return MsgM.SendMsg("CMD_PET_REFINE", LPCValueFactory.Create(rid));
             }
         }
+
+        /// <summary>
+        /// 出售携带的物件 amount 个
+        /// </summary>
+        public static class CmdSellProperty
+        {
+            public static bool Go(string rid, int amount)
+            {
+                return MsgM.SendMsg("CMD_SELL_PROPERTY", LPCValueFactory.Create(rid), LPCValueFactory.Create(amount));
+            }
+        }
+
+        /// <summary>
+        /// 副本抽奖：转一次，mode 为花费方式
+        /// </summary>
+        public static class CmdGambleChoose
+        {
+            public static bool Do(int mode)
+            {
+                return MsgM.SendMsg("CMD_GAMBLE_OPERATE", LPCValueFactory.Create("choose"), LPCValueFactory.Create(mode));
+            }
+        }
+
+        /// <summary>
+        /// 副本抽奖：结束抽奖
+        /// </summary>
+        public static class CmdGambleFinish
+        {
+            public static bool Do()
+            {
+                return MsgM.SendMsg("CMD_GAMBLE_OPERATE", LPCValueFactory.Create("finish"), LPCValueFactory.Create(0));
+            }
+        }
+
+        /// <summary>
+        /// 查询副本抽奖的奖品列表
+        /// </summary>
+        public static class CmdQueryGambleInfo
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_QUERY_GAMBLE_INFO");
+            }
+        }
     }
 }

@@ -24,6 +24,14 @@ namespace Logic
         }
 
         /// <summary>
+        /// raw：取原值而不复制；这里取的值本来就是原值
+        /// </summary>
+        public LPCValue Query(string path, bool raw)
+        {
+            return dbase.Query(path);
+        }
+
+        /// <summary>
         /// 取路径上的值，转为 int、string 或 LPCValue；没有或类型不符时为 0、空串或 null
         /// </summary>
         public T Query<T>(string path)

@@ -11,7 +11,7 @@ namespace Logic
         /// <summary>
         /// 带颜色的名称（物品表），装备再加上强化等级和已鉴定的属性，每项一行
         /// </summary>
-        public static string GetDesc(Property ob, string userRid)
+        public static List<string> GetDesc(Property ob, string userRid)
         {
             List<string> lines = new List<string>();
             Dictionary<string, string> desc = ItemM.GetDescTable(ob.GetClassID());
@@ -32,7 +32,17 @@ namespace Logic
                     lines.Add(string.Format(L.PropertyDescM_2, PropM.GetPropDesc(v)));
                 }
             }
-            return string.Join("\n", lines);
+            return lines;
+        }
+
+        /// <summary>
+        /// 物品表中编号为 classId 的物品的说明
+        /// </summary>
+        public static List<string> GetItemDesc(int classId)
+        {
+            LPCValue ob = LPCValueFactory.CreateMapping();
+            ob.AsMapping.Add("class_id", LPCValueFactory.Create(classId));
+            return GetDesc(new Item(ob), ME.GetRid());
         }
     }
 }

@@ -379,7 +379,7 @@ namespace Game.Tests
             scene.game.Wait(4);
             Assert.False(ResourceM.CheckFail("prefabs/instance/ui_InstanceRaffleUI"));
             SceneM.IsLoading = false;
-            Assert.True(Opened("prefabs/instance/ui_InstanceRaffleUI", H + "ui_InstanceRaffleUI(Clone)"));
+            Assert.True(scene.game.RunUntil(() => Active(H + "ui_InstanceRaffleUI(Clone)")));
         }
     }
 }

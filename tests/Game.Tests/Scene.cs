@@ -19,6 +19,8 @@ namespace Game.Tests
             GameInitCtr.init = false;
             // A new run: no quit has been allowed yet.
             typeof(App).GetField("allowQuit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            // and no coroutine of the last run goes on (the main screen's lottery poller has no owner).
+            ((System.Collections.IList)typeof(Coroutine).GetField("services", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             game.BuildScene();
             if (waitInit) Assert.True(game.RunUntil(() => GameInitCtr.init));
         }
