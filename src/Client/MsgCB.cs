@@ -61,6 +61,10 @@ namespace Client
             {
                 GodKingdomUI.OpenSelectRankDialog();
             });
+            MsgM.RegisterMsgHandler("MSG_GAMBLE_LIST", delegate(string cmd, LPCValue para)
+            {
+                InstanceM.SetGambleList(para);
+            });
             MsgM.eventDisconnect += delegate()
             {
                 ME.isInGame = false;
