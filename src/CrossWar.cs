@@ -40,6 +40,8 @@ public class CrossWar : MonoBehaviour
         Scheduler.Call(delegate
         {
             singleton = this;
+            // 玩家在本区的参战队伍中（cross_war/in_team）
+            inTeam = ME.user.dbase.Query("cross_war/in_team", 0) != 0;
 
             InitMenuBtn();
             GameObject prefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
@@ -214,7 +216,7 @@ public class CrossWar : MonoBehaviour
         infoPanel.AddButton(returnTex, delegate(int index)
         {
             // Saves a panel flag on the user before asking the server to close the scene.
-            ME.user.Set("cross_war_panel", LPCValueFactory.Create(1));
+            ME.user.dbase.Set("cross_war_panel", LPCValueFactory.Create(1));
             Operation.CmdCrossCloseScene.Go();
         });
 

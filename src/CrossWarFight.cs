@@ -119,6 +119,11 @@ public class CrossWarFight : MonoBehaviour {
                 }
                 InitLabel();
                 InitPlayers();
+                // 分出胜负后关闭
+                if (CrossWarM.GetTeamResult(1) != 0 && gameObject.activeInHierarchy)
+                {
+                    StartCoroutine(ClosePanel());
+                }
             });
         });
     }

@@ -11,4 +11,19 @@ public static class ServerListM
     {
         servers = LPCRestoreString.RestoreFromString(text.Trim());
     }
+
+    /// <summary>
+    /// 区号为 id 的区名
+    /// </summary>
+    public static string GetServerName(string id)
+    {
+        foreach (LPCValue server in servers.AsArray)
+        {
+            if (server.AsMapping["id"].AsInt.ToString() == id)
+            {
+                return server.AsMapping["name"].AsString;
+            }
+        }
+        return id;
+    }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 
 /// <summary>
 /// 竞技大赛

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 
 /// <summary>
 /// Live fight view. It turns itself off in Awake unless the player is in the tournament and a fight
@@ -59,6 +59,11 @@ public class TournamentFight : MonoBehaviour
 		// The cached ranking is cleared so that the first press of the ranking button asks the
 		// server again.
 		TournamentM.tournamentTop = null;
+		// 进出赛场（TOURNAMENT 状态）时显示或隐藏
+		ME.user.dbase.RegisterTriggerField(gameObject.GetInstanceID().ToString(), new string[] { "status" }, new Task(delegate(object para, object[] list)
+		{
+			gameObject.SetActive(ME.user.status.CheckStatus("TOURNAMENT") && TournamentM.IsFighting());
+		}));
 		if(!ME.user.status.CheckStatus("TOURNAMENT") || !TournamentM.IsFighting())
 		{
 			gameObject.SetActive(false);
@@ -86,7 +91,7 @@ public class TournamentFight : MonoBehaviour
 
 		infoPanel.AddButton(charBtn, delegate(int index) 
 		{
-			ChatDialog.ShowChatDialog(string.Empty, delegate(string content) 
+			TypeChatDialog.ShowChatDialog(string.Empty, delegate(string content, int sandType) 
 			{
 				content = content.Trim();
 				if(string.IsNullOrEmpty(content))
@@ -188,6 +193,7 @@ public class TournamentFight : MonoBehaviour
 		MsgM.RemoveDoneHook("msg_notify_tournament_msg", gameObject.GetInstanceID().ToString());
 		MsgM.RemoveDoneHook("msg_notify_tournament_top", gameObject.GetInstanceID().ToString());
 		MsgM.RemoveDoneHook("msg_channel", gameObject.GetInstanceID().ToString());
+		ME.user.dbase.RemoveTriggerField(gameObject.GetInstanceID().ToString());
 	}
 	
 	void Update()

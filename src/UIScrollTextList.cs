@@ -12,7 +12,7 @@ public class UIScrollTextList : MonoBehaviour
     public int maxLines = 100000;
     public float lineHeight = 20f;
     // 每行最多的字数，超出的折行；0 为不折行
-    public int maxWidth = 0;
+    public float maxWidth = 0;
 
     List<string> lines = new List<string>();
 
@@ -31,9 +31,9 @@ public class UIScrollTextList : MonoBehaviour
                 lines.Add(line);
                 continue;
             }
-            for (int i = 0; i < line.Length; i += maxWidth)
+            for (int i = 0; i < line.Length; i += (int)maxWidth)
             {
-                lines.Add(line.Substring(i, Mathf.Min(maxWidth, line.Length - i)));
+                lines.Add(line.Substring(i, Mathf.Min((int)maxWidth, line.Length - i)));
             }
         }
         UpdateText();

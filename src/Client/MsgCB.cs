@@ -34,6 +34,7 @@ namespace Client
             MsgM.RegisterMsgHandler("msg_channel", delegate(string cmd, LPCValue para)
             {
                 ChatUIM.smallMessage = para.AsMapping["message"].AsString;
+                CrossWarM.chatMsg.Add(ChatUIM.ConvertMessage(para));
                 if (ChatRoomM.eventNewChat != null)
                 {
                     ChatRoomM.eventNewChat(para);
@@ -55,6 +56,19 @@ namespace Client
             MsgM.RegisterMsgHandler("msg_evocation_info_new", delegate(string cmd, LPCValue para)
             {
                 EvocationM.evocationNew = para;
+            });
+            // 竞技大赛的战报存下，进入赛场时显示；排行榜存下，再看时不用查询
+            MsgM.RegisterMsgHandler("msg_notify_tournament_msg", delegate(string cmd, LPCValue para)
+            {
+                TournamentM.tournamentMsg.Add("[d9d9d9]" + L.TournamentFight_18 + para.AsMapping["msg"].AsString);
+            });
+            MsgM.RegisterMsgHandler("msg_notify_tournament_top", delegate(string cmd, LPCValue para)
+            {
+                TournamentM.tournamentTop = para;
+            });
+            MsgM.RegisterMsgHandler("MSG_CROSS_FIGHTING_DETAIL", delegate(string cmd, LPCValue para)
+            {
+                CrossWarM.fightingDetail = para.AsMapping["detail"];
             });
             MsgM.eventDisconnect += delegate()
             {

@@ -58,6 +58,14 @@ namespace Logic
         }
 
         /// <summary>
+        /// 服务器时刻 time 的本地时间
+        /// </summary>
+        public static DateTime GetServerTime(int time)
+        {
+            return DateTimeOffset.FromUnixTimeSeconds(time).LocalDateTime;
+        }
+
+        /// <summary>
         /// 从服务器的现在到时刻 time 的时长，已过去时为负
         /// </summary>
         public static TimeSpan GetTimeSpan(int time)

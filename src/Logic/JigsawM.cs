@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Logic
 {
     /// <summary>
@@ -10,6 +12,12 @@ namespace Logic
         {
         }
 
+        // 活动拼图表 etc/config/jigsaw_activity：suit 为套装编号，activity 为活动（JigsawActivityType），
+        // sort 为排序，name 为名字，tag_icon 为图标
+        class GameConfig_jigsaw_activity : ConfigTable<GameConfig_jigsaw_activity>
+        {
+        }
+
         /// <summary>
         /// 拼图套装的碎片数，表中没有的套装为 0
         /// </summary>
@@ -17,6 +25,17 @@ namespace Logic
         {
             IRow row = GameConfig_jigsaw.instance.FindByKey("id", suitId);
             return row == null ? 0 : row.Query<int>("chip_num");
+        }
+
+        /// <summary>
+        /// 活动可选的拼图套装
+        /// </summary>
+        public static List<IRow> GetActivityJigsawData(JigsawActivityType type)
+        {
+            return GameConfig_jigsaw_activity.instance.Values.FindAll(delegate(IRow r)
+            {
+                return r.Query<string>("activity") == type.ToString();
+            });
         }
     }
 }

@@ -490,5 +490,93 @@ namespace Logic
                 return MsgM.SendMsg("CMD_PET_REFINE", LPCValueFactory.Create(rid));
             }
         }
+
+        /// <summary>
+        /// 竞技大赛报名：type 为 0 免费报名，1 付费预赛报名
+        /// </summary>
+        public static class CmdApplyTournament
+        {
+            public static bool Go(int type)
+            {
+                return MsgM.SendMsg("CMD_APPLY_TOURNAMENT", LPCValueFactory.Create(type));
+            }
+        }
+
+        /// <summary>
+        /// 竞技大赛购买状态：type 为 0 祈祷、1 爆发；auto 为 1 时买祈祷纳贡
+        /// </summary>
+        public static class CmdBuySpesialTournamentStatus
+        {
+            public static bool Go(int type, int auto)
+            {
+                return MsgM.SendMsg("CMD_BUY_SPECIAL_TOURNAMENT_STATUS", LPCValueFactory.Create(type), LPCValueFactory.Create(auto));
+            }
+        }
+
+        /// <summary>
+        /// 进入（1）或离开（0）竞技大赛赛场
+        /// </summary>
+        public static class CmdChangeTournamentFocusStatus
+        {
+            public static bool Go(int focus)
+            {
+                return MsgM.SendMsg("CMD_CHANGE_TOURNAMENT_FOCUS_STATUS", LPCValueFactory.Create(focus));
+            }
+        }
+
+        /// <summary>
+        /// 领取竞技大赛奖金
+        /// </summary>
+        public static class CmdFetchTournamentBonus
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_FETCH_TOURNAMENT_BONUS");
+            }
+        }
+
+        /// <summary>
+        /// 查询竞技大赛排行榜
+        /// </summary>
+        public static class CmdQueryTournamentTop
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_QUERY_TOURNAMENT_TOP");
+            }
+        }
+
+        /// <summary>
+        /// 离开跨服战场
+        /// </summary>
+        public static class CmdCrossCloseScene
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_CROSS_CLOSE_SCENE");
+            }
+        }
+
+        /// <summary>
+        /// 不再观看跨服战斗
+        /// </summary>
+        public static class CmdCrossCancleLookOn
+        {
+            public static bool Go()
+            {
+                return MsgM.SendMsg("CMD_CROSS_CANCLE_LOOK_ON");
+            }
+        }
+
+        /// <summary>
+        /// 在频道 type 发言
+        /// </summary>
+        public static class CmdChannel
+        {
+            public static bool Go(int type, string message)
+            {
+                return MsgM.SendMsg("cmd_channel", LPCValueFactory.Create(type), LPCValueFactory.Create(message));
+            }
+        }
     }
 }
