@@ -59,8 +59,8 @@ public class TournamentFight : MonoBehaviour
 		// The cached ranking is cleared so that the first press of the ranking button asks the
 		// server again.
 		TournamentM.tournamentTop = null;
-		// 进出赛场（TOURNAMENT 状态）时显示或隐藏
-		ME.user.dbase.RegisterTriggerField(gameObject.GetInstanceID().ToString(), new string[] { "status" }, new Task(delegate(object para, object[] list)
+		// 进出赛场（TOURNAMENT 状态）或比赛开始、结束时显示或隐藏
+		ME.user.dbase.RegisterTriggerField(gameObject.GetInstanceID().ToString(), new string[] { "status", "tournament" }, new Task(delegate(object para, object[] list)
 		{
 			gameObject.SetActive(ME.user.status.CheckStatus("TOURNAMENT") && TournamentM.IsFighting());
 		}));
