@@ -210,7 +210,9 @@ namespace Game.Tests
             string b = Menu + "在线奖励";
             Assert.Equal(label != null, Active(b));
             if (label == null) return;
-            Assert.Equal(label, Text(b + "/Label(在线奖励)"));
+            string shown = Text(b + "/Label(在线奖励)");
+            // The server time runs in real seconds: one may pass while the screen loads.
+            Assert.True(shown == label || label == "00：05：00" && shown == "00：04：59", shown);
             Assert.Equal(label == "", Active(b + "/tip"));
             Assert.Contains("\"" + reward + "\"", GameObject.Find(b).GetComponent<MainMenuItem>().onlineRewardInfo.ToString());
         }
