@@ -107,6 +107,12 @@ namespace Example
                     GameObject parent = w.Length > 2 ? Find(w[2]) : GameObject.Find("新界面");
                     GameObject.Instantiate(prefab, parent == null ? null : parent.transform);
                     break;
+                case "scene":
+                    // Unity loads a scene: its objects go under 新界面 under their own names.
+                    go = (GameObject)GameObject.Instantiate(Resources.Load(arg, typeof(GameObject)), GameObject.Find("新界面").transform);
+                    foreach (Transform t in go.transform.Cast<Transform>().ToList()) t.parent = go.transform.parent;
+                    GameObject.Destroy(go);
+                    break;
                 case "tap":
                     Tap(arg);
                     break;

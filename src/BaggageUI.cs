@@ -3,7 +3,7 @@ using Logic;
 
 /// <summary>
 /// 包裹：包裹中的物品（bc，分页）和身上的装备与图腾（bec）。选中物品在信息栏显示其说明，
-/// 选中装备时按钮为 返回、装备、出售、改造，改造在 新界面 下打开这件装备的铁匠铺。
+/// 选中装备时按钮为 返回、装备、出售、改造，改造在 新界面 下打开这件装备的铁匠铺；选中图腾时为 返回、升级。
 /// 打开方式：FullScreenUICtr.Open("prefabs/Baggage/Baggage", ...) 挂到全屏界面挂载点。
 /// </summary>
 public class BaggageUI : MonoBehaviour
@@ -17,6 +17,7 @@ public class BaggageUI : MonoBehaviour
     public Texture equipTex;
     public Texture sellTex;
     public Texture refitTex;
+    public Texture upgradeTex;
     public Texture moneyTex;
     public Texture gemTex;
 
@@ -75,5 +76,9 @@ public class BaggageUI : MonoBehaviour
         bc.selected = null;
         infoPanel.UpdateText(string.Format(L.BaggageTotemContainer_1, name, BaggageTotemContainer.GetLevByEquipPos(pos)));
         ClearButtons();
+        infoPanel.AddButton(upgradeTex, (int index) =>
+        {
+            Operation.CmdUpgradeTotem.Go(pos);
+        });
     }
 }

@@ -10,6 +10,7 @@ public class EnchantUI : MonoBehaviour
 {
     public UIGrid grid;
     public GameObject itemPrefab;
+    public Texture upgradeTex;
 
     public List<GameObject> items = new List<GameObject>();
 

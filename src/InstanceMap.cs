@@ -62,6 +62,15 @@ public class InstanceMap
         }
     }
 
+    /// <summary>
+    /// 名为 cn 的关的奖励都已领取
+    /// </summary>
+    public bool HasRevAllBonus(string cn)
+    {
+        InstanceMapRound round = rounds.Find(delegate(InstanceMapRound r) { return r.Cn() == cn; });
+        return round != null && round.HasRecvBonus();
+    }
+
     public InstanceMapRound GetCurRound(int index)
     {
         return rounds.Find(delegate(InstanceMapRound r) { return r.index == index; });

@@ -31,4 +31,36 @@ public static class NewBie
     {
         ME.dbase.Set("newbie_op/" + op, LPCValueFactory.Create(arg));
     }
+
+    // 新手引导中主角在主城说的话
+    public static string CityTalk10()
+    {
+        return L.NewBie_1;
+    }
+
+    public static string CityTalk11()
+    {
+        return L.NewBie_2;
+    }
+
+    public static string CityTalk12()
+    {
+        return L.NewBie_3;
+    }
+
+    public static string CityTalk13()
+    {
+        return L.NewBie_4;
+    }
+
+    public static string CityTalk14()
+    {
+        return L.NewBie_5;
+    }
+
+    // 武器附魔后主角说的话
+    public static string RefitTalk()
+    {
+        return L.NewBie_6;
+    }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Logic;
 using Logic.LPC;
-using Logic.Operation;
+using static Logic.Operation;
 
 /// <summary>
 /// Drives tutorial steps 1800–1999 on this object: each coroutine waits for NewBie.Step to reach
@@ -744,11 +744,11 @@ public class NewbieStep1800 : MonoBehaviour
 
         //wait for next page
         while ((step = NewBie.Step) < 1940) yield return null;
-        go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/Panel/InfoPanel(Clone)/Panel/按钮(右->左)/0");
+        go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/InfoPanel(Clone)/Panel/按钮(右->左)/0");
         // Gives up searching if the bag closes, after which the arrow is set on a null target.
         while ((go == null || !go.activeInHierarchy) && BaggageUI.instance != null)
         {
-            go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/Panel/InfoPanel(Clone)/Panel/按钮(右->左)/0");
+            go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/InfoPanel(Clone)/Panel/按钮(右->左)/0");
             yield return null;
         }
         NewbieArrow.SetNewArrow(go, new Vector3(-105.0f, 0.0f, -100.0f), false, delegate(GameObject sender)

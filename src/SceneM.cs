@@ -49,4 +49,20 @@ public static class SceneM
     {
         scenes[name] = scene;
     }
+
+    /// <summary>
+    /// 载入场景：卸下当前场景，换成 name（场景中的物件由主界面等预制件给出）
+    /// </summary>
+    public static void LoadScene(string name)
+    {
+        if (currScene != string.Empty && eventUnload != null)
+        {
+            eventUnload(currScene);
+        }
+        currScene = name;
+        if (eventLoaded != null)
+        {
+            eventLoaded(name);
+        }
+    }
 }

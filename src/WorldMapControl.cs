@@ -32,7 +32,7 @@ public class WorldMapControl : MonoBehaviour
     public static void Back2MainCity()
     {
         FullScreenUICtr.Close();
-        SceneM.currScene = "Pathing";
+        SceneM.LoadScene("Pathing");
     }
 
     /// <summary>

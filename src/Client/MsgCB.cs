@@ -94,6 +94,8 @@ namespace Client
             {
                 ME.eventLoginOK();
             }
+            // 进入主城
+            SceneM.LoadScene("Pathing");
         }
 
         // 对象（玩家或其物品）属性变化：逐个字段写入 dbase，触发登记的任务

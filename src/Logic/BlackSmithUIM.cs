@@ -50,6 +50,11 @@ namespace Logic
             return RewardM.GetIconName("enchase_" + id);
         }
 
+        public static string GetPropertyName(int id)
+        {
+            return RewardM.GetTargetName("enchase_" + id);
+        }
+
         public static string GetPropertyColor(int id)
         {
             return GetEnchaseColor(id);

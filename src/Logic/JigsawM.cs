@@ -18,5 +18,23 @@ namespace Logic
             IRow row = GameConfig_jigsaw.instance.FindByKey("id", suitId);
             return row == null ? 0 : row.Query<int>("chip_num");
         }
+
+        /// <summary>
+        /// 玩家身上或包裹中编号为 classId 的装备，没有时为 null
+        /// </summary>
+        public static Property GetMyEquipByClassID(int classId)
+        {
+            for (int page = 0; page <= 1; page++)
+            {
+                foreach (Property p in ME.user.baggage.GetPageCarry(page).Values)
+                {
+                    if (p.GetClassID() == classId)
+                    {
+                        return p;
+                    }
+                }
+            }
+            return null;
+        }
     }
 }

@@ -173,7 +173,7 @@ namespace Logic
         }
 
         /// <summary>
-        /// 铁匠铺：对装备做 action（refine 强化、identify 鉴定、buy_enchant 买附魔材料），参数在 args 中
+        /// 铁匠铺：对装备做 action（refine 强化、identify 鉴定、buy_enchant 买附魔材料、enchant 附魔升级），参数在 args 中
         /// </summary>
         public static class CmdBlackSmithAction
         {
@@ -488,6 +488,17 @@ namespace Logic
             public static bool Go(string rid)
             {
                 return MsgM.SendMsg("CMD_PET_REFINE", LPCValueFactory.Create(rid));
+            }
+        }
+
+        /// <summary>
+        /// 升级身上位置 pos 的图腾
+        /// </summary>
+        public static class CmdUpgradeTotem
+        {
+            public static bool Go(string pos)
+            {
+                return MsgM.SendMsg("CMD_UPGRADE_TOTEM", LPCValueFactory.Create(pos));
             }
         }
     }

@@ -10,7 +10,7 @@ namespace Game.Tests
 {
     public class MainMenuTests : IDisposable
     {
-        const string M = "/新界面/MainScreen(Clone)/";
+        const string M = "/新界面/";
         const string Menu = M + "主界面/MainMenu/";
         const string H = "/新界面/全屏界面挂载点/";
         readonly Scene scene = new Scene();
@@ -38,7 +38,7 @@ namespace Game.Tests
             server.Received += t => { lock (received) received.Add(t); };
             scene.game.Run("login hero");
             Assert.True(scene.game.RunUntil(() => ME.isInGame));
-            scene.game.Run("load prefabs/MainMenu/MainScreen");
+            scene.game.Run("scene prefabs/MainMenu/MainScreen");
         }
 
         /// <summary>For the rules: the player's data without a server, the menu expanded, then the main screen.</summary>
@@ -48,7 +48,7 @@ namespace Game.Tests
             ME.isInGame = true;
             Communicate.ServerTime = serverTime;
             Player.expand = true;
-            scene.game.Run("load prefabs/MainMenu/MainScreen");
+            scene.game.Run("scene prefabs/MainMenu/MainScreen");
             scene.game.Wait(0.1f);
         }
 
