@@ -106,18 +106,24 @@ namespace Game.Tests
             scene.game.Wait(5.5f - Time.realtimeSinceStartup);
             TapArrowed(Panel + Bar + "1");
             Assert.True(Got("({\"CMD_ENTER_INSTANCE\",\"亚马逊方塔\",})"));
-            Step(1810, "\"current_room\":([\"rno\":1107,]),");
+            Assert.Equal(L.NewbieStep1800_10, Text("/新界面/Message(Clone)/Label"));
+            Step(1810);
+            lock (received) received.Clear();
 
-            // 1810: the tower cleared, its chest claimed in the panel; in the treasure room the stage goes on.
+            // 1810: the tower cleared, its chest claimed in the reopened panel, then the treasure tile and enter.
             Tap(WorldMap);
             Assert.True(scene.game.RunUntil(() => Active(Panel + Bar + "1")));
             Update("\"checkpoints/亚马逊方塔\":1,\"ins_bonus/19\":1,", () => InstanceM.isFinishMoor("亚马逊方塔"));
             Tap(Panel + "Content/Panel/instances/6/background");
-            Tap(Panel + Bar + "2");
+            Tap(Panel + Bar + "3");
             Assert.True(Got("({\"CMD_INSTANCE_BONUS\",\"亚马逊方塔\",\"通关\",})"));
-            Assert.False(Got("({\"CMD_NEWBIE_CHANGE_STATE\",1900,})", 0.5f));
+            scene.game.Wait(1.5f);
+            Assert.False(Active(Panel + "Content/Panel/Opition2/Guide(Clone)"));
             Update("\"ins_bonus/19\":3,", () => InstancePanel2.instance.GetAllTreature());
-            Step(1900, "\"chapter_cp\":\"亚马逊方塔\",");
+            TapArrowed(Panel + "Content/Panel/Opition2");
+            TapArrowed(Panel + Bar + "1");
+            Assert.True(Got("({\"CMD_ENTER_INSTANCE\",\"亚马逊方塔\",})"));
+            Step(1900, "\"current_room\":([\"rno\":1107,]),\"chapter_cp\":\"亚马逊方塔\",");
 
             // 1900: to the world map and back to the main city, then the dialogue.
             TapArrowed(WorldMap);
