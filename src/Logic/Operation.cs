@@ -688,5 +688,16 @@ namespace Logic
                 return MsgM.SendMsg("cmd_channel", LPCValueFactory.Create(type), LPCValueFactory.Create(message));
             }
         }
+
+        /// <summary>
+        /// 升级身上位置 pos 的图腾
+        /// </summary>
+        public static class CmdUpgradeTotem
+        {
+            public static bool Go(string pos)
+            {
+                return MsgM.SendMsg("CMD_UPGRADE_TOTEM", LPCValueFactory.Create(pos));
+            }
+        }
     }
 }

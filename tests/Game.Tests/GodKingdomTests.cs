@@ -293,8 +293,8 @@ namespace Game.Tests
             // The portrait in use runs out at 2000000000: 3472 days 5 hours 20 minutes from now.
             server.SendLine("MSG_SERVER_TIME 1699999970");
             Assert.True(scene.game.RunUntil(() => Communicate.ServerTime < 1800000000));
-            scene.game.Run("load prefabs/MainMenu/MainScreen");
-            scene.game.Run("tap /新界面/MainScreen(Clone)/Portrait/Frame");
+            scene.game.Run("scene prefabs/MainMenu/MainScreen");
+            scene.game.Run("tap /新界面/Portrait/Frame");
             Assert.True(scene.game.RunUntil(() => Active(Shop + "Panel/page")));
             scene.game.Wait(0.1f);
             GameObject[] cells = GameObject.Find(Shop + "Panel/Grid").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();

@@ -74,7 +74,7 @@ namespace Game.Tests
                 SendList();
                 Assert.True(scene.game.RunUntil(() => InstanceM.GetGambleList().AsMapping.Count > 0));
             }
-            scene.game.Run("load prefabs/MainMenu/MainScreen");
+            scene.game.Run("scene prefabs/MainMenu/MainScreen");
             server.SendLine("MSG_UPDATE_ATTRIB \"u1001\", ([\"status\":([\"LOTTERY\":1,]),])");
             Assert.True(scene.game.RunUntil(() => Active(U + "raffleBtn")));
             // Until 5 s after the start the wheel takes no tap, as after a spin request.
