@@ -177,7 +177,7 @@ namespace Logic
         /// </summary>
         public static bool CanGetChargeReward()
         {
-            return VipM.GetUserVipCost() > 0 && ME.user.dbase.Query("charge_vip/fc_bonus", 0) == 0;
+            return VipM.GetUserVipCost() > 0 && GetChargeRewardStatus();
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace Logic
         /// </summary>
         public static TimeSpan get72HourTimeSpan(int time)
         {
-            return TimeSpan.FromSeconds(time - Communicate.ServerTime);
+            return GetTimeSpan(time);
         }
     }
 }

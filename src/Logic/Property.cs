@@ -9,13 +9,20 @@ namespace Logic
     {
         public Dbase dbase;
         public Status status;
-        public Baggage baggage;
+        Baggage bag;
 
         public Property(LPCValue data)
         {
             dbase = new Dbase(data);
             status = new Status(this);
-            baggage = new Baggage(this);
+        }
+
+        /// <summary>
+        /// 携带栏，第一次用到时才建（只有玩家有）
+        /// </summary>
+        public Baggage baggage
+        {
+            get { return bag ?? (bag = new Baggage(this)); }
         }
 
         public LPCValue Query(string path)

@@ -7,8 +7,16 @@ namespace Logic
     {
         public static bool IsWorldMap(int rno)
         {
+            return GetRoomType(rno) == "世界地图";
+        }
+
+        /// <summary>
+        /// 房间的类型，没有这个房间时为空串
+        /// </summary>
+        public static string GetRoomType(int rno)
+        {
             IRow row = GameConfig_room.instance.FindByKey("rno", rno);
-            return row != null && row.Query<string>("type") == "世界地图";
+            return row == null ? string.Empty : row.Query<string>("type");
         }
 
         /// <summary>

@@ -10,8 +10,7 @@ namespace Logic
         /// </summary>
         public static bool IsTreasureInstanceRoom()
         {
-            IRow row = GameConfig_room.instance.FindByKey("rno", AroundM.dbase.Query("current_room/rno", 0));
-            return row != null && row.Query<string>("type") == "珍宝副本";
+            return RoomM.GetRoomType(AroundM.dbase.Query("current_room/rno", 0)) == "珍宝副本";
         }
     }
 }
