@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -30,7 +31,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static bool Shown(string path) { return GameObject.Find(path) != null; }
         static string Tab(string name) { return A + "menu/grid/" + name; }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -23,7 +24,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
         [Fact]
         public void BankExchangesGemsForMoney()

@@ -3,6 +3,7 @@ using System.Linq;
 using Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -27,7 +28,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         bool Sent(string cmd) { lock (received) return received.Contains(cmd); }
         int Count(string prefix) { lock (received) return received.Count(r => r.StartsWith(prefix)); }

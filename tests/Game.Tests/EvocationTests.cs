@@ -4,6 +4,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -29,7 +30,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static string Sprite(string path) { return GameObject.Find(path).GetComponent<UISprite>().spriteName; }
         static string Icon(string path) { return GameObject.Find(path).GetComponent<UITexture>().mainTexture.name; }
         string[] Sent() { lock (received) return received.ToArray(); }

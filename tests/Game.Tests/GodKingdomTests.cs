@@ -5,6 +5,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -66,8 +67,6 @@ namespace Game.Tests
         }
 
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }); }
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
         static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static string Tex(string path) { return GameObject.Find(path).GetComponent<UITexture>().mainTexture.name; }
         static bool Takes(string path) { BoxCollider c = GameObject.Find(path).GetComponent<BoxCollider>(); return c != null && c.enabled; }

@@ -6,6 +6,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -38,7 +39,6 @@ namespace Game.Tests
         }
 
         static string Tile(int n) { return P + "Content/Panel/instances/" + n + "/"; }
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static string Sprite(string path) { return GameObject.Find(path).GetComponent<UISprite>().spriteName; }
         static string Print() { return ExampleGame.Print(); }
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }, 2f); }

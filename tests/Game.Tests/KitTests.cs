@@ -5,6 +5,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -25,7 +26,6 @@ namespace Game.Tests
             scene.Dispose();
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static LPCValue Lpc(string s) { return LPCRestoreString.RestoreFromString(s); }
 
         [Fact]

@@ -5,6 +5,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -55,8 +56,6 @@ namespace Game.Tests
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }); }
         // The screen opens, or (while its prefab belongs to a later issue) its download was tried.
         bool Opened(string bundle, string path) { return scene.game.RunUntil(() => ResourceM.CheckFail(bundle) || GameObject.Find(path) != null); }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         void Expand()
         {
             scene.game.Run("tap " + M + "Player");

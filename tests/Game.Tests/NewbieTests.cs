@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Logic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -54,7 +55,6 @@ namespace Game.Tests
             Assert.True(Got("({\"CMD_NEWBIE_CHANGE_STATE\"," + step + ",})"));
             Update("\"newbie_step\":" + step + "," + more, () => NewBie.Step == step);
         }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
         static string Text(string path) { return Active(path) ? GameObject.Find(path).GetComponent<UILabel>().text : null; }
         static string Portrait()
         {

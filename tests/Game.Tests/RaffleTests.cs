@@ -6,6 +6,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -47,10 +48,8 @@ namespace Game.Tests
             ME.dbase.Delete("world_map");
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static string Sprite(string path) { return GameObject.Find(path).GetComponent<UISprite>().spriteName; }
         static string Texture(string path) { return GameObject.Find(path).GetComponent<UITexture>().mainTexture.name; }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }, 3f); }
         int Count(string prefix) { lock (received) return received.Count(r => r.StartsWith(prefix)); }
 

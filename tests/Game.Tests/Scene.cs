@@ -32,6 +32,9 @@ namespace Game.Tests
             Engine.Reset();
         }
 
+        public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+        public static bool Active(string path) { return GameObject.Find(path) != null; }
+
         /// <summary>The server stand-in on the settings' ports, sending the player file (a path from the project's root).</summary>
         public static GameServer.Server StartServer(string playerFile = "stubs/GameServer/player.lpc")
         {

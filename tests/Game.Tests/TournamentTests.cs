@@ -5,6 +5,7 @@ using Logic;
 using Logic.LPC;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -41,7 +42,6 @@ namespace Game.Tests
             CrossWarM.fightingDetail = null;
         }
 
-        static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         static bool Shown(string path) { return GameObject.Find(path) != null; }
         static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static string Button(string parent, int i) { return parent + "InfoPanel(Clone)/Panel/按钮(右->左)/" + i; }
