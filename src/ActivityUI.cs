@@ -341,6 +341,8 @@ public class ActivityUI : MonoBehaviour
             this.nextPage.gameObject.SetActive(false);
             return;
         }
+        this.prePage.gameObject.SetActive(true);
+        this.nextPage.gameObject.SetActive(true);
 
         if (index <= 0)
         {

@@ -27,7 +27,8 @@ public class BaggageItem : MonoBehaviour
             return;
         ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(p.GetClassID()), (Object texture) =>
         {
-            if (icon != null)
+            // 下载完时格子已换了物件（翻页快时）就不设
+            if (icon != null && this.rid == rid)
                 icon.mainTexture = texture as Texture;
         }, ResourceCtr.PRIORITY.NORMAL);
     }

@@ -160,8 +160,8 @@ public class GodKingdomUI : MonoBehaviour
 
     public void UpdateDesc(object para, object[] list)
     {
-        // Assumes a kingdom item is selected; selectedItem being null here would throw.
-        ShowDesc(GodKingdomItem.selectedItem.index);
+        if (GodKingdomItem.selectedItem != null)
+            ShowDesc(GodKingdomItem.selectedItem.index);
         SetButtonStatus();
     }
 

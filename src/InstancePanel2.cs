@@ -102,6 +102,8 @@ public class InstancePanel2 : MonoBehaviour
         info.ClearButton();
         info.AddButton(btClose, delegate(int index)
         {
+            // 返回后世界地图打开总览
+            WorldMapControl.lastInstance = string.Empty;
             Hide();
         });
     }

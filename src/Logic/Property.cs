@@ -77,9 +77,13 @@ namespace Logic
             return dbase.Query("rid", string.Empty);
         }
 
+        /// <summary>
+        /// 名称；自己没有名称的物品用物品表中的名称
+        /// </summary>
         public string GetName()
         {
-            return dbase.Query("name", string.Empty);
+            string name = dbase.Query("name", string.Empty);
+            return name != string.Empty ? name : ItemM.GetItemName(GetClassID());
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Logic
     public static class PropertyDescM
     {
         /// <summary>
-        /// 带颜色的名称（物品表），装备再加上强化等级和已鉴定的属性，每项一行
+        /// 带颜色的名称（物品表；对象自己有颜色时用它的颜色），装备再加上强化等级和已鉴定的属性，每项一行
         /// </summary>
         public static List<string> GetDesc(Property ob, string userRid)
         {
@@ -18,7 +18,8 @@ namespace Logic
             string name;
             if (desc.TryGetValue("name", out name))
             {
-                lines.Add(ColorLPC.GetNGUIColor(desc["color"]) + name);
+                LPCValue color = ob.Query("color");
+                lines.Add((color != null && color.IsInt ? ColorLPC.GetNGUIColor(color.AsInt) : ColorLPC.GetNGUIColor(desc["color"])) + name);
             }
             if (ob.Query("equip_type") != null)
             {

@@ -147,14 +147,17 @@ namespace Game.Tests
         [Fact]
         public void GemReturnInfoRebuildsTheMenu()
         {
-            Attrib("\"gem_compensate\":([\"gem\":0,]),\"comment_enable\":0,\"mobile_auth\":2,\"charge_vip\":([\"fc_bonus\":1,]),"
+            Attrib("\"gem_compensate\":([\"gem\":0,]),\"mobile_auth\":2,\"charge_vip\":([\"fc_bonus\":1,]),"
                 + "\"daily_charge_bonus\":({" + Communicate.ServerTime + ",}),", () => ME.user.QueryAttrib("mobile_auth") == 2);
             Open();
-            // Five tabs fit one page: no page buttons.
+            // Six tabs fit one page: no page buttons.
             Assert.False(Shown(A + "menu/nextPage") || Shown(A + "menu/prePage"));
             Assert.False(Shown(Tab("CompensationReward")));
             server.SendLine("msg_notify_gem_compensate_info 50, \"维护补偿\"");
             server.SendLine("MSG_NOTIFY_GEM_RETURN_INFO");
+            // The seventh tab is past the first page: the page buttons come back.
+            Assert.True(scene.game.RunUntil(() => Shown(A + "menu/nextPage") && Shown(A + "menu/prePage")));
+            scene.game.Run("tap " + A + "menu/nextPage");
             Assert.True(scene.game.RunUntil(() => Shown(Tab("CompensationReward"))));
             Show("CompensationReward");
             Assert.Equal("维护补偿", Text(A + "panels/CompensationReward/label"));

@@ -91,7 +91,7 @@ namespace Game.Tests
 
             scene.game.Run("tap " + Bag + "Equip/Panel/0");
             Assert.Equal("e1", BaggageUI.instance.bc.selected.rid);
-            Assert.Equal("[46bfb8]精钢长剑\n[d9d9d9]强化等级：2\n[ffc75a]鉴定：攻击+15", Text(Bag + "InfoPanel(Clone)/text"));
+            Assert.Equal("[e4751b]精钢长剑\n[d9d9d9]强化等级：2\n[ffc75a]鉴定：攻击+15", Text(Bag + "InfoPanel(Clone)/text"));
             Assert.True(Grey(Bag + Bar + "1") && Grey(Bag + Bar + "2"));
             scene.game.Run("tap " + Bag + Bar + "3");
             Assert.True(scene.game.RunUntil(() => GameObject.Find(Smith + "Enchant/grid/item(Clone)") != null));

@@ -116,6 +116,11 @@ namespace Game.Tests
             scene.game.Run("tap " + I + "Panel/按钮(右->左)/0");
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(P));
+            // After Return the world map opens on its overview.
+            scene.game.Run("load prefabs/WorldMap/ui_WorldMapUI " + M.TrimEnd('/'));
+            scene.game.Wait(0.5f);
+            Assert.NotNull(GameObject.Find(M + "ui_WorldMapUI(Clone)/WorldMapPanel/亚马逊峡谷"));
+            Assert.Null(GameObject.Find(P));
         }
 
         [Fact]

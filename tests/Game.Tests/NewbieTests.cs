@@ -194,6 +194,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASavedStep1900InTheTreasureRoomGoesOnFromTheWorldMap()
+        {
+            // Outside room 980 the menu is hidden, the world-map button stays.
+            Enter("\"newbie_step\":1900,\"chapter_cp\":\"亚马逊方塔\",\"current_room\":([\"rno\":1107,]),");
+            TapArrowed(WorldMap);
+            TapArrowed(Map + "4BottomRight/返回按钮");
+            TapThrough(5);
+            Assert.True(Got("({\"CMD_NEWBIE_CHANGE_STATE\",1910,})"));
+        }
+
+        [Fact]
         public void ASavedStepInsideTheBagPartWaitsFor1915()
         {
             Enter("\"newbie_step\":1920,");

@@ -88,7 +88,7 @@ namespace Game.Tests
             if (prizes[i].Contains("is_equipment"))
             {
                 rid = ", \"r" + i + "\"";
-                Attrib("\"carry/0-1-" + (10 + i) + "\":([\"rid\":\"r" + i + "\",\"equip_type\":1,\"name\":\"战利品\"," + prizes[i] + "]),");
+                Attrib("\"carry/0-1-" + (10 + i) + "\":([\"rid\":\"r" + i + "\",\"equip_type\":1," + prizes[i] + "]),");
             }
             SendList();
             server.SendLine("MSG_GAMBLE_OPERATE_RESULT \"choose\", " + i + rid);
@@ -137,7 +137,7 @@ namespace Game.Tests
             Assert.Equal("armor_7", Texture(U + "circle/selected/icon"));
             Assert.Equal("空70", Sprite(U + "circle/8/frame"));
             Assert.Equal("armor_7", Texture(U + "temp/0/icon"));
-            Assert.Equal("[e4751b]暗金战甲", Text(U + "InfoPanel(Clone)/text"));
+            Assert.Equal("[ffc75a]暗金战甲", Text(U + "InfoPanel(Clone)/text"));
             Assert.True(Active(Sell));
             Assert.Equal("再抽一次", Text(U + "raffleBtn/tag"));
             Assert.Equal("剩余次数：4", Text(U + "times"));
@@ -159,7 +159,7 @@ namespace Game.Tests
             Open();
             Spin(8);
             scene.game.Run("tap " + Sell);
-            Assert.Equal("[ffc75a]战利品[d9d9d9]品质不错，确定出售吗？", Text("/Model/BoolDialog(Clone)/title"));
+            Assert.Equal("[ffc75a]暗金战甲[d9d9d9]品质不错，确定出售吗？", Text("/Model/BoolDialog(Clone)/title"));
             scene.game.Run("tap /Model/BoolDialog(Clone)/cancel");
             scene.game.Run("tap " + Sell);
             scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
@@ -223,6 +223,8 @@ namespace Game.Tests
             Assert.Equal(1, Count(Choose));
             server.SendLine("MSG_PROPERTY_VANISHED \"r0\"");
             Assert.True(scene.game.RunUntil(() => Count(Choose) == 2));
+            // The sold prize has left the bag.
+            Assert.Null(ME.user.Query("carry/0-1-10"));
             Answer(3);
             Assert.True(scene.game.RunUntil(() => Count(Choose) == 3));
             Answer(5);
