@@ -277,11 +277,15 @@ namespace Game.Tests
         {
             Open();
             string from = N + "pets/" + what;
-            if (source != "slot")
+            if (source == "selector")
             {
-                GameObject icon = new GameObject("icon");
-                if (source == "selector") icon.AddComponent<PlayerSelectorIcon>().rid = what;
-                else icon.AddComponent<PetStoreFighterItem>().rid = what;
+                // The bar beside the screens holds the player and the fighting pets.
+                Update("\"formation\":({\"p1001\",\"p1003\",}),");
+                from = "/新界面/PlayerSelector/icon_" + what;
+            }
+            else if (source == "fighter")
+            {
+                new GameObject("icon").AddComponent<PetStoreFighterItem>().rid = what;
                 from = "/icon";
             }
             if (secondPage) scene.game.Run("tap " + N + "pageUp");
