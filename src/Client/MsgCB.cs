@@ -69,13 +69,10 @@ namespace Client
             // 物件消失（如卖出）：从玩家的携带栏中去掉
             MsgM.RegisterMsgHandler("MSG_PROPERTY_VANISHED", delegate(string cmd, LPCValue para)
             {
-                LPCValue carry = ME.user.Query("carry");
-                foreach (LPCValue pos in carry.AsMapping.Keys)
+                string pos = Rid.FindPosByRid(para.AsMapping["rid"].AsString);
+                if (pos != null)
                 {
-                    if (carry.AsMapping[pos].AsMapping["rid"].AsString == para.AsMapping["rid"].AsString)
-                    {
-                        ME.user.dbase.Delete("carry/" + pos.AsString);
-                    }
+                    ME.user.dbase.Delete("carry/" + pos);
                 }
             });
             // 竞技大赛的战报存下，进入赛场时显示；排行榜存下，再看时不用查询

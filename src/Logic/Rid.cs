@@ -18,6 +18,15 @@ namespace Logic
                 return ME.user;
             }
             // 同一物件总是携带栏中的同一个对象，其上登记的触发才能收到变化
+            string pos = FindPosByRid(rid);
+            return pos == null ? null : ME.user.baggage.GetCarryByPos(pos);
+        }
+
+        /// <summary>
+        /// 物件在玩家携带栏（carry）中的位置，没有时为 null
+        /// </summary>
+        public static string FindPosByRid(string rid)
+        {
             LPCValue carry = ME.user.Query("carry");
             if (carry == null || !carry.IsMapping)
             {
@@ -28,7 +37,7 @@ namespace Logic
                 LPCValue item = carry.AsMapping[pos];
                 if (item.IsMapping && item.AsMapping["rid"] != null && item.AsMapping["rid"].AsString == rid)
                 {
-                    return ME.user.baggage.GetCarryByPos(pos.AsString);
+                    return pos.AsString;
                 }
             }
             return null;
