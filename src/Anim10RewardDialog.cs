@@ -78,8 +78,7 @@ public class Anim10RewardDialog:MonoBehaviour
                 }
                 else
                 { 
-                    // With no type the price labels are left empty. A later call with a positive
-                    // type would then parse this empty text.
+                    // With no type the price labels are left empty.
                     singleton.prict.text = string.Empty;
                     singleton.btnPrict.text = string.Empty;
                     singleton.prictUnit.gameObject.SetActive(false);
@@ -91,22 +90,24 @@ public class Anim10RewardDialog:MonoBehaviour
         else
         {
             // The label still holds the old balance, so it counts down from there to the new
-            // value.
+            // value; a label left empty (shown with no type) counts from 0, writing it at once.
+            int balance;
+            int.TryParse(singleton.prict.text, out balance);
             switch (type)
             {
                     case 1: 
                         // Step sizes: money drops 10000 or 90000 per frame, gems drop 20 or 200,
                         // depending on type.
-                        Coroutine.DispatchService(singleton.EffLabel(System.Convert.ToInt32(singleton.prict.text.Trim()), Logic.ME.user.QueryAttrib("money"), 10000), singleton.gameObject);
+                        Coroutine.DispatchService(singleton.EffLabel(balance, Logic.ME.user.QueryAttrib("money"), 10000), singleton.gameObject);
                         break;
                     case 2: 
-                        Coroutine.DispatchService(singleton.EffLabel(System.Convert.ToInt32(singleton.prict.text.Trim()), Logic.ME.user.QueryAttrib("money"), 90000), singleton.gameObject);
+                        Coroutine.DispatchService(singleton.EffLabel(balance, Logic.ME.user.QueryAttrib("money"), 90000), singleton.gameObject);
                         break;
                     case 3: 
-                        Coroutine.DispatchService(singleton.EffLabel(System.Convert.ToInt32(singleton.prict.text.Trim()), Logic.ME.user.QueryAttrib("gem"), 20), singleton.gameObject);
+                        Coroutine.DispatchService(singleton.EffLabel(balance, Logic.ME.user.QueryAttrib("gem"), 20), singleton.gameObject);
                         break;
                     case 4: 
-                        Coroutine.DispatchService(singleton.EffLabel(System.Convert.ToInt32(singleton.prict.text.Trim()), Logic.ME.user.QueryAttrib("gem"), 200), singleton.gameObject);
+                        Coroutine.DispatchService(singleton.EffLabel(balance, Logic.ME.user.QueryAttrib("gem"), 200), singleton.gameObject);
                         break;
                     default:
                         singleton.prict.text = string.Empty;

@@ -95,11 +95,11 @@ public class AnimRewardItem:MonoBehaviour
 			nameLab.text = string.Format(L.EnchantMatUI_22, nameColor, target, bonus.AsMapping["amount"].AsInt);
 		}
 
-        // Single items and yellow or dark-gold items get the glow. It is attached only once and
-        // detached when a reused slot no longer qualifies.
+        // Single items and yellow or dark-gold items get the glow. It is attached only while none
+        // is shown and detached when a reused slot no longer qualifies.
         if (bonus.AsMapping["amount"].AsInt == 1 || nameColor == "[ffc75a]" || nameColor == "[e4751b]")
         {
-            if (this.gameObject.GetComponent<EffectHintTool>() == null)
+            if (EffectHintTool.Get(this.gameObject).effectOb == null)
             {
                 EffectHintTool.Get(this.gameObject).AttachEffect("EffectPrefabs/ef_ui_040a", this.gameObject.transform, new Vector3(0, 6, -50), new Vector3(110, 110, 1));
             }

@@ -147,6 +147,7 @@ public class Bank : MonoBehaviour
         if (GameUtil.Tick - ti < 5 * 1000) return;
         ti = GameUtil.Tick;
 
+        if (iExcNum_Sel <= 0) { App.alart.Show(L.Bank_3); return; }
         int gem = Logic.ME.user.QueryGem();
         // Only the summed cost of the selected count is checked against the gem balance; the
         // request itself carries just the count.

@@ -83,6 +83,7 @@ public class ChargeReward : ActivityPanel
         {
             HasChargeShow();
             chargeBtn.ClickHandler -= ChargeBtnURL;
+            isCharge = true;
         }
     }
     public override void UpdateHint()

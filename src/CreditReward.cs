@@ -121,8 +121,8 @@ public class CreditReward : ActivityPanel
     }
 
     /// <summary>
-    /// Reuses existing item objects and adds new ones only when the reward list grows. Each call
-    /// adds itemSelected again to every item.
+    /// Reuses existing item objects and adds new ones only when the reward list grows. Each item
+    /// holds itemSelected once.
     /// </summary>
     protected override void InitReward()
     {
@@ -145,6 +145,7 @@ public class CreditReward : ActivityPanel
             }
             LPCValue val = reward.AsArray[i];
             item.SetItem(val);
+            item.itemSelected -= this.ItemSelected;
             item.itemSelected += this.ItemSelected;
         }
         grid.Reposition();

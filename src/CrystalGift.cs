@@ -84,7 +84,7 @@ public class CrystalGift : ActivityPanel
         {
             label2.text = string.Format("[ffc75a]" + L.CrystalGift_5, ts.Hours, ts.Minutes);
         }
-        else if (ts.Seconds >= 0)
+        else if (ts.TotalSeconds >= 0)
         {
             label2.text = string.Format("[ffc75a]" + L.CrystalGift_6, ts.Minutes);
         }

@@ -86,7 +86,7 @@ public class HolidayFeedback : ActivityPanel
             {
                 label2.text = string.Format("[ffc75a]" + L.HolidayFeedback_6, ts.Hours, ts.Minutes);
             }
-            else if (ts.Seconds >= 0)
+            else if (ts.TotalSeconds >= 0)
             {
                 label2.text = string.Format("[ffc75a]" + L.HolidayFeedback_7, ts.Minutes);
             }
@@ -103,6 +103,7 @@ public class HolidayFeedback : ActivityPanel
         {
             if (ME.isInGame)
                 ME.user.dbase.RemoveTriggerField(gameObject.GetInstanceID().ToString());
+            MsgM.RemoveDoneHook("msg_notify_activity_time", "feedback");
         });
     }
 

@@ -91,9 +91,9 @@ public class JigsawActivityDialog : MonoBehaviour
     {
       if (x.Query<int>("sort") > y.Query<int>("sort"))
         return 1;
-      if (x.Query<int>("suit") > y.Query<int>("suit"))
+      if (x.Query<int>("sort") == y.Query<int>("sort") && x.Query<int>("suit") > y.Query<int>("suit"))
         return 1;
-      return x.Query<int>("sort") == y.Query<int>("sort") ? 0 : -1;
+      return x.Query<int>("sort") == y.Query<int>("sort") && x.Query<int>("suit") == y.Query<int>("suit") ? 0 : -1;
     }));
     // Zero items, or more than MAX_ITEM_NUM, shows nothing, since firstPos covers only 1 to 5.
     if (jigsawData == null || jigsawData.Count == 0 || jigsawData.Count > this.MAX_ITEM_NUM)

@@ -156,10 +156,10 @@ public class RewardDialog : MonoBehaviour
 		Scheduler.Call(delegate
 		{
 			// Any tap, Return or Escape closes only the topmost dialog, so one tap cannot dismiss
-			// the whole stack.
+			// the whole stack, and only once it is shown.
 			if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape))
 			{
-				if (this.index == RewardDialog.counter)
+				if (this.index == RewardDialog.counter && base.transform.GetChild(0).gameObject.activeSelf)
 				{
 					this.ButtonClicked(base.gameObject);
 				}
@@ -169,8 +169,8 @@ public class RewardDialog : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// isShowing is cleared even if older dialogs are still open.
-		RewardDialog.isShowing = false;
+		// isShowing stays set while older dialogs are still open.
+		RewardDialog.isShowing = RewardDialog.counter > 1;
 		RewardDialog.counter--;
 		// Unsubscribing here keeps the static disconnect event from holding a destroyed dialog.
 		MsgM.eventDisconnect -= new MsgM.DisconnectHook(this.DestroyDialog);
@@ -449,7 +449,7 @@ public class RewardDialog : MonoBehaviour
 						}
 						string nGUIColor = ColorLPC.GetNGUIColor(row.Query<int>("color"));
 						string text3 = row.Query<string>("name");
-						this.detail.text += string.Format("{0}{1}{2}", nGUIColor, text3, ItemM.GetDescTable(asInt)["name"]);
+						this.detail.text += string.Format("{0}{1}{2}\n", nGUIColor, text3, ItemM.GetDescTable(asInt)["name"]);
 					}
 					else if (lPCValue.AsMapping["amount"] != null && lPCValue.AsMapping["amount"].AsInt > 1)
 					{
@@ -525,9 +525,7 @@ public class RewardDialog : MonoBehaviour
 					if (descTable2.ContainsKey("name"))
 					{
 						string nGUIColor2 = ColorLPC.GetNGUIColor(descTable2["color"]);
-						// Assigns instead of appending, so this entry replaces any detail text
-						// written before it.
-						this.detail.text = nGUIColor2 + descTable2["name"];
+						this.detail.text += nGUIColor2 + descTable2["name"] + "\n";
 					}
 				}
 				else

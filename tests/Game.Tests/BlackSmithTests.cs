@@ -299,5 +299,16 @@ namespace Game.Tests
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(One));
         }
+
+        [Fact]
+        public void TenResultsWithNoTypeThenABuyShowTheBalance()
+        {
+            const string Ten = "/Model/ui_Anim10RewardDialog(Clone)/";
+            scene.game.Run("load prefabs/BlackSmith/ui_EnchantMatUI /新界面/全屏界面挂载点");
+            Update("MSG_ENCHANT_MAT_BONUS 0, ({([\"bonus_type\":\"enchase_1\",\"amount\":1,\"color\":3,]),})", () => GameObject.Find(Ten + "Items/0/Name") != null);
+            Assert.Equal(string.Empty, Text(Ten + "balance/num"));
+            Update("MSG_ENCHANT_MAT_BONUS 2, ({([\"bonus_type\":\"enchase_2\",\"amount\":2,\"color\":2,]),})", () => Text(Ten + "Items/0/Name") == "[46bfb8]蓝宝石 x2");
+            Assert.Equal("35000", Text(Ten + "balance/num"));
+        }
     }
 }

@@ -22,6 +22,7 @@ namespace Game.Tests
         public void Dispose()
         {
             RewardDialog.isWait = false;
+            SceneM.currScene = string.Empty;
             ME.isInGame = false;
             scene.Dispose();
         }
@@ -73,15 +74,20 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("/Model/rewardDialog(Clone)"));
         }
 
-        [Fact]
-        public void RewardPopupWaitsHiddenWhileIsWait()
+        // While isWait is set, or during a fight, the popup stays hidden and a tap leaves it.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RewardPopupWaitsHiddenWhileIsWaitOrInCombat(bool wait)
         {
-            RewardDialog.isWait = true;
+            RewardDialog.isWait = wait;
+            SceneM.currScene = wait ? string.Empty : "Combat";
             RewardDialog.ShowReward(Lpc("({([\"bonus_type\":\"money\",\"amount\":5,]),})"));
             scene.game.Run("tap");
             scene.game.Wait(0.2f);
             Assert.Null(GameObject.Find("/Model/rewardDialog(Clone)/rewardDialogPanel"));
             RewardDialog.isWait = false;
+            SceneM.currScene = string.Empty;
             scene.game.Wait(0.1f);
             Assert.NotNull(GameObject.Find("/Model/rewardDialog(Clone)/rewardDialogPanel"));
         }
@@ -90,13 +96,14 @@ namespace Game.Tests
         [InlineData("([\"bonus_type\":\"item\",\"class_id\":10001,\"amount\":3,])", "[d9d9d9]生命药水 x3\n", "potion_hp")]
         [InlineData("([\"bonus_type\":\"item\",\"class_id\":52600,\"lineage_id\":1,\"color\":3,])", "[ffc75a]龙之血统·血统之书\n", "lineage_book")]
         [InlineData("([\"bonus_type\":\"item\",\"class_id\":54507,\"skill_id\":101,\"skill_level\":3,])", "[46bfb8]技能书：烈焰斩（高级）\n", "book_fire")]
-        [InlineData("([\"bonus_type\":\"item\",\"class_id\":54508,\"ex_skill_id\":2,])", "[ffc75a]神佑神技卷轴", "502")]
+        [InlineData("([\"bonus_type\":\"item\",\"class_id\":54508,\"ex_skill_id\":2,])", "[ffc75a]神佑神技卷轴\n", "502")]
         [InlineData("([\"bonus_type\":\"pet\",\"class_id\":3002,\"color\":7,])", "[e4751b]传说宠物：岩石巨人\n", "monstericon_3002")]
         [InlineData("([\"bonus_type\":\"god\",\"rank\":2,])", "[ffc75a]神祇：智慧女神\n", "monstericon_9002")]
         [InlineData("([\"bonus_type\":\"totem\",\"pos\":\"3\",])", "[ffc75a]铠甲图腾\n", "totem3")]
         [InlineData("([\"bonus_type\":\"ac_ins_chip\",\"amount\":4,])", "活动碎片 +4\n", "national_chip")]
-        [InlineData("([\"bonus_type\":\"suit\",\"id\":1,\"step\":2,])", "[ffc75a]烈焰战斧", "axe_3")]
-        [InlineData("([\"bonus_type\":\"darkgolden\",\"id\":1,])", "[e4751b]暗金战甲", "armor_7")]
+        [InlineData("([\"bonus_type\":\"suit\",\"id\":1,\"step\":2,])", "[ffc75a]烈焰战斧\n", "axe_3")]
+        [InlineData("([\"bonus_type\":\"darkgolden\",\"id\":1,])", "[e4751b]暗金战甲\n", "armor_7")]
+        [InlineData("([\"bonus_type\":\"money\",\"amount\":500,]),([\"bonus_type\":\"darkgolden\",\"id\":1,])", "[ffc75a]金币 +500\n[e4751b]暗金战甲\n", "money")]
         [InlineData("([\"bonus_type\":\"gsp\",\"amount\":0,\"color\":8,])", "[b6ff83]金魂\n", "gsp")]
         public void EachBonusTypeGivesItsTextAndIcon(string bonus, string detail, string icon)
         {

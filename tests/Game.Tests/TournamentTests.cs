@@ -318,7 +318,7 @@ namespace Game.Tests
             scene.game.Run("tap " + Button(T + "Panel/", 1));
             Assert.True(scene.game.RunUntil(() => Shown(J + "panel")));
             Assert.Equal("monsterhalficon_31008", GameObject.Find(J + "tipsIcon").GetComponent<UITexture>().mainTexture.name);
-            // Three sets of the tournament, by their sort, spaced for three.
+            // Three sets of the tournament, by their sort (the last has the lowest suit), spaced for three.
             string[] names = { "烈焰套装", "星辰套装", "深海套装" };
             float[] x = { -120, 10, 140 };
             for (int i = 0; i < 3; i++)
