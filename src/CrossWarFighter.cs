@@ -53,6 +53,10 @@ public class CrossWarFighter : MonoBehaviour
 
     void OnClick()
     {
+        // No slot matched this round, so no fighter was set.
+        if (data == null)
+            return;
+
         var msgs = new System.Collections.Generic.List<string>();
         msgs.Add("[ffc75a]" + data.AsMapping["name"].AsString);
         msgs.Add("[d9d9d9]" + string.Format(L.CrossWarFightTeam_2, data.AsMapping["level"].AsInt));

@@ -48,6 +48,10 @@ public class CrossWarPlayer : MonoBehaviour
 
     void OnClick()
     {
+        // A slot left without player data shows nothing.
+        if (data == null)
+            return;
+
         var msgs = new System.Collections.Generic.List<string>();
         msgs.Add("[ffc75a]" + data.AsMapping["name"].AsString);
         msgs.Add("[d9d9d9]" + string.Format(L.CrossWarFightTeam_2, data.AsMapping["level"].AsInt));

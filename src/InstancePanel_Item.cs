@@ -523,10 +523,7 @@ public class InstancePanel_Item : MonoBehaviour
 	{
 		if (GameUtil.Tick - isDoing < 5000)
 			return;
-		// Resetting isDoing to 0 rather than to the current tick means this check never blocks a
-		// later press once the tick is past 5000; only an entry made through _EnterMap starts a
-		// real cooldown window.
-		isDoing = 0;
+		isDoing = GameUtil.Tick;
 
 		WorldMapControl.LeaveThenEnter(delegate
 		{
@@ -565,8 +562,8 @@ public class InstancePanel_Item : MonoBehaviour
 
 		if (GameUtil.Tick - isDoing < 5000)
 			return;
-		// As in EnterTower, isDoing is cleared, so mop-up presses are not throttled by this check
-		// after it passes; the 5000 window only applies right after a map entry.
+		// isDoing is cleared, so mop-up presses are not throttled by this check after it passes;
+		// the 5000 window only applies right after a map or tower entry.
 		isDoing = 0;
 
 		bool beTeled = false;//检查1,是否是通过大传送进来的

@@ -197,10 +197,10 @@ public class InstanceRaffleSlot : MonoBehaviour
 					int classid = bonus.AsMapping["class_id"].AsInt;
 					ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(classid), delegate(UnityEngine.Object texture)
 					{
-						// The download is asynchronous; the callback re-reads class_id so a
-						// texture arriving after the slot was given a different item does not
-						// overwrite the newer icon.
-						if (bonus.AsMapping["class_id"].AsInt == classid && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
+						// The download is asynchronous; the callback checks that the slot still
+						// holds this reward so a texture arriving after the slot was given a
+						// different item does not overwrite the newer icon.
+						if (v == bonus && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
 						{
 							icon.mainTexture = (texture as Texture);
 						}
@@ -255,7 +255,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "money":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("money"), delegate(UnityEngine.Object texture)
 							{
-								if (!(type != "money") && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
+								if (v == bonus && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
 								{
 									icon.mainTexture = (texture as Texture);
 								}

@@ -361,7 +361,8 @@ public class InstanceRaffleUI : MonoBehaviour
         // unsettled.
         if (GameUtil.Tick - isFinshed >= 5000)
         {
-            int classId = Rid.FindObjectByRid(InstanceRaffleSlot.lastSlot.rid).GetClassID();
+            Property prop = Rid.FindObjectByRid(InstanceRaffleSlot.lastSlot.rid);
+            int classId = prop == null ? 0 : prop.GetClassID();
             Dbase itemBase = PropertyM.QueryItemBase(classId);
             int price = itemBase.Query("sell_price/money", 0);
 

@@ -262,7 +262,7 @@ public class Tournament : MonoBehaviour
 
 	private void JoinBtnClicked(GameObject sender)
 	{
-		if(TournamentM.GetStep() >= 0 && !TournamentM.IsAplly())			// 报名参赛
+		if((TournamentM.GetStep() >= 0 || TournamentM.GetIsInTime()) && !TournamentM.IsAplly())			// 报名参赛
 		{
 			// 先清空战斗信息
 			TournamentM.tournamentMsg.Clear();
@@ -285,7 +285,7 @@ public class Tournament : MonoBehaviour
 			if(item != null)
 			{
 				item.gameObject.SetActive (false);
-				MonoBehaviour.DestroyObject(item);
+				MonoBehaviour.DestroyObject(item.gameObject);
 			}
 		}
 		items.Clear();

@@ -385,6 +385,12 @@ public class TournamentFight : MonoBehaviour
 		{
 			return ;
 		}
+		// Fighters absent when the view started left the list empty; their slots are made now.
+		if(players.Count == 0)
+		{
+			InitPlayers();
+			return ;
+		}
 		for(int i = 0; i < PLAYER_NUM; i++)
 		{
 			LPCValue playerA = null ;
@@ -393,9 +399,7 @@ public class TournamentFight : MonoBehaviour
 				playerA = fighters.AsArray[i];
 			}
 			
-			// The layout is pair i at index 2i (left side) and 2i+1 (right side). UpdatePlayers
-			// assumes InitPlayers already filled the list; if fighters were null then, the list is
-			// empty.
+			// The layout is pair i at index 2i (left side) and 2i+1 (right side).
 			TournamentPlayer tp = players[i * 2];
 			if(playerA != null && playerA.IsArray && playerA.AsArray.Count > 0)
 			{

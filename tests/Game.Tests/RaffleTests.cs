@@ -161,8 +161,16 @@ namespace Game.Tests
             scene.game.Run("tap " + Sell);
             Assert.Equal("[ffc75a]暗金战甲[d9d9d9]品质不错，确定出售吗？", Text("/Model/BoolDialog(Clone)/title"));
             scene.game.Run("tap /Model/BoolDialog(Clone)/cancel");
+            // Two asks confirmed: the second finds the prize sold and sends nothing.
+            scene.game.Run("tap " + Sell);
             scene.game.Run("tap " + Sell);
             scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.IO.TextWriter console = Console.Out;
+            Console.SetOut(log);
+            scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
+            Console.SetOut(console);
+            Assert.DoesNotContain("Exception", log.ToString());
             Assert.True(Got("({\"CMD_SELL_PROPERTY\",\"r8\",1,})"));
             Assert.Equal(1, Count("({\"CMD_SELL_PROPERTY\""));
             Assert.Equal("money", Texture(U + "circle/selected/icon"));

@@ -172,6 +172,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("\"step\":-1,\"apply_end\":1,", "Tournament_3", "Tournament_11", true, false, null)]
+        [InlineData("\"step\":-1,\"apply_end\":2000000000,", "Tournament_3", "Tournament_9", false, false, "({\"CMD_APPLY_TOURNAMENT\",0,})")]
         [InlineData("\"step\":0,", "Tournament_5", "Tournament_9", false, false, "({\"CMD_APPLY_TOURNAMENT\",0,})")]
         [InlineData("\"step\":0,\"auto_apply\":1,", "Tournament_4", "Tournament_9", false, true, "({\"CMD_APPLY_TOURNAMENT\",0,})")]
         [InlineData("\"step\":0,\"apply\":1,", "Tournament_4", "Tournament_11", true, true, null)]
@@ -274,10 +275,11 @@ namespace Game.Tests
             Assert.Equal("[b6ff83]" + string.Format(L.TournamentFight_13, "", 2), Text("/Model/BoolDialog(Clone)/title"));
             scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
             Assert.True(Got("({\"CMD_BUY_SPECIAL_TOURNAMENT_STATUS\",1,0,})"));
-            // Bursting: the button greys and takes no tap.
-            Attrib("\"tournament\":([\"step\":1,\"apply\":1,\"burst\":2,\"in_burst\":1,]),");
+            // Bursting: the button greys and takes no tap. The fighters, absent at the start, show.
+            Attrib("\"tournament\":([\"step\":1,\"apply\":1,\"burst\":2,\"in_burst\":1," + Fighters + "]),");
             Notice();
             Assert.True(Grey(F + "fightBtn"));
+            Assert.Equal("剑圣", Text(F + "left/player(Clone)/Name"));
             scene.game.Run("tap " + F + "fightBtn");
             Assert.False(Shown("/Model/BoolDialog(Clone)"));
 
