@@ -103,12 +103,11 @@ public class EquipIdentify : MonoBehaviour
     }
 
     /// <summary>
-    /// With 5 items the divisor is 0, so percent is infinite or NaN. The value is only correct when
-    /// the item count differs from 5.
+    /// Scrolls to the first row that can be identified: 0 at the first row, 1 at the last.
     /// </summary>
     void UpdateScrollBar()
     {
-        float percent = scrollBarValue / ((float)items.Count - 5f);
+        float percent = scrollBarValue / ((float)items.Count - 1f);
         scrollBar.scrollValue = percent;
     }
 

@@ -221,7 +221,7 @@ public class EvocationNew : PetStore
         Scheduler.Call(() => {
             int backTime = Logic.ME.user.Query<int>("bsp_free");
             bool bBack = Logic.Communicate.ServerTime > backTime;
-            if (!bBack)
+            if (!bBack && VipM.GetUserVipRankLevel() > 0)
             {
                 UpdateTime();
             }
@@ -622,7 +622,7 @@ public class EvocationNew : PetStore
             // under an anchor stops a second copy.
             for (int i = 0; i < 2; i++)
             {
-                if (this.panelConvert.activeInHierarchy == true)
+                if (this.panelGather.activeInHierarchy == true)
                 {
                     this.ballEffPos[i].SetActive(true);
                 }

@@ -45,8 +45,8 @@ public class GodRankDialog : MonoBehaviour {
     {
         godRanks = ranks;
 
-        // Anything other than exactly four titles leaves the labels unchanged; confirming can
-        // still index godRanks, so the item index must be in range.
+        // Anything other than exactly four titles leaves the labels unchanged; confirming then
+        // sends no title for an item past the end of godRanks.
         if (ranks == null || ranks.Count != 4)
         {
             return;
@@ -66,6 +66,7 @@ public class GodRankDialog : MonoBehaviour {
     {
         if (GodKingdomUI.singleton != null && godRanks != null &&
             GodRankDialogItem.selectedItem != null && 
+            GodRankDialogItem.selectedItem.index < godRanks.Count &&
             godRanks[GodRankDialogItem.selectedItem.index] != null)
         {
             GodKingdomUI.singleton.SetGodRank(godRanks[GodRankDialogItem.selectedItem.index]);

@@ -33,7 +33,7 @@ public class GodSetSkillItem : MonoBehaviour
         {
             // Second and third tier items take no clicks while the matching tier group in items is
             // still grayed.
-            if ((GrayCtr.IsGray(items[2]) && index > 30) || (GrayCtr.IsGray(items[1]) && index > 20))
+            if ((GrayCtr.IsGray(items[2]) && index >= 30) || (GrayCtr.IsGray(items[1]) && index >= 20))
             {
                 return false;
             }
@@ -69,7 +69,7 @@ public class GodSetSkillItem : MonoBehaviour
             }
             else if (index < 30)
             {
-                if (selecteType2 != null)
+                if (selecteType2 != null && selecteType2 != this)
                 {
                     selecteType2.Seleted(false);
                     if (selecteType3 != null)

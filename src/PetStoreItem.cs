@@ -350,12 +350,12 @@ public class PetStoreItem : MonoBehaviour
         dragItem.canDrag = true;
 
         // Load Texture
-        string temp = pos;
+        string temp = rid;
         ResourceCtr.DownLoad(TextureLoader.GetMonsterIconbyClassId(pet.GetClassID()),
                 delegate(UnityEngine.Object ob)
                 {
                     //非空性、以及防止该携带物被更改
-                    if (icon != null && pos == temp)
+                    if (icon != null && rid == temp)
                         icon.mainTexture = ob as UnityEngine.Texture;
                 },
                 ResourceCtr.PRIORITY.NORMAL,

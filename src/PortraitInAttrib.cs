@@ -39,6 +39,11 @@ public class PortraitInAttrib : MonoBehaviour
         );
     }
 
+    void HandleClick(GameObject sender)
+    {
+        OnClick();
+    }
+
     void OnClick()
     {
         FullScreenUICtr.Open("prefabs/PortraitShop/PortraitShop", delegate(GameObject prefab)
@@ -142,23 +147,17 @@ public class PortraitInAttrib : MonoBehaviour
 
         if (frame != null)
         {
-            // A new click handler is added on every call. SetIcon calls this again, so the same
-            // button can gain several handlers that each open the shop.
-            frame.GetComponent<CButton>().ClickHandler += delegate(GameObject sender)
-            {
-                OnClick();
-
-            };
+            // SetIcon calls this again, so the handler is taken off before it is added.
+            frame.GetComponent<CButton>().ClickHandler -= HandleClick;
+            frame.GetComponent<CButton>().ClickHandler += HandleClick;
 
             frame.SetActive(!isInit);
         }
 
         if (initIcon != null)
         {
-            initIcon.GetComponent<CButton>().ClickHandler += delegate(GameObject sender)
-            {
-                OnClick();
-            };
+            initIcon.GetComponent<CButton>().ClickHandler -= HandleClick;
+            initIcon.GetComponent<CButton>().ClickHandler += HandleClick;
 
             initIcon.SetActive(isInit);
         }

@@ -198,7 +198,7 @@ public class PortraitItem : MonoBehaviour
             {
                 // The load is dropped if the item was given a row with another icon before the
                 // texture arrived.
-                if (icon != null && data != null && data.Query<string>("icon") == iconId)
+                if (icon != null && this.data != null && this.data.Query<string>("icon") == iconId)
                 {
                     icon.mainTexture = texture as UnityEngine.Texture;
                 }

@@ -235,7 +235,7 @@ public class PortraitShop : MonoBehaviour
         {
             ResourceCtr.DownLoad(path, delegate(UnityEngine.Object texture)
             {
-                if(curPorIcon != null && data.Query<string>("icon") == iconId)
+                if(curPorIcon != null && PortraitM.GetMyId() == curporid)
                 {
                     curPorIcon.mainTexture = texture as UnityEngine.Texture;
                 }

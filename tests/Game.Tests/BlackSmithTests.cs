@@ -206,6 +206,8 @@ namespace Game.Tests
                 Assert.Equal(want[i], shown);
                 Assert.Equal(want[i] == "max" || want[i] == "lock", GrayCtr.IsGray(RowOb("Identify", i, "Button")));
             }
+            // The scroll bar stands at the first row that can be identified.
+            Assert.Equal(System.Array.FindIndex(want, w => w != "max" && w != "lock") / 4f, GameObject.Find(Smith + "Identify/scrollBar").GetComponent<UIScrollBar>().scrollValue);
         }
 
         [Fact]

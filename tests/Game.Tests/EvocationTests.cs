@@ -209,6 +209,7 @@ namespace Game.Tests
             Assert.Equal("[ffc75a]2", Text(N + "gather/gspNum"));
             scene.game.Run("tap " + N + "InfoPanel(Clone)/Panel/按钮(右->左)/1");
             Assert.Null(GameObject.Find(N + "gather"));
+            Assert.False(Active(N + "eff0"));
             Assert.Equal(string.Format(L.Evocation_27, "[46bfb8]", "[ffc75a]"), Text(N + "InfoPanel(Clone)/text"));
             Assert.Equal("[46bfb8]30", Text(N + "convert/bsp"));
             foreach (string b in new[] { "w2b1", "w2b10", "b2g1", "b2g10" }) scene.game.Run("tap " + N + "convert/" + b);
@@ -223,6 +224,8 @@ namespace Game.Tests
 
             scene.game.Run("tap " + N + "InfoPanel(Clone)/Panel/按钮(右->左)/0");
             Assert.Equal("[d9d9d9]400", Text(N + "gather/spNum"));
+            // The spheres beside the gather panel come back with it.
+            Assert.True(Active(N + "eff0") && Active(N + "eff1"));
             scene.game.Run("tap " + N + "InfoPanel(Clone)/Panel/按钮(右->左)/0");
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find(E));

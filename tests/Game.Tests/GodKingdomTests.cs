@@ -181,6 +181,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ConfirmingWithNoTitlesForTheStyleSendsNoneAndCloses()
+        {
+            // No style: the table has no titles for him.
+            Load("([\"rid\":\"u1001\"," + Ruler + "])");
+            Open("load prefabs/GodKingdom/ui_GodKingdomUI", G + "GodBtn");
+            GodKingdomUI.OpenSelectRankDialog();
+            Assert.True(scene.game.RunUntil(() => Active(Rank + "confirm")));
+            scene.game.Wait(0.1f);
+            scene.game.Run("tap " + Rank + "confirm");
+            scene.game.Wait(0.1f);
+            Assert.False(Active(Rank));
+            Assert.Equal("[d9d9d9] 冒险者", Text(G + "KingdomPanel/God/name"));
+        }
+
+        [Fact]
         public void RulerSetsSkillsTierByTierUntilANewRulerClosesThem()
         {
             Enter();

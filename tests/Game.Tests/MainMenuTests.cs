@@ -289,7 +289,18 @@ namespace Game.Tests
             scene.game.Wait(0.1f);
             Assert.Equal(time == null, Active(M + "Portrait/InitIcon"));
             Assert.Equal(time != null, Active(M + "Portrait/Frame"));
-            if (time == null) return;
+            if (time == null)
+            {
+                // One tap fetches and opens the shop once.
+                System.IO.StringWriter log = new System.IO.StringWriter();
+                System.IO.TextWriter console = Console.Out;
+                Console.SetOut(log);
+                scene.game.Run("tap " + M + "Portrait/InitIcon");
+                scene.game.Wait(0.1f);
+                Console.SetOut(console);
+                Assert.Single(log.ToString().Split('\n'), l => l.Contains("ui_PortraitShop"));
+                return;
+            }
             Assert.Equal(time, Text(M + "Portrait/TimeLabel"));
             Assert.Equal(icon, GameObject.Find(M + "Portrait/Frame/icon").GetComponent<UITexture>().mainTexture.name);
         }
