@@ -83,7 +83,7 @@ public class GameInitCtr : MonoBehaviour
         App.Init();
         Scheduler.Add("App初始化完成");
 
-        StartCoroutine(LoadSDK());
+        yield return StartCoroutine(LoadSDK());
 
         // Initialisation finishes only after App, the object pool and the server list are all
         // ready.

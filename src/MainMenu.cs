@@ -185,8 +185,9 @@ public class MainMenu : MonoBehaviour {
 
         yield return new WaitForMSeconds(t);
         if (instance.onlineRewardBtn != null && Player.expand) instance.onlineRewardBtn.GetComponent<MainMenuItem>().StartShow(false);
-        // The grid turns on only after the whole upper column has been shown.
-        instance.grid.gameObject.SetActive(true);
+        // The grid turns on only after the whole upper column has been shown, unless the menu was
+        // collapsed meanwhile.
+        if (Player.expand) instance.grid.gameObject.SetActive(true);
         instance.ArticulatedClickEvent();
     }
     static IEnumerator _ExpandDownMenu() {
@@ -314,18 +315,18 @@ public class MainMenu : MonoBehaviour {
 
     void OnDataUpdated() {
         // Unlocks a button on level or talent changes only once: after activation the
-        // activeInHierarchy check skips it.
-        if (!dailyBtn.gameObject.activeInHierarchy && CheckActive("daily")) {
+        // activeInHierarchy check skips it. A collapsed menu shows it on its next expansion.
+        if (Player.expand && !dailyBtn.gameObject.activeInHierarchy && CheckActive("daily")) {
             dailyBtn.gameObject.SetActive(true);
             //重置上下两个排列菜单的位置
             ResetTopMenu();
             dailyBtn.GetComponent<MainMenuItem>().StartShow(false);
         }
-        if (!talenBtn.gameObject.activeInHierarchy && CheckActive("talen")) {
+        if (Player.expand && !talenBtn.gameObject.activeInHierarchy && CheckActive("talen")) {
             talenBtn.gameObject.SetActive(true);
             //重置上下两个排列菜单的位置
             ResetTopMenu();
-            talenBtn.GetComponent<MainMenuItem>().StartShow(false);
+            talenBtn.GetComponent<MainMenuItem>().StartShow(true);
         }
     }
     /// <summary>

@@ -27,6 +27,12 @@ public class MissionTargetTrace : MonoBehaviour
     /// </summary>
     private bool bReserve = false;	
 
+    /// <summary>
+    /// Counts the calls of Move and ReverseMove; the coroutines of an earlier call stop, so they do
+    /// not pull the buttons back toward the old target.
+    /// </summary>
+    private int moves = 0;
+
     void Awake()
     {
         Scheduler.Call(() =>
@@ -78,6 +84,7 @@ public class MissionTargetTrace : MonoBehaviour
     public IEnumerator ReturnBtnMove()
     {
         Vector3 targetPos;
+        int move = moves;
         
         if(bReserve)
         {
@@ -92,6 +99,10 @@ public class MissionTargetTrace : MonoBehaviour
         // the button exactly on the target in case IsSamePoint accepts a near match.
         while (!U3DUtil.IsSamePoint(ReturnBtn.transform.localPosition,targetPos))
         {                        
+            if (move != moves)
+            {
+                yield break;
+            }
             ReturnBtn.transform.localPosition = Vector3.MoveTowards(ReturnBtn.transform.localPosition,targetPos,ReturnBtnMovingSpeed * Time.deltaTime);            
         
             yield return null;            
@@ -109,6 +120,7 @@ public class MissionTargetTrace : MonoBehaviour
     public IEnumerator SettingBtnMove()
     {
         Vector3 targetPos;
+        int move = moves;
 
         if (bReserve)
         {
@@ -121,6 +133,10 @@ public class MissionTargetTrace : MonoBehaviour
 
         while (!U3DUtil.IsSamePoint(SettingBtn.transform.localPosition, targetPos))
         {
+            if (move != moves)
+            {
+                yield break;
+            }
             SettingBtn.transform.localPosition = Vector3.MoveTowards(SettingBtn.transform.localPosition, targetPos, SettingBtnMovingSpeed * Time.deltaTime);           
 
             yield return null;
@@ -133,6 +149,7 @@ public class MissionTargetTrace : MonoBehaviour
     public void Move()
     {
         bReserve = false;
+        moves++;
         ReturnBtnMoveAnimation();
         SettingBtnMoveAnimation();
     }
@@ -142,6 +159,7 @@ public class MissionTargetTrace : MonoBehaviour
         // Both coroutines read bReserve as they start, so the flag is set before they are
         // dispatched.
         bReserve = true;
+        moves++;
         ReturnBtnMoveAnimation();
         SettingBtnMoveAnimation();
     }

@@ -64,9 +64,10 @@ public class NewbieStep1800 : MonoBehaviour
                 return;
             }
 
-            // Resumes at the coroutine matching the saved step; the checks are in order, so
-            // 1911–1939 all fall into _Step1915, and 1940–1999 jump straight to 2000.
-            if (step == 1800)
+            // Resumes at the coroutine matching the saved step; the checks are in order, so a
+            // step below 1800 waits in _Play for 1800, 1911–1939 all fall into _Step1915, and
+            // 1940–1999 jump straight to 2000.
+            if (step <= 1800)
             {
                 Coroutine.DispatchService(_Play(), gameObject);
             }
@@ -84,8 +85,8 @@ public class NewbieStep1800 : MonoBehaviour
             }
             else if (step < 1940)
             {
-                // _Step1915 waits for step == 1915 exactly, so a saved 1920 or 1930 leaves this
-                // coroutine waiting and the step is never advanced from here.
+                // _Step1915 goes on from 1915 or any later step of the bag part, such as a
+                // saved 1920 or 1930.
                 Coroutine.DispatchService(_Step1915(), gameObject);
             }
             else
@@ -280,17 +281,19 @@ public class NewbieStep1800 : MonoBehaviour
     /// </summary>
     IEnumerator _Step1810()
     {
-        while (!InstancePanel2.instance) yield return null;
+        // In the treasure room its door is open already, with or without the panel.
+        while (!InstancePanel2.instance && !TaskInstanceM.IsTreasureInstanceRoom()) yield return null;
 
         //如果珍宝副本没有通关, 重新载入副本
-        if (!InstancePanel2.instance.GetAllTreature())
+        if (InstancePanel2.instance && !InstancePanel2.instance.GetAllTreature())
         {
             // Alert shown once; the loop below keeps waiting until the treasure is collected.
             App.alart.Show(L.NewbieStep1800_10);
         }
 
         //门已经开了
-        while ((step = NewBie.Step) != 1810 || !InstancePanel2.instance.GetAllTreature()) yield return null;
+        // A closed panel is waited on until it opens again.
+        while ((step = NewBie.Step) != 1810 || !TaskInstanceM.IsTreasureInstanceRoom() && (!InstancePanel2.instance || !InstancePanel2.instance.GetAllTreature())) yield return null;
 
         //如果珍宝副本已经开门, 则继续步骤，否则显示副本面板
         if (TaskInstanceM.IsTreasureInstanceRoom())
@@ -483,7 +486,7 @@ public class NewbieStep1800 : MonoBehaviour
     /// </summary>
     IEnumerator _Step1915()
     {
-        while ((step = NewBie.Step) != 1915) yield return null;
+        while ((step = NewBie.Step) < 1915) yield return null;
 
         // Added once and reused for both dialogues, the second at step 1960.
         NewbieStart_Menu menu = gameObject.AddComponent<NewbieStart_Menu>();
@@ -745,13 +748,14 @@ public class NewbieStep1800 : MonoBehaviour
         //wait for next page
         while ((step = NewBie.Step) < 1940) yield return null;
         go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/InfoPanel(Clone)/Panel/按钮(右->左)/0");
-        // Gives up searching if the bag closes, after which the arrow is set on a null target.
+        // Gives up searching if the bag closes; with no button to arrow, the step moves on.
         while ((go == null || !go.activeInHierarchy) && BaggageUI.instance != null)
         {
             go = GameObject.Find("/新界面/ui_BlackSmith(Clone)/InfoPanel(Clone)/Panel/按钮(右->左)/0");
             yield return null;
         }
-        NewbieArrow.SetNewArrow(go, new Vector3(-105.0f, 0.0f, -100.0f), false, delegate(GameObject sender)
+        if (go == null) CmdNewbieChangeState.Go(1950);
+        else NewbieArrow.SetNewArrow(go, new Vector3(-105.0f, 0.0f, -100.0f), false, delegate(GameObject sender)
         {
             CmdNewbieChangeState.Go(1950);
         });
@@ -764,7 +768,8 @@ public class NewbieStep1800 : MonoBehaviour
             go = GameObject.Find("/新界面/全屏界面挂载点/ui_Baggage(Clone)/InfoPanel(Clone)/Panel/按钮(右->左)/0");
             yield return null;
         }
-        NewbieArrow.SetNewArrow(go, new Vector3(-105.0f, 0.0f, -100.0f), false, delegate(GameObject sender)
+        if (go == null) CmdNewbieChangeState.Go(1960);
+        else NewbieArrow.SetNewArrow(go, new Vector3(-105.0f, 0.0f, -100.0f), false, delegate(GameObject sender)
         {
             CmdNewbieChangeState.Go(1960);
         });

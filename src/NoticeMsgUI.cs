@@ -91,6 +91,11 @@ public class NoticeMsgUI : MonoBehaviour
                     // runs.
                     instance.gameObject.SetActive(true);
                 }
+                // Without the root nothing was made; the queue waits for the next scene load.
+                if (instance == null)
+                {
+                    return;
+                }
                 // The banner is placed differently in combat than in other scenes.
                 if (SceneM.CurrScene == "Combat")
                 {
@@ -175,12 +180,12 @@ public class NoticeMsgUI : MonoBehaviour
         float width = cnt.font.CalculatePrintedSize(cnt.text, true, UIFont.SymbolStyle.Colored).x * cnt.font.dynamicFontSize;
         while (cnt != null && cnt.transform.localPosition.x > -width - 135)
         {
-            // CeilToInt keeps positions on whole pixels; at low speed and a high frame rate, ceil
-            // can round the step back to the same integer.
-            Vector3 iconPos = new Vector3(Mathf.CeilToInt(bgChatIcon.transform.localPosition.x - Time.deltaTime * speed), bgChatIcon.transform.localPosition.y, bgChatIcon.transform.localPosition.z);
+            // Positions keep their fractions: rounded each frame, a step under one pixel (low
+            // speed, high frame rate) would round back to the same place and never move.
+            Vector3 iconPos = new Vector3(bgChatIcon.transform.localPosition.x - Time.deltaTime * speed, bgChatIcon.transform.localPosition.y, bgChatIcon.transform.localPosition.z);
             bgChatIcon.transform.localPosition = iconPos;
 
-            curPos = new Vector3(Mathf.CeilToInt(cnt.transform.localPosition.x - Time.deltaTime * speed), cnt.transform.localPosition.y, cnt.transform.localPosition.z);
+            curPos = new Vector3(cnt.transform.localPosition.x - Time.deltaTime * speed, cnt.transform.localPosition.y, cnt.transform.localPosition.z);
             cnt.transform.localPosition = curPos;
             yield return null;
         }

@@ -267,7 +267,7 @@ public class ResourceCtr : MonoBehaviour
     /// <summary>
     /// Starts queued nodes under a shared budget, count. High priority may start up to 5 of its own
     /// (it breaks when count &gt; 3). Normal may start only while count &lt;= 2, and its newly
-    /// started nodes do not raise count. Low starts at most one, and only when nothing above it has
+    /// started nodes raise count too. Low starts at most one, and only when nothing above it has
     /// counted.
     /// </summary>
     void SafeUpdate()
@@ -324,6 +324,7 @@ public class ResourceCtr : MonoBehaviour
                 count++;
                 continue;
             }
+            count++;
             normalQ[i].StartDownload();
         }
         for (int i = 0; i < lowQ.Count; i++)

@@ -256,7 +256,7 @@ public abstract class SdkBase : MonoBehaviour
     /// <param name="r">The red component.</param>
     public virtual void OnLoginResult(string r)
     {
-        Debug.LogWarning("登录完成，返回结果：" + r);
+        Debug.LogWarning("登录完成");
         //下面是从字符串中获得各种值
 
         //先取出固定的

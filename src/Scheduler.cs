@@ -50,6 +50,10 @@ public class Scheduler : MonoBehaviour
             // Speeds game time twentyfold while resize is set.
             Time.timeScale = 20f;
         }
+        else
+        {
+            Time.timeScale = 1f;
+        }
     }
 
 

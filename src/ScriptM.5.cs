@@ -37,8 +37,8 @@ public partial class ScriptM
 
 		// The value rises by one each 10 levels, starting at level 1. For example, skill_level 12
 		// gives index (12+9)/10 = 2, so d = 2; skill_level 0 gives index 0, so d = 0 and nothing
-		// is earned.
-		d = new int[] { 0, 1, 2, 3, 4, 5, 0 }[(skill_level + 9) / 10];
+		// is earned. Levels 51-54 reach index 6 and keep the full 5.
+		d = new int[] { 0, 1, 2, 3, 4, 5, 5 }[(skill_level + 9) / 10];
 		if (d > 0)
 		{
 			ar = LPCValueFactory.CreateArray();
@@ -52,9 +52,9 @@ public partial class ScriptM
 		// This is the next level at which this bonus grows. For skill_level 12 it is 1 + 2*10 =
 		// 21.
 		int tmp_level = 1 + (skill_level + 9) / 10 * 10;
-		// The step size at that next level is 1 while the level is still in range. The trailing 0
-		// marks that the bonus is past its last step.
-		d = new int[] { 0, 1, 1, 1, 1, 1, 0 }[(tmp_level + 9) / 10];
+		// The step size at that next level is 1 while the level is still in range. The trailing 0s
+		// mark that the bonus is past its last step.
+		d = new int[] { 0, 1, 1, 1, 1, 1, 0, 0 }[(tmp_level + 9) / 10];
 		// An entry added here can be beaten by a later block with a smaller level. It then stays
 		// in ex_skills_table, but only min_lvl reaches ret_keys, so it never shows.
 		if (tmp_level <= 41 && tmp_level < min_lvl && d > 0)
@@ -71,7 +71,7 @@ public partial class ScriptM
 
 		// The same scheme is shifted by one level, so this bonus steps at 2, 12, 22 and so on. The
 		// later blocks shift the same way by 3, 4, 6, 7, 8 and 9.
-		d = new int[] { 0, 1, 2, 3, 4, 5, 0 }[(skill_level + 8) / 10];
+		d = new int[] { 0, 1, 2, 3, 4, 5, 5 }[(skill_level + 8) / 10];
 		if (d > 0)
 		{
 			ar = LPCValueFactory.CreateArray();
@@ -83,7 +83,7 @@ public partial class ScriptM
 			ret.AsArray.Add(mp);
 		}
 		tmp_level = 2 + (skill_level + 8) / 10 * 10;
-		d = new int[] { 0, 1, 1, 1, 1, 1, 0 }[(tmp_level + 8) / 10];
+		d = new int[] { 0, 1, 1, 1, 1, 1, 0, 0 }[(tmp_level + 8) / 10];
 		if (tmp_level <= 42 && tmp_level < min_lvl && d > 0)
 		{
 			min_lvl = tmp_level;
@@ -96,7 +96,7 @@ public partial class ScriptM
 			ex_skills_table.Add(tmp_level, mp);
 		}
 
-		d = new int[] { 0, 1, 2, 3, 4, 5, 0 }[(skill_level + 7) / 10];
+		d = new int[] { 0, 1, 2, 3, 4, 5, 5 }[(skill_level + 7) / 10];
 		if (d > 0)
 		{
 			ar = LPCValueFactory.CreateArray();
@@ -108,7 +108,7 @@ public partial class ScriptM
 			ret.AsArray.Add(mp);
 		}
 		tmp_level = 3 + (skill_level + 7) / 10 * 10;
-		d = new int[] { 0, 1, 1, 1, 1, 1, 0 }[(tmp_level + 7) / 10];
+		d = new int[] { 0, 1, 1, 1, 1, 1, 0, 0 }[(tmp_level + 7) / 10];
 		if (tmp_level <= 48 && tmp_level < min_lvl && d > 0)
 		{
 			min_lvl = tmp_level;
@@ -121,7 +121,7 @@ public partial class ScriptM
 			ex_skills_table.Add(tmp_level, mp);
 		}
 
-		d = new int[] { 0, 1, 2, 3, 4, 5, 0 }[(skill_level + 6) / 10];
+		d = new int[] { 0, 1, 2, 3, 4, 5, 5 }[(skill_level + 6) / 10];
 		if (d > 0)
 		{
 			ar = LPCValueFactory.CreateArray();
@@ -133,7 +133,7 @@ public partial class ScriptM
 			ret.AsArray.Add(mp);
 		}
 		tmp_level = 4 + (skill_level + 6) / 10 * 10;
-		d = new int[] { 0, 1, 1, 1, 1, 1, 0 }[(tmp_level + 6) / 10];
+		d = new int[] { 0, 1, 1, 1, 1, 1, 0, 0 }[(tmp_level + 6) / 10];
 		if (tmp_level <= 44 && tmp_level < min_lvl && d > 0)
 		{
 			min_lvl = tmp_level;

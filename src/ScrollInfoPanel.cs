@@ -144,7 +144,7 @@ public class ScrollInfoPanel : MonoBehaviour
             {
                 float dis = Mathf.Max(0, 960f / rate - 640) / 2;
                 box.center = new Vector3(boxCenter.x, boxCenter.y + dis, boxCenter.z);
-                box.size = new Vector3(boxSize.x, boxSize.y + dis * 2, boxCenter.z);
+                box.size = new Vector3(boxSize.x, boxSize.y + dis * 2, boxSize.z);
             }
         });
     }
@@ -393,33 +393,30 @@ public class ScrollInfoPanel : MonoBehaviour
 
         int index = buttonCount;
 
-        if (f != null)
+        // Replacing the CButton drops every click handler from earlier use of this pooled
+        // button, also when the new use has no callback.
+        if (bt.GetComponentInChildren<CButton>() != null)
         {
-            // Replacing the CButton drops every click handler from earlier use of this pooled
-            // button.
-            if (bt.GetComponentInChildren<CButton>() != null)
-            {
-                var _bt = bt.GetComponentInChildren<CButton>().gameObject;
-                DestroyImmediate(bt.GetComponentInChildren<CButton>());
-                _bt.AddComponent<CButton>();
-            }
+            var _bt = bt.GetComponentInChildren<CButton>().gameObject;
+            DestroyImmediate(bt.GetComponentInChildren<CButton>());
+            _bt.AddComponent<CButton>();
+        }
 
-            if (bt != null && bt.GetComponentInChildren<CButton>() != null)
-            {
+        if (f != null && bt != null && bt.GetComponentInChildren<CButton>() != null)
+        {
 
-                bt.GetComponentInChildren<CButton>().ClickHandler += (sender) =>
+            bt.GetComponentInChildren<CButton>().ClickHandler += (sender) =>
+            {
+                // index is captured by value. Clicks are ignored while the button is grayed.
+                if (!GrayCtr.IsGray(buttons[index]))
                 {
-                    // index is captured by value. Clicks are ignored while the button is grayed.
-                    if (!GrayCtr.IsGray(buttons[index]))
+                    f(index);
+                    if (icon != null && !string.IsNullOrEmpty(icon.name) && soundName.ContainsKey(icon.name))
                     {
-                        f(index);
-                        if (icon != null && !string.IsNullOrEmpty(icon.name) && soundName.ContainsKey(icon.name))
-                        {
 							SoundPlay.Play( "ef_btn_" + soundName[icon.name],false,false);
-                        }
                     }
-                };
-            }
+                }
+            };
         }
         buttonCount++;
         return bt;

@@ -124,6 +124,14 @@ namespace Game.Tests
             Assert.Equal(L.CALC_INSTANCE_GAMBEL_COST_1, m["tag"].AsString);
         }
 
+        // Great godhead: past level 50 every bonus is earned in full, the steps of 1 at 5
+
+        [Fact]
+        public void GreatGodheadAtLevel54IsAsAtLevel50()
+        {
+            Assert.Equal(ScriptM.Formula<LPCValue>("EX_SKILLS_PROP_GREAT_GODHEAD", 50).ToString(), ScriptM.Formula<LPCValue>("EX_SKILLS_PROP_GREAT_GODHEAD", 54).ToString());
+        }
+
         [Fact]
         public void GambleCostAtLevelZeroIsEmpty()
         {

@@ -197,6 +197,11 @@ namespace Game.Tests
             Assert.Equal(new[] { 1 }, clicked);
             info.ClearButton();
             Assert.Null(GameObject.Find(b + "1"));
+            // A pooled button taken again with no callback drops its old one.
+            info.AddButton(new Texture2D("装备"), null);
+            scene.game.Run("tap " + b + "0");
+            Assert.Equal(new[] { 1 }, clicked);
+            info.ClearButton();
             info.AddButton(new Texture2D("返回"), index => clicked.Add(10 + index));
             scene.game.Run("tap " + b + "0");
             Assert.Equal(new[] { 1, 10 }, clicked);
@@ -246,6 +251,14 @@ namespace Game.Tests
             ResourceCtr.DownLoad("prefabs/", ob => loads++, ob => fails++);
             Assert.Equal(3, fails);
             Assert.Equal(0, loads);
+        }
+
+        [Fact]
+        public void NormalDownloadsStartThreeAtATime()
+        {
+            for (int i = 0; i < 6; i++) ResourceCtr.DownLoad("prefabs/Nowhere/Screen" + i, ob => { });
+            Engine.Frame();
+            Assert.Equal(3, ResourceCtr.GetCount(ResourceCtr.PRIORITY.NORMAL));
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Game.Tests
             ChatUIM.smallMessage = string.Empty;
             ActivityUI.quickSelectMenu = null;
             SceneM.IsLoading = false;
+            Engine.frameTime = 1f / 30f;
         }
 
         /// <summary>Logs in with the test's player file and loads the main screen, as the example does.</summary>
@@ -311,12 +312,32 @@ namespace Game.Tests
         public void NoticeBannerScrollsEachTextThenGoes()
         {
             Enter();
+            // At 60 frames a second a step of the default speed is under a pixel.
+            Engine.frameTime = 1f / 60f;
             const string N = "/新界面/ui_NoticeMsgUI(Clone)";
             server.SendLine("MSG_NOTICE \"服务器将于今晚维护\"");
             server.SendLine("MSG_NOTICE \"活动开始了\"");
             Assert.True(scene.game.RunUntil(() => Active(N + "/cnt") && Text(N + "/cnt") == "服务器将于今晚维护"));
             Assert.True(scene.game.RunUntil(() => Text(N + "/cnt") == "活动开始了", 60));
             Assert.True(scene.game.RunUntil(() => !Active(N), 60));
+        }
+
+        [Fact]
+        public void NoticeWithoutTheRootWaitsInTheQueue()
+        {
+            Enter();
+            const string N = "/新界面/ui_NoticeMsgUI(Clone)";
+            GameObject ui = GameObject.Find("/新界面");
+            ui.SetActive(false);
+            System.IO.TextWriter console = Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            Console.SetOut(log);
+            server.SendLine("MSG_NOTICE \"服务器将于今晚维护\"");
+            try { scene.game.Wait(1); } finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Exception", log.ToString());
+            ui.SetActive(true);
+            server.SendLine("MSG_NOTICE \"活动开始了\"");
+            Assert.True(scene.game.RunUntil(() => Active(N + "/cnt") && Text(N + "/cnt") == "服务器将于今晚维护"));
         }
 
         [Fact]
@@ -339,6 +360,13 @@ namespace Game.Tests
                 && trace.SettingBtn.transform.localPosition == trace.SettingBtnTargetPos));
             trace.ReverseMove();
             Assert.True(scene.game.RunUntil(() => trace.ReturnBtn.transform.localPosition == trace.StartPos));
+            // The last call takes the buttons over from the coroutines of the earlier ones.
+            trace.Move();
+            trace.ReverseMove();
+            trace.Move();
+            scene.game.Wait(1);
+            Assert.Equal(trace.ReturnBtnTargetPos, trace.ReturnBtn.transform.localPosition);
+            Assert.Equal(trace.SettingBtnTargetPos, trace.SettingBtn.transform.localPosition);
         }
 
         [Fact]

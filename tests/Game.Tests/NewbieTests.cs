@@ -186,6 +186,7 @@ namespace Game.Tests
         [InlineData("\"newbie_step\":1999,", 2000)]
         [InlineData("\"newbie_step\":1900,\"chapter_cp\":\"亚马逊方塔\",", 2000)]
         [InlineData("\"newbie_step\":1910,\"chapter_cp\":\"亚马逊方塔\",\"current_room\":([\"rno\":1107,]),", 1915)]
+        [InlineData("\"newbie_step\":1810,\"current_room\":([\"rno\":1107,]),", 1900)]
         public void ASavedStepResumesWhereItBelongs(string saved, int next)
         {
             Enter(saved);
@@ -205,13 +206,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASavedStepInsideTheBagPartWaitsFor1915()
+        public void AStepBefore1800WaitsForTheStage()
         {
-            Enter("\"newbie_step\":1920,");
-            scene.game.Wait(2);
-            Assert.NotNull(GameObject.Find("/新界面/Newbie").GetComponent<NewbieStep1800>());
-            Assert.False(Active(Talk));
-            lock (received) Assert.DoesNotContain(received, r => r.StartsWith("({\"CMD_NEWBIE_CHANGE_STATE\""));
+            Enter("\"newbie_step\":1500,");
+            Update("\"newbie_step\":1800,", () => NewBie.Step == 1800);
+            Assert.True(scene.game.RunUntil(() => Active(Talk)));
+        }
+
+        [Fact]
+        public void ASavedStepInsideTheBagPartGoesOnAndAClosedBagSkipsItsButtons()
+        {
+            Enter("\"newbie_step\":1930,\"totem/0-0-0\":10,");
+            TapThrough(2);
+            TapArrowed("/新界面/RightMenu/Panel/物品");
+            TapArrowed(Bag + "Container/0");
+            TapArrowed(Bag + Bar + "3");
+            Assert.True(Arrow(Smith + "Enchant/grid/item(Clone)"));
+            Tap(Smith + "Enchant/grid/item(Clone)");
+            TapArrowed(Smith + Bar + "1");
+            // The blacksmith and the bag close before 1940 comes back: no button 0 to arrow.
+            Tap(Smith + Bar + "0");
+            Tap(Bag + Bar + "0");
+            Step(1940);
+            Step(1950);
+            Step(1960);
+            TapThrough(2);
+            Assert.True(Got("({\"CMD_NEWBIE_CHANGE_STATE\",2000,})"));
         }
 
         [Theory]
