@@ -115,6 +115,8 @@ namespace Game.Tests
 
             SendList();
             Assert.True(scene.game.RunUntil(() => !Active(U + "waiting")));
+            // The icons download three at a time.
+            Assert.True(scene.game.RunUntil(() => !ResourceCtr.IsDowning()));
             Assert.Equal("sword_2", Texture(U + "circle/0/icon"));
             Assert.Equal("gem", Texture(U + "circle/9/icon"));
             Assert.Equal("5", Text(U + "circle/9/count"));
