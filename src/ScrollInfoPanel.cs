@@ -402,21 +402,24 @@ public class ScrollInfoPanel : MonoBehaviour
             _bt.AddComponent<CButton>();
         }
 
-        if (f != null && bt != null && bt.GetComponentInChildren<CButton>() != null)
+        if (f != null)
         {
-
-            bt.GetComponentInChildren<CButton>().ClickHandler += (sender) =>
+            if (bt != null && bt.GetComponentInChildren<CButton>() != null)
             {
-                // index is captured by value. Clicks are ignored while the button is grayed.
-                if (!GrayCtr.IsGray(buttons[index]))
+
+                bt.GetComponentInChildren<CButton>().ClickHandler += (sender) =>
                 {
-                    f(index);
-                    if (icon != null && !string.IsNullOrEmpty(icon.name) && soundName.ContainsKey(icon.name))
+                    // index is captured by value. Clicks are ignored while the button is grayed.
+                    if (!GrayCtr.IsGray(buttons[index]))
                     {
+                        f(index);
+                        if (icon != null && !string.IsNullOrEmpty(icon.name) && soundName.ContainsKey(icon.name))
+                        {
 							SoundPlay.Play( "ef_btn_" + soundName[icon.name],false,false);
+                        }
                     }
-                }
-            };
+                };
+            }
         }
         buttonCount++;
         return bt;
