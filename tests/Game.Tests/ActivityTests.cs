@@ -364,12 +364,7 @@ namespace Game.Tests
             Assert.True(Got("({\"CMD_CHECK_MOBILE_AUTH\",})"));
             Assert.True(Grey(R));
             Assert.Equal(L.BindingPhone_7, Text(A + "panels/BindingPhone/bindBtn/Label"));
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            System.IO.TextWriter console = Console.Out;
-            Console.SetOut(log);
-            scene.game.Run("tap " + A + "panels/BindingPhone/bindBtn");
-            Console.SetOut(console);
-            Assert.Contains("Application.OpenURL http://127.0.0.1/bind_phone", log.ToString());
+            Assert.Contains("Application.OpenURL http://127.0.0.1/bind_phone", Log(() => scene.game.Run("tap " + A + "panels/BindingPhone/bindBtn")));
             Attrib("\"mobile_auth\":1,", () => !Grey(R));
             Assert.Equal(L.BindingPhone_4, Text(A + "panels/BindingPhone/bindBtn/Label"));
             scene.game.Run("tap " + R);

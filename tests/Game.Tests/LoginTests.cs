@@ -35,12 +35,9 @@ namespace Game.Tests
         [Fact]
         public void LoginBringsThePlayersData()
         {
-            System.IO.TextWriter console = System.Console.Out;
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            System.Console.SetOut(log);
-            try { Login(); } finally { System.Console.SetOut(console); }
+            string log = Scene.Log(Login);
             // The platform's session token stays out of the log.
-            Assert.DoesNotContain(Sdk3rd.instance.token, log.ToString());
+            Assert.DoesNotContain(Sdk3rd.instance.token, log);
             Assert.Equal("u1001", ME.GetRid());
             Assert.Equal(120, ME.user.QueryAttrib("gem"));
             Assert.Equal("冒险者", ME.user.Query("name").AsString);

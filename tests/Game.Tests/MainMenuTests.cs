@@ -293,13 +293,8 @@ namespace Game.Tests
             if (time == null)
             {
                 // One tap fetches and opens the shop once.
-                System.IO.StringWriter log = new System.IO.StringWriter();
-                System.IO.TextWriter console = Console.Out;
-                Console.SetOut(log);
-                scene.game.Run("tap " + M + "Portrait/InitIcon");
-                scene.game.Wait(0.1f);
-                Console.SetOut(console);
-                Assert.Single(log.ToString().Split('\n'), l => l.Contains("ui_PortraitShop"));
+                string log = Log(() => { scene.game.Run("tap " + M + "Portrait/InitIcon"); scene.game.Wait(0.1f); });
+                Assert.Single(log.Split('\n'), l => l.Contains("ui_PortraitShop"));
                 return;
             }
             Assert.Equal(time, Text(M + "Portrait/TimeLabel"));
@@ -340,12 +335,8 @@ namespace Game.Tests
             const string N = "/新界面/ui_NoticeMsgUI(Clone)";
             GameObject ui = GameObject.Find("/新界面");
             ui.SetActive(false);
-            System.IO.TextWriter console = Console.Out;
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            Console.SetOut(log);
             server.SendLine("MSG_NOTICE \"服务器将于今晚维护\"");
-            try { scene.game.Wait(1); } finally { Console.SetOut(console); }
-            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.DoesNotContain("Exception", Log(() => scene.game.Wait(1)));
             ui.SetActive(true);
             server.SendLine("MSG_NOTICE \"活动开始了\"");
             Assert.True(scene.game.RunUntil(() => Active(N + "/cnt") && Text(N + "/cnt") == "服务器将于今晚维护"));

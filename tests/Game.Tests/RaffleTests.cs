@@ -167,12 +167,7 @@ namespace Game.Tests
             scene.game.Run("tap " + Sell);
             scene.game.Run("tap " + Sell);
             scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
-            System.IO.StringWriter log = new System.IO.StringWriter();
-            System.IO.TextWriter console = Console.Out;
-            Console.SetOut(log);
-            scene.game.Run("tap /Model/BoolDialog(Clone)/ok");
-            Console.SetOut(console);
-            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.DoesNotContain("Exception", Log(() => scene.game.Run("tap /Model/BoolDialog(Clone)/ok")));
             Assert.True(Got("({\"CMD_SELL_PROPERTY\",\"r8\",1,})"));
             Assert.Equal(1, Count("({\"CMD_SELL_PROPERTY\""));
             Assert.Equal("money", Texture(U + "circle/selected/icon"));

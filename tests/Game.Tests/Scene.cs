@@ -34,6 +34,15 @@ namespace Game.Tests
 
         public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         public static bool Active(string path) { return GameObject.Find(path) != null; }
+        /// <summary>What the game writes to the console while the action runs.</summary>
+        public static string Log(Action run)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try { run(); } finally { Console.SetOut(console); }
+            return log.ToString();
+        }
 
         /// <summary>The server stand-in on the settings' ports, sending the player file (a path from the project's root).</summary>
         public static GameServer.Server StartServer(string playerFile = "stubs/GameServer/player.lpc")
