@@ -216,7 +216,7 @@ public class CrossWar : MonoBehaviour
         infoPanel.AddButton(returnTex, delegate(int index)
         {
             // Saves a panel flag on the user before asking the server to close the scene.
-            ME.user.dbase.Set("cross_war_panel", LPCValueFactory.Create(1));
+            ME.user.Set("cross_war_panel", LPCValueFactory.Create(1));
             Operation.CmdCrossCloseScene.Go();
         });
 

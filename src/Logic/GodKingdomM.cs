@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Logic.LPC;
 
@@ -50,7 +49,7 @@ namespace Logic
         /// </summary>
         public static string GetBeGodTime(int time)
         {
-            return DateTimeOffset.FromUnixTimeSeconds(time).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+            return GameUtil.GetServerTime(time).ToString("yyyy-MM-dd HH:mm");
         }
 
         public static List<string> GetRanks(int style)

@@ -31,7 +31,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static bool Shown(string path) { return GameObject.Find(path) != null; }
         static string Tab(string name) { return A + "menu/grid/" + name; }
 

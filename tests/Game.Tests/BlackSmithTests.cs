@@ -28,7 +28,6 @@ namespace Game.Tests
             server.Stop();
         }
 
-        static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         bool Sent(string cmd) { lock (received) return received.Contains(cmd); }
         int Count(string prefix) { lock (received) return received.Count(r => r.StartsWith(prefix)); }
 

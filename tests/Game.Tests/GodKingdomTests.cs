@@ -67,7 +67,6 @@ namespace Game.Tests
         }
 
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }); }
-        static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static string Tex(string path) { return GameObject.Find(path).GetComponent<UITexture>().mainTexture.name; }
         static bool Takes(string path) { BoxCollider c = GameObject.Find(path).GetComponent<BoxCollider>(); return c != null && c.enabled; }
 

@@ -34,6 +34,7 @@ namespace Game.Tests
 
         public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
         public static bool Active(string path) { return GameObject.Find(path) != null; }
+        public static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         /// <summary>What the game writes to the console while the action runs.</summary>
         public static string Log(Action run)
         {

@@ -43,7 +43,6 @@ namespace Game.Tests
         }
 
         static bool Shown(string path) { return GameObject.Find(path) != null; }
-        static bool Grey(string path) { return GrayCtr.IsGray(GameObject.Find(path)); }
         static string Button(string parent, int i) { return parent + "InfoPanel(Clone)/Panel/按钮(右->左)/" + i; }
         static GameObject Child(string path, int i) { return GameObject.Find(path).transform.GetChild(i).gameObject; }
 
