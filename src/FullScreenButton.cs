@@ -11,7 +11,7 @@ public class FullScreenButton : MonoBehaviour
     {
         FullScreenUICtr.Open(path, delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 }

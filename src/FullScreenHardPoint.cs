@@ -27,14 +27,14 @@ public class FullScreenHardPoint : MonoBehaviour
 		// covers the screen.
 		FullScreenHardPoint.mask.transform.localPosition = new Vector3(0f, 0f, 500f);
 		FullScreenHardPoint.mask.transform.localScale = new Vector3(2000f, 2000f, 1f);
-		Texture2D texture2D = new Texture2D(1, 1);
-		texture2D.SetPixel(0, 0, new Color(0f, 0f, 0f, 1f));
-		texture2D.Apply();
-		FullScreenHardPoint.mask.AddComponent<UITexture>().mainTexture = texture2D;
+		Texture2D black = new Texture2D(1, 1);
+		black.SetPixel(0, 0, new Color(0f, 0f, 0f, 1f));
+		black.Apply();
+		FullScreenHardPoint.mask.AddComponent<UITexture>().mainTexture = black;
 		FullScreenHardPoint.mask.SetActive(false);
 	}
 
-	public static GameObject Attack(GameObject prefab)
+	public static GameObject Attach(GameObject prefab)
 	{
 		if (FullScreenHardPoint.instance == null)
 		{
@@ -50,11 +50,11 @@ public class FullScreenHardPoint : MonoBehaviour
 			return;
 		}
 		// Every child except the mask is removed, so the fade layer is reused.
-		foreach (Transform transform in FullScreenHardPoint.instance.transform)
+		foreach (Transform child in FullScreenHardPoint.instance.transform)
 		{
-			if (transform.gameObject != FullScreenHardPoint.mask)
+			if (child.gameObject != FullScreenHardPoint.mask)
 			{
-				U3DUtil.DelayDestroy(transform.gameObject);
+				U3DUtil.DelayDestroy(child.gameObject);
 			}
 		}
 	}

@@ -37,7 +37,7 @@ public class InstancePanel2 : MonoBehaviour
         showType = type;
         FullScreenUICtr.Open("prefabs/Instance/InstancePanel2", delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 

@@ -49,7 +49,7 @@ public static class MenuFactory
         {
             FullScreenUICtr.Open("prefabs/Vip/Vip", delegate(GameObject prefab)
             {
-                FullScreenHardPoint.Attack(prefab);
+                FullScreenHardPoint.Attach(prefab);
             });
         });
     }

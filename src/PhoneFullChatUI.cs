@@ -9,7 +9,7 @@ public static class PhoneFullChatUI
     {
         FullScreenUICtr.Open("prefabs/Chat/PhoneFullChatUI", delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 }

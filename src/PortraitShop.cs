@@ -316,7 +316,7 @@ public class PortraitShop : MonoBehaviour
             {
                 FunctionSelect.singleton.gameObject.SetActive(true);
                 PlayerSelector.singleton.Show();
-                FullScreenHardPoint.Attack(prefab);
+                FullScreenHardPoint.Attach(prefab);
             }            
         }
         );

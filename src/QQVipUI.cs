@@ -9,7 +9,7 @@ public static class QQVipUI
     {
         FullScreenUICtr.Open("prefabs/QQVip/QQVip", delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 }

@@ -22,7 +22,7 @@ public class WorldMapControl : MonoBehaviour
     {
         FullScreenUICtr.Open("prefabs/WorldMap/WorldMapUI", delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 

@@ -13,7 +13,7 @@ public static class WorldMapOpenStandalon
     {
         FullScreenUICtr.Open("prefabs/instance/InstanceRaffleUI", delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
     }
 
@@ -29,7 +29,7 @@ public static class WorldMapOpenStandalon
         }
         FullScreenUICtr.Open(path, delegate(GameObject prefab)
         {
-            FullScreenHardPoint.Attack(prefab);
+            FullScreenHardPoint.Attach(prefab);
         });
         return true;
     }

@@ -28,7 +28,7 @@ namespace Client
                 InstanceM.SetScore(para);
                 FullScreenUICtr.Open("prefabs/Instance/ComfirmReport", delegate(GameObject prefab)
                 {
-                    FullScreenHardPoint.Attack(prefab);
+                    FullScreenHardPoint.Attach(prefab);
                 });
             });
             MsgM.RegisterMsgHandler("msg_channel", delegate(string cmd, LPCValue para)

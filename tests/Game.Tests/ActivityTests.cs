@@ -110,7 +110,7 @@ namespace Game.Tests
         {
             // As the main menu opens it.
             ActivityUI.quickSelectMenu = entry;
-            FullScreenUICtr.Open("prefabs/Activity/ActivityUI", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Activity/ActivityUI", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => Shown(A + "panels/" + panel)));
             Assert.False(Shown(A + "menu"));
             Assert.True(Shown(A + "panels/" + panel));

@@ -30,7 +30,7 @@ namespace Game.Tests
         {
             scene.game.Run("login hero");
             Assert.True(scene.game.RunUntil(() => ME.isInGame));
-            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => GameObject.Find(B + "remain") != null));
             scene.game.Wait(0.1f);
             // exchange_money 5 and bank_times 1 leave 5; the 2nd exchange costs 20 gems and gives 20 * (1000 + 100 * 12).

@@ -41,7 +41,7 @@ namespace Game.Tests
         // The bag as the right menu's 物品 button opens it, then the blacksmith on an equipment, on a tab.
         void OpenSmith(string slot, int tab)
         {
-            FullScreenUICtr.Open("prefabs/Baggage/Baggage", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Baggage/Baggage", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => GameObject.Find(Bag + Bar + "0") != null));
             scene.game.Wait(0.1f);
             scene.game.Run("tap " + Bag + slot);
@@ -67,7 +67,7 @@ namespace Game.Tests
         [Fact]
         public void BagShowsItemsPagedAndOpensTheBlacksmithOnTheEquipment()
         {
-            FullScreenUICtr.Open("prefabs/Baggage/Baggage", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Baggage/Baggage", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => GameObject.Find(Bag + "Container/PageSwitch/page") != null));
             scene.game.Wait(0.1f);
             Assert.Equal("1/2", Text(Bag + "Container/PageSwitch/page"));

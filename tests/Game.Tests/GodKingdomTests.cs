@@ -343,7 +343,7 @@ namespace Game.Tests
         public void BuyingAsksToConfirmOrOffersARecharge(int gem, string portrait, bool enough)
         {
             Load("([\"rid\":\"u1001\",\"style\":1,\"gem\":" + gem + ",\"user_portrait_info\":" + portrait + ",])");
-            FullScreenUICtr.Open("prefabs/PortraitShop/PortraitShop", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/PortraitShop/PortraitShop", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => Active(Shop + "Panel/page")));
             scene.game.Wait(0.1f);
             scene.game.Run("tap " + Shop + "Panel/Grid/Item(Clone)/itemOb/buy");
@@ -360,7 +360,7 @@ namespace Game.Tests
         public void PagesWrapAroundAndTheLastHoldsThePlayersOwnPortrait(string taps, string page, string firstPrice)
         {
             Load("([\"rid\":\"u1001\",\"style\":1,\"gem\":0,])");
-            FullScreenUICtr.Open("prefabs/PortraitShop/PortraitShop", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/PortraitShop/PortraitShop", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => Active(Shop + "Panel/page")));
             scene.game.Wait(0.1f);
             foreach (string t in taps.Split(' ')) scene.game.Run("tap " + Shop + "Panel/" + t);

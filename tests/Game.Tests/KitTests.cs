@@ -233,7 +233,7 @@ namespace Game.Tests
         [Fact]
         public void FullScreenOpensUnderTheHardPointAndCloses()
         {
-            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attach(prefab));
             Assert.True(scene.game.RunUntil(() => GameObject.Find("/新界面/全屏界面挂载点/ui_BankUI(Clone)") != null));
             scene.game.Wait(0.1f);
             Assert.Null(GameObject.Find("/新界面/全屏界面挂载点/Mask"));
@@ -242,7 +242,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("/新界面/全屏界面挂载点/ui_BankUI(Clone)"));
 
             ME.user.dbase.Set("status/COMBAT", LPCValueFactory.Create(1));
-            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attack(prefab));
+            FullScreenUICtr.Open("prefabs/Bank/BankUI", prefab => FullScreenHardPoint.Attach(prefab));
             scene.game.Wait(0.5f);
             Assert.Null(GameObject.Find("/新界面/全屏界面挂载点/ui_BankUI(Clone)"));
         }
