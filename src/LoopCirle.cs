@@ -22,7 +22,7 @@ public class LoopCirle : MonoBehaviour
 
   private void Start()
   {
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
       if (Logic.InstanceM.GetGambleList().AsMapping.Count == 0)
         return;
@@ -31,23 +31,22 @@ public class LoopCirle : MonoBehaviour
       foreach (InstanceRaffleSlot child in this.children)
       {
         child.mask.gameObject.SetActive(false);
-        UIEventListener uiEventListener = UIEventListener.Get(child.gameObject);
-        uiEventListener.onClick += new UIEventListener.VoidDelegate(this.OnClickEventHandler);
+        UIEventListener.Get(child.gameObject).onClick += this.OnClickEventHandler;
         if (this.gambleList[index] != null)
           child.SetIcon(this.gambleList[index]);
         ++index;
       }
-      UIEventListener.Get(((Component) this.seletedItem).gameObject).onClick += new UIEventListener.VoidDelegate(this.OnClickEventHandler);
-    }));
+      UIEventListener.Get(this.seletedItem.gameObject).onClick += this.OnClickEventHandler;
+    });
   }
 
   public void Loop()
   {
-    if ((double) this.totalCount == 0.0)
+    if (this.totalCount == 0f)
       return;
     foreach (InstanceRaffleSlot child in this.children)
       child.mask.gameObject.SetActive(false);
-    Coroutine.DispatchService(this._Loop(), this.gameObject, (Action<bool>) null, string.Empty);
+    Coroutine.DispatchService(this._Loop(), this.gameObject, null, string.Empty);
   }
 
   /// <summary>
@@ -58,7 +57,7 @@ public class LoopCirle : MonoBehaviour
   {
     int i = 0;
     int cur = 0;
-    while ((float) i < this.totalCount)
+    while (i < this.totalCount)
     {
       yield return new WaitForMSeconds(1000f * this.TickTime(i));
       // Index wraps at pointCount, so children must hold at least ten slots.
@@ -84,7 +83,7 @@ public class LoopCirle : MonoBehaviour
     this.textDesc.UpdateText(this.seletedItem.GetDesc());
     this.seletedItem.gameObject.GetComponent<PopupAnim>().StartPopup();
     EffectHintTool effect = EffectHintTool.Get(this.seletedItem.gameObject);
-    if ((UnityEngine.Object) effect.effectOb != (UnityEngine.Object) null)
+    if (effect.effectOb != null)
       effect.effectOb.SetActive(false);
     effect.AttachEffect("EffectPrefabs/ef_ui_022b", this.seletedItem.gameObject.transform, new Vector3(0.0f, 0.0f, -50f), this.seletedItem.gameObject.transform.localScale);
     this.DrawGemOrGoldItem(this.children[cur].v);
@@ -104,20 +103,20 @@ public class LoopCirle : MonoBehaviour
   {
     if (bonus == null || !bonus.IsMapping || bonus.AsMapping["color"] == null && bonus.AsMapping["attrib"] == null)
       return;
-    bool flag = false;
+    bool bigPrize = false;
     // A present color key decides alone; attrib is only checked when color is absent.
     if (bonus.AsMapping["color"] != null)
     {
       if (ColorLPC.GetColorString(bonus.AsMapping["color"].AsInt).Equals("#3"))
-        flag = true;
+        bigPrize = true;
     }
     else if (bonus.AsMapping["attrib"] != null && (bonus.AsMapping["attrib"].AsString == "gem" || bonus.AsMapping["attrib"].AsString == "bind_gem"))
-      flag = true;
-    if (!flag || !((UnityEngine.Object) this.seletedItem != (UnityEngine.Object) null))
+      bigPrize = true;
+    if (!bigPrize || this.seletedItem == null)
       return;
     SoundPlay.Play("ef_big_prize", false, true);
-    if ((UnityEngine.Object) this.seletedItem != (UnityEngine.Object) null)
-      Coroutine.DispatchService(this._SetIconBigger(this.seletedItem.gameObject), this.gameObject, (Action<bool>) null, string.Empty);
+    if (this.seletedItem != null)
+      Coroutine.DispatchService(this._SetIconBigger(this.seletedItem.gameObject), this.gameObject, null, string.Empty);
   }
 
   /// <summary>
@@ -129,7 +128,7 @@ public class LoopCirle : MonoBehaviour
     float colorSpeed = 2f;
     float scaleSpeed = 5f;
     float startV = 1f;
-    while ((double) startV > 0.0)
+    while (startV > 0f)
     {
       startV -= Time.deltaTime * colorSpeed;
       Vector3 scale = seletedItem.transform.localScale;
@@ -142,22 +141,22 @@ public class LoopCirle : MonoBehaviour
 
   private GameObject CloneIcon(GameObject icon)
   {
-    GameObject gameObject = new GameObject("effect");
-    gameObject.transform.parent = icon.transform.parent;
-    if ((UnityEngine.Object) icon.GetComponent<UITexture>() != (UnityEngine.Object) null)
+    GameObject clone = new GameObject("effect");
+    clone.transform.parent = icon.transform.parent;
+    if (icon.GetComponent<UITexture>() != null)
     {
-      UITexture uiTexture = gameObject.AddComponent<UITexture>();
+      UITexture uiTexture = clone.AddComponent<UITexture>();
       uiTexture.mainTexture = icon.GetComponent<UITexture>().mainTexture;
       uiTexture.MakePixelPerfect();
     }
-    else if ((UnityEngine.Object) icon.GetComponent<UISprite>() != (UnityEngine.Object) null)
+    else if (icon.GetComponent<UISprite>() != null)
     {
-      UISprite uiSprite = gameObject.AddComponent<UISprite>();
+      UISprite uiSprite = clone.AddComponent<UISprite>();
       uiSprite.mainTexture = icon.GetComponent<UISprite>().mainTexture;
       uiSprite.MakePixelPerfect();
     }
-    gameObject.transform.localPosition = new Vector3(icon.transform.localPosition.x, icon.transform.localPosition.y, -10f);
-    return gameObject;
+    clone.transform.localPosition = new Vector3(icon.transform.localPosition.x, icon.transform.localPosition.y, -10f);
+    return clone;
   }
 
   /// <summary>
@@ -170,12 +169,12 @@ public class LoopCirle : MonoBehaviour
 
   private void OnClickEventHandler(GameObject go)
   {
-    InstanceRaffleSlot component = go.GetComponent<InstanceRaffleSlot>();
+    InstanceRaffleSlot slot = go.GetComponent<InstanceRaffleSlot>();
     // A missing component, missing value or empty slot clears the description text.
-    if ((UnityEngine.Object) component == (UnityEngine.Object) null || component.v == null || component.TheSlotStatus == InstanceRaffleSlot.SlotStatus.Empty)
+    if (slot == null || slot.v == null || slot.TheSlotStatus == InstanceRaffleSlot.SlotStatus.Empty)
       this.textDesc.UpdateText(string.Empty);
     else
-      this.textDesc.UpdateText(component.GetDesc());
+      this.textDesc.UpdateText(slot.GetDesc());
   }
 
   /// <summary>
@@ -192,13 +191,12 @@ public class LoopCirle : MonoBehaviour
     foreach (InstanceRaffleSlot child in this.children)
     {
       child.mask.gameObject.SetActive(false);
-      UIEventListener uiEventListener = UIEventListener.Get(child.gameObject);
-      uiEventListener.onClick += new UIEventListener.VoidDelegate(this.OnClickEventHandler);
+      UIEventListener.Get(child.gameObject).onClick += this.OnClickEventHandler;
       if (this.gambleList[index] != null)
         child.SetIcon(this.gambleList[index]);
       ++index;
     }
-    UIEventListener.Get(((Component) this.seletedItem).gameObject).onClick += new UIEventListener.VoidDelegate(this.OnClickEventHandler);
+    UIEventListener.Get(this.seletedItem.gameObject).onClick += this.OnClickEventHandler;
   }
 
   public delegate void OnLoopFinishHandler();
