@@ -17,21 +17,21 @@ public class MoveAnim : MonoBehaviour
   {
     // The start position is read inside the scheduled call, so it is taken as the object stands at
     // that point, not when Start runs.
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
-      Vector3 localPosition;
+      Vector3 position;
       if (this.isWorld)
-        localPosition = this.transform.position;
+        position = this.transform.position;
       else
-        localPosition = this.transform.localPosition;
-      this.orginPos = new Vector3(localPosition.x, localPosition.y, localPosition.z);
+        position = this.transform.localPosition;
+      this.orginPos = new Vector3(position.x, position.y, position.z);
       this.StartMove();
-    }));
+    });
   }
 
   public void StartMove()
   {
-    iTween.ValueTo(this.gameObject, iTween.Hash((object) "from", (object) this.orginPos, (object) "to", (object) this.destPos, (object) "easetype", (object) this.type, (object) "delay", (object) this.delay, (object) "time", (object) this.time, (object) "onstart", (object) "OnStart", (object) "onupdate", (object) "OnMoveUpdate"));
+    iTween.ValueTo(this.gameObject, iTween.Hash("from", this.orginPos, "to", this.destPos, "easetype", this.type, "delay", this.delay, "time", this.time, "onstart", "OnStart", "onupdate", "OnMoveUpdate"));
   }
 
   private void OnStart()
@@ -39,14 +39,13 @@ public class MoveAnim : MonoBehaviour
   }
 
   /// <summary>
-  /// iTween passes the interpolated Vector3 here each frame. The parameter is a position despite
-  /// its name.
+  /// iTween passes the interpolated position here each frame.
   /// </summary>
-  private void OnMoveUpdate(Vector3 size)
+  private void OnMoveUpdate(Vector3 position)
   {
     if (this.isWorld)
-      this.gameObject.transform.position = size;
+      this.gameObject.transform.position = position;
     else
-      this.gameObject.transform.localPosition = size;
+      this.gameObject.transform.localPosition = position;
   }
 }

@@ -26,12 +26,12 @@ public class PopupAnim : MonoBehaviour
 
   private void Start()
   {
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
       if (!this.isAuto)
         return;
       this.StartPopup();
-    }));
+    });
   }
 
   /// <summary>
@@ -57,7 +57,7 @@ public class PopupAnim : MonoBehaviour
   public void StartPopup()
   {
     this.Init();
-    iTween.ValueTo(this.gameObject, iTween.Hash((object) "from", (object) this.orginScale, (object) "to", (object) this.destScale, (object) "easetype", (object) this.type, (object) "delay", (object) this.delay, (object) "time", (object) this.time, (object) "onupdate", (object) "OnPopupUpdate"));
+    iTween.ValueTo(this.gameObject, iTween.Hash("from", this.orginScale, "to", this.destScale, "easetype", this.type, "delay", this.delay, "time", this.time, "onupdate", "OnPopupUpdate"));
   }
 
   private void OnPopupUpdate(Vector3 size)
