@@ -9,11 +9,11 @@ public class RaffleBtn : MonoBehaviour
   /// </summary>
   private void Start()
   {
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
       this.listener = UIEventListener.Get(this.gameObject);
-      this.listener.onClick += new UIEventListener.VoidDelegate(this.OnClickEventHandler);
-    }));
+      this.listener.onClick += this.OnClickEventHandler;
+    });
   }
 
   private void OnClickEventHandler(GameObject go)

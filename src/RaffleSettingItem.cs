@@ -17,24 +17,24 @@ public class RaffleSettingItem : MonoBehaviour
 
   private void Start()
   {
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
-      this.box.OnBoxSelectedEvent += (CheckBox.OnBoxSelectedHandler) (isSelected =>
+      this.box.OnBoxSelectedEvent += isSelected =>
       {
         this.selected = isSelected;
         if (!this.selected || !this.isMutex)
           return;
-        if ((Object) RaffleSettingItem.lastItem != (Object) null && (Object) RaffleSettingItem.lastItem != (Object) this)
+        if (RaffleSettingItem.lastItem != null && RaffleSettingItem.lastItem != this)
           RaffleSettingItem.lastItem.box.IsSelected = false;
         RaffleSettingItem.lastItem = this;
-      });
+      };
       this.SetContent();
       // The saved value 1 means ticked. Rows with no itemId or no saved key keep the box's own
       // state.
       if (string.IsNullOrEmpty(this.itemId) || !PlayerPrefs.HasKey(this.itemId))
         return;
       this.box.IsSelected = PlayerPrefs.GetInt(this.itemId) == 1;
-    }));
+    });
   }
 
   public void SetContent()
@@ -54,18 +54,15 @@ public class RaffleSettingItem : MonoBehaviour
         return;
       }
       // Without a formula result, cost shows 0 and the tag shows the default label text.
-      int num = 0;
-      string empty = L.RaffleSettingItem_3;
-      Logic.LPC.LPCValue lpcValue = ScriptM.Formula<Logic.LPC.LPCValue>("CALC_INSTANCE_GAMBEL_COST", new object[1]
+      int cost = 0;
+      string tag = L.RaffleSettingItem_3;
+      Logic.LPC.LPCValue costInfo = ScriptM.Formula<Logic.LPC.LPCValue>("CALC_INSTANCE_GAMBEL_COST", gambelTimes);
+      if (costInfo != null)
       {
-        (object) gambelTimes
-      });
-      if (lpcValue != null)
-      {
-        num = lpcValue.AsMapping["cost"].AsInt;
-        empty = lpcValue.AsMapping["tag"].AsString;
+        cost = costInfo.AsMapping["cost"].AsInt;
+        tag = costInfo.AsMapping["tag"].AsString;
       }
-      this.content.text = string.Format(L.RaffleSettingItem_4, (object) gambelTimes, (object) num, (object) empty);
+      this.content.text = string.Format(L.RaffleSettingItem_4, gambelTimes, cost, tag);
     }
   }
 
@@ -81,8 +78,8 @@ public class RaffleSettingItem : MonoBehaviour
   private int GetGambelTimes(string key)
   {
     int result = 0;
-    string[] strArray = key.Split('_');
-    int.TryParse(strArray[1], out result);
+    string[] parts = key.Split('_');
+    int.TryParse(parts[1], out result);
     return result;
   }
 }
