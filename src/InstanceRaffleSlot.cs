@@ -71,7 +71,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 			if (theSlotStatus == SlotStatus.Empty)
 			{
 				framIcon.spriteName = "空70";
-				if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null)
+				if (base.gameObject != null)
 				{
 					EffectHintTool.Get(base.gameObject).DetachEffect();
 				}
@@ -97,37 +97,37 @@ public class InstanceRaffleSlot : MonoBehaviour
 		// Awake returns.
 		Scheduler.Call(delegate
 		{
-			if ((UnityEngine.Object)color != (UnityEngine.Object)null)
+			if (color != null)
 			{
 				color.gameObject.SetActive(false);
 			}
-			UIEventListener uIEventListener = UIEventListener.Get(base.gameObject);
+			UIEventListener listener = UIEventListener.Get(base.gameObject);
 			// Combines with any existing onClick instead of replacing it, so other listeners on
 			// this object still fire.
-			uIEventListener.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(uIEventListener.onClick, (UIEventListener.VoidDelegate)delegate(GameObject go)
+			listener.onClick += delegate(GameObject go)
 			{
-				InstanceRaffleSlot component = go.GetComponent<InstanceRaffleSlot>();
+				InstanceRaffleSlot slot = go.GetComponent<InstanceRaffleSlot>();
 				// The sell button is shown only when the clicked slot has a non-empty rid.
-				bool active = !string.IsNullOrEmpty(component.rid);
-				if ((UnityEngine.Object)InstanceRaffleUI.instance != (UnityEngine.Object)null)
+				bool active = !string.IsNullOrEmpty(slot.rid);
+				if (InstanceRaffleUI.instance != null)
 				{
 					InstanceRaffleUI.instance.sellBtn.gameObject.SetActive(active);
 				}
-				component.mask.gameObject.SetActive(true);
+				slot.mask.gameObject.SetActive(true);
 				// lastSlot is static, so at most one slot across all instances keeps its mask on
 				// after a click; clicking the same slot again leaves its mask on.
-				if ((UnityEngine.Object)lastSlot != (UnityEngine.Object)null && (UnityEngine.Object)lastSlot != (UnityEngine.Object)component)
+				if (lastSlot != null && lastSlot != slot)
 				{
 					lastSlot.mask.gameObject.SetActive(false);
 				}
-				lastSlot = component;
-			});
+				lastSlot = slot;
+			};
 		});
 	}
 
 	private void Start()
 	{
-		if ((UnityEngine.Object)mask != (UnityEngine.Object)null)
+		if (mask != null)
 		{
 			mask.gameObject.SetActive(false);
 		}
@@ -137,7 +137,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 	{
 		// Reads the PopupAnim from this object each call, overwriting any value assigned in the
 		// inspector; it throws if the component is absent.
-		anim = (PopupAnim)base.GetComponent(typeof(PopupAnim));
+		anim = base.GetComponent<PopupAnim>();
 		anim.isAuto = false;
 		mask.gameObject.SetActive(true);
 		SetSlotStatus(SlotStatus.Empty);
@@ -160,7 +160,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 			icon.mainTexture = emptyIcon;
 			color.gameObject.SetActive(false);
 			v = null;
-			if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null)
+			if (base.gameObject != null)
 			{
 				EffectHintTool.Get(base.gameObject).DetachEffect();
 			}
@@ -171,9 +171,9 @@ public class InstanceRaffleSlot : MonoBehaviour
 	{
 		// Does nothing at all when color or count is unassigned, so v and the status are left
 		// untouched in that case.
-		if (!((UnityEngine.Object)color == (UnityEngine.Object)null) && !((UnityEngine.Object)count == (UnityEngine.Object)null))
+		if (color != null && count != null)
 		{
-			if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null)
+			if (base.gameObject != null)
 			{
 				EffectHintTool.Get(base.gameObject).DetachEffect();
 			}
@@ -200,7 +200,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						// The download is asynchronous; the callback checks that the slot still
 						// holds this reward so a texture arriving after the slot was given a
 						// different item does not overwrite the newer icon.
-						if (v == bonus && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
+						if (v == bonus && icon != null)
 						{
 							icon.mainTexture = (texture as Texture);
 						}
@@ -219,13 +219,13 @@ public class InstanceRaffleSlot : MonoBehaviour
 						{
 							color.gameObject.SetActive(true);
 							color.spriteName = table[colorString].ToString();
-							if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null && colorString.Equals("#3"))
+							if (base.gameObject != null && colorString.Equals("#3"))
 							{
 								EffectHintTool.Get(base.gameObject).AttachEffect("EffectPrefabs/ef_ui_040a", base.gameObject.transform, new Vector3(0f, 0f, -50f));
 							}
 						}
 					}
-					else if ((UnityEngine.Object)color != (UnityEngine.Object)null)
+					else if (color != null)
 					{
 						color.gameObject.SetActive(false);
 					}
@@ -238,11 +238,11 @@ public class InstanceRaffleSlot : MonoBehaviour
 					// array index throws.
 					if (type.Contains("miracle_chip"))
 					{
-						string[] array = type.Split('/');
-						int godid = int.Parse(array[1]);
+						string[] parts = type.Split('/');
+						int godid = int.Parse(parts[1]);
 						ResourceCtr.DownLoad(TextureLoader.GetMiracleChipTexture(godid.ToString()), delegate(UnityEngine.Object texture)
 						{
-							if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+							if (icon != null)
 							{
 								icon.mainTexture = (texture as Texture);
 							}
@@ -255,7 +255,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "money":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("money"), delegate(UnityEngine.Object texture)
 							{
-								if (v == bonus && !((UnityEngine.Object)icon == (UnityEngine.Object)null))
+								if (v == bonus && icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -267,7 +267,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "exp":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("exp"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -277,7 +277,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "sp":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("sp"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -287,7 +287,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "bsp":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("bsp"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -297,7 +297,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "rep":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("rep"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -307,7 +307,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "skill_point":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("skill_point"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -317,7 +317,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "embattle_num":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("embattle_num"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									// This branch writes to the renderer's material instead of
 									// icon.mainTexture, unlike the other resource types.
@@ -329,7 +329,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "faith":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("faith"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -339,13 +339,13 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "gem":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("gem"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
 							});
 							count.text = bonus.AsMapping["amount"].AsInt.ToString();
-							if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null)
+							if (base.gameObject != null)
 							{
 								EffectHintTool.Get(base.gameObject).AttachEffect("EffectPrefabs/ef_ui_040a", base.gameObject.transform, new Vector3(0f, 0f, -50f));
 							}
@@ -354,13 +354,13 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "bind_gem":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("gem"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
 							});
 							count.text = bonus.AsMapping["amount"].AsInt.ToString();
-							if ((UnityEngine.Object)base.gameObject != (UnityEngine.Object)null)
+							if (base.gameObject != null)
 							{
 								EffectHintTool.Get(base.gameObject).AttachEffect("EffectPrefabs/ef_ui_040a", base.gameObject.transform, new Vector3(0f, 0f, -50f));
 							}
@@ -368,7 +368,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "lineage_point":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("lineage_point"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -378,7 +378,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "totem_chip":
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("totem_chip"), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -388,15 +388,15 @@ public class InstanceRaffleSlot : MonoBehaviour
 						case "item":
 						{
 							int item_id = bonus.AsMapping["class_id"].AsInt;
-							string s2 = "#1";
-							LPCValue lPCValue2 = bonus.AsMapping["color"];
-							if (lPCValue2 != null)
+							string colorString = "#1";
+							LPCValue colorValue = bonus.AsMapping["color"];
+							if (colorValue != null)
 							{
-								s2 = ColorLPC.GetNGUIColor(s2);
+								colorString = ColorLPC.GetNGUIColor(colorString);
 							}
 							ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(item_id), delegate(UnityEngine.Object texture)
 							{
-								if ((UnityEngine.Object)icon != (UnityEngine.Object)null)
+								if (icon != null)
 								{
 									icon.mainTexture = (texture as Texture);
 								}
@@ -405,8 +405,7 @@ public class InstanceRaffleSlot : MonoBehaviour
 							// for amounts above 1.
 							if (bonus.AsMapping.ContainsKey("amount") && bonus.AsMapping["amount"].AsInt > 1)
 							{
-								int count2 = bonus.AsMapping["amount"].AsInt;
-								count.text = count2.ToString();
+								count.text = bonus.AsMapping["amount"].AsInt.ToString();
 							}
 							break;
 						}
@@ -424,53 +423,52 @@ public class InstanceRaffleSlot : MonoBehaviour
 	public List<string> GetDesc()
 	{
 		List<string> list = new List<string>();
-		LPCValue lPCValue = v;
 		if (v == null)
 		{
 			return null;
 		}
-		if (lPCValue.AsMapping["class_id"] != null)
+		if (v.AsMapping["class_id"] != null)
 		{
 			// Any reward with a class_id is described as a full Item for the current player, so an
 			// attrib of "item" with a class_id never reaches the "item" branch below.
-			Property prop = new Item(PropertyM.ConvertDbase(lPCValue.AsMapping));
+			Property prop = new Item(PropertyM.ConvertDbase(v.AsMapping));
 			list.AddRange(PropertyDescM.GetDesc(prop, ME.GetRid()));
 		}
 		else
 		{
-			if (lPCValue.AsMapping["attrib"] == null)
+			if (v.AsMapping["attrib"] == null)
 			{
 				return null;
 			}
-			string text = lPCValue.AsMapping["attrib"].AsString;
-			if (text.Contains("miracle_chip"))
+			string attrib = v.AsMapping["attrib"].AsString;
+			if (attrib.Contains("miracle_chip"))
 			{
-				string[] array = text.Split('/');
-				int godId = int.Parse(array[1]);
+				string[] parts = attrib.Split('/');
+				int godId = int.Parse(parts[1]);
 				IRow oneGodData = MiracleM.GetOneGodData(godId);
-				string value = oneGodData.Query<string>("name");
-				int num = 0;
-				LPCValue temp = ME.user.Query("miracle_chip", true);
+				string godName = oneGodData.Query<string>("name");
+				int owned = 0;
+				LPCValue chips = ME.user.Query("miracle_chip", true);
 				// The owned chip count falls back to 0 when the player's miracle_chip map is
 				// missing, empty or lacks this god id.
-				if (temp != null && temp.IsMapping && temp.AsMapping.Count > 0 && temp.AsMapping.ContainsKey(godId.ToString()))
+				if (chips != null && chips.IsMapping && chips.AsMapping.Count > 0 && chips.AsMapping.ContainsKey(godId.ToString()))
 				{
-					num = temp.AsMapping[godId.ToString()].AsInt;
+					owned = chips.AsMapping[godId.ToString()].AsInt;
 				}
 				// Shown as owned over required, for example 3 owned with an active_request of 10
 				// gives "3/10".
-				string arg = $"{num}/{oneGodData.Query<int>("active_request")}";
-				list.Add("[ffc75a]" + value + L.InstanceRaffleSlot_1);
-				list.Add(string.Format(L.InstanceRaffleSlot_2, "[ffc75a]", arg));
+				string progress = $"{owned}/{oneGodData.Query<int>("active_request")}";
+				list.Add("[ffc75a]" + godName + L.InstanceRaffleSlot_1);
+				list.Add(string.Format(L.InstanceRaffleSlot_2, "[ffc75a]", progress));
 			}
-			else if (text.Equals("item"))
+			else if (attrib.Equals("item"))
 			{
-				int itemId = lPCValue.AsMapping["class_id"].AsInt;
+				int itemId = v.AsMapping["class_id"].AsInt;
 				list.AddRange(PropertyDescM.GetItemDesc(itemId));
 			}
 			else
 			{
-				list.AddRange(MysticalShopM.GetPropDesc(text));
+				list.AddRange(MysticalShopM.GetPropDesc(attrib));
 			}
 		}
 		return list;
