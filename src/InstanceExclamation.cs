@@ -29,13 +29,13 @@ public class InstanceExclamation : MonoBehaviour
 		// nothing plays.
 		if (monsterOb != null && base.gameObject.transform.parent != monsterOb.transform)
 		{
-			GameObject gameObject = U3DUtil.FindChildDeep(monsterOb, "Bone_effect_head");
-			if (gameObject == null)
+			GameObject headBone = U3DUtil.FindChildDeep(monsterOb, "Bone_effect_head");
+			if (headBone == null)
 			{
 				return;
 			}
 			// Moved offset units (0.2 by default) above the head bone.
-			base.transform.position = gameObject.transform.position + new Vector3(0f, this.offset, 0f);
+			base.transform.position = headBone.transform.position + new Vector3(0f, this.offset, 0f);
 		}
 		if (!base.gameObject.activeInHierarchy)
 		{

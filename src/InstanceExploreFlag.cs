@@ -19,13 +19,13 @@ public class InstanceExploreFlag : MonoBehaviour
 
 	public static void Show()
 	{
-		GameObject gameObject = CharModel.FindModel(ME.GetRid());
-		if (gameObject != null && InstanceExploreFlag.instance != null && InstanceExploreFlag.instance.gameObject.transform.parent != gameObject.transform)
+		GameObject model = CharModel.FindModel(ME.GetRid());
+		if (model != null && InstanceExploreFlag.instance != null && InstanceExploreFlag.instance.gameObject.transform.parent != model.transform)
 		{
 			// localPosition is saved before re-parenting and restored afterwards, so the marker
 			// keeps its height on the new model.
 			Vector3 localPosition = InstanceExploreFlag.instance.gameObject.transform.localPosition;
-			InstanceExploreFlag.instance.gameObject.transform.parent = gameObject.transform;
+			InstanceExploreFlag.instance.gameObject.transform.parent = model.transform;
 			InstanceExploreFlag.instance.gameObject.transform.localPosition = localPosition;
 		}
 		if (InstanceExploreFlag.instance != null && !InstanceExploreFlag.instance.gameObject.activeInHierarchy)
@@ -58,7 +58,7 @@ public class InstanceExploreFlag : MonoBehaviour
 		{
 			// World rotation is reset every frame so the marker does not turn with the player.
 			base.transform.rotation = this.defaultRotation;
-			float num = 0.2f;
+			float speed = 0.2f;
 			// Exact comparisons work because MoveTowards lands exactly on the target; a start off
 			// both points heads to the zero vector until target is set.
 			if (base.transform.localPosition == this.start)
@@ -69,7 +69,7 @@ public class InstanceExploreFlag : MonoBehaviour
 			{
 				this.target = this.start;
 			}
-			base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, this.target, num * Time.deltaTime);
+			base.transform.localPosition = Vector3.MoveTowards(base.transform.localPosition, this.target, speed * Time.deltaTime);
 		});
 	}
 
