@@ -22,7 +22,7 @@ public class InstancePanel_Item : MonoBehaviour
 	private GameObject enterBtn = null;
 
 	public int isDoing = 0;///防止刷新的时候多次调用
-	private int ti = 0; ///领取奖励的过CD 时间
+	private int bonusTick = 0; ///领取奖励的过CD 时间
 
 	void Awake()
 	{
@@ -34,7 +34,7 @@ public class InstancePanel_Item : MonoBehaviour
 			// same registration; each item gets its own key, so items do not overwrite each other.
 			ME.user.dbase.RegisterTriggerField(gameObject.GetInstanceID().ToString(), new string[] { "ins_bonus" }, new Task((para, list) =>
 			{
-				ti = 0;
+				bonusTick = 0;
 				InstancePanel2.instance.data.UpdateRounds();
 				// The hint effect is only detached once no reward remains; while one is still
 				// claimable it stays attached.
@@ -403,18 +403,18 @@ public class InstancePanel_Item : MonoBehaviour
 		int vigorCost = data.Vigor;
 		int vigor     = ME.user.QueryAttrib("vigor");
 
-		string instanceInfo1 = string.Empty;
+		string instanceInfo = string.Empty;
 		//虚拟传送(Tp)
-		LPCValue tpCon1 = StatusM.QueryCondition(ME.user, "INSTANCE_TELEPORT");
-		if (tpCon1 != null)
+		LPCValue tpCon = StatusM.QueryCondition(ME.user, "INSTANCE_TELEPORT");
+		if (tpCon != null)
 		{
-			instanceInfo1 = tpCon1.AsMapping["name"].AsString;
+			instanceInfo = tpCon.AsMapping["name"].AsString;
 		}
 		// A pending teleport to this same stage lets the player go in even when short of stamina.
 		if (vigorCost > vigor)
 		{
 			//如果虚拟传送条件为空或返回的是已进入虚拟传送条件替身
-			if (string.IsNullOrEmpty(instanceInfo1) || instanceInfo1 != data.Cn())
+			if (string.IsNullOrEmpty(instanceInfo) || instanceInfo != data.Cn())
 			{
 				App.alart.Show("[d9d9d9]" + L.InstancePanel_Item_26 + "[b6ff83]" + L.InstancePanel_Item_27);
 				return;
@@ -438,7 +438,7 @@ public class InstancePanel_Item : MonoBehaviour
 			///如果有相同地图的有效传送条件，选择直接传送而不是重入
 			if (ME.user.status.CheckStatus("INSTANCE_TELEPORT"))
 			{
-				if (tpCon1 != null && tpCon1.AsMapping["name"].AsString == instance)
+				if (tpCon != null && tpCon.AsMapping["name"].AsString == instance)
 				{
 					// Stage index 6 also clears the remembered world-map instance before
 					// teleporting.
@@ -448,13 +448,13 @@ public class InstancePanel_Item : MonoBehaviour
 					InstancePanel2.Hide();
 					return;
 				}
-				else if (tpCon1 != null)
+				else if (tpCon != null)
 				{
 					// A teleport that leads to a different stage asks for confirmation, since
 					// entering here gives up that teleport.
 					MenuFactory.ShowBoolDialog(
 						string.Format(L.InstancePanel_Item_28, instance, "[d9d9d9]", "[b6ff83]", data.Vigor),
-						string.Format(L.InstancePanel_Item_29, tpCon1.AsMapping["name"].AsString, "[d9d9d9]"),
+						string.Format(L.InstancePanel_Item_29, tpCon.AsMapping["name"].AsString, "[d9d9d9]"),
 						delegate(GameObject dialog)
 						{
 							_EnterMap();
@@ -733,14 +733,14 @@ public class InstancePanel_Item : MonoBehaviour
 	///领取奖励
 	private void OnBonus()
 	{
-		// ti throttles reward claims separately from isDoing: a claim is ignored within 5000 ticks
-		// of the previous one, and the ins_bonus trigger in Awake sets ti back to 0 so the next
+		// bonusTick throttles reward claims separately from isDoing: a claim is ignored within 5000 ticks
+		// of the previous one, and the ins_bonus trigger in Awake sets bonusTick back to 0 so the next
 		// claim is allowed as soon as the server updates the bonus field.
-		if (GameUtil.Tick - ti < 5000)
+		if (GameUtil.Tick - bonusTick < 5000)
 		{
 			return;
 		}
-		ti = GameUtil.Tick;
+		bonusTick = GameUtil.Tick;
 
 		InstancePanel2.instance.data.RecvCurBonus(data.index);
 		
