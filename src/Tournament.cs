@@ -153,12 +153,12 @@ public class Tournament : MonoBehaviour
 		}
 		else
 		{
-			int Step = TournamentM.GetStep();
+			int step = TournamentM.GetStep();
 			// Once signed up, either manually or automatically, step 0 or below counts as the
 			// knockout stage and above 0 as the elite stage.
 			if(TournamentM.IsAplly() || TournamentM.IsAutoAplly())			// 报名截止
 			{
-				if(Step <= 0)			// 淘汰赛
+				if(step <= 0)			// 淘汰赛
 				{
 					label1.text = L.Tournament_4;
 					label2.text = "[df624d]" + L.Tournament_6;
@@ -171,12 +171,12 @@ public class Tournament : MonoBehaviour
 			}
 			else							// 开始报名
 			{
-				if(Step < 0)
+				if(step < 0)
 				{
 					label1.text = L.Tournament_3;
 					label2.text = string.Empty;
 				}
-				else if(Step == 0)
+				else if(step == 0)
 				{
 					label1.text = L.Tournament_5;
 					label2.text = "[df624d]" + L.Tournament_6;

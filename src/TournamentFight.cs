@@ -115,23 +115,22 @@ public class TournamentFight : MonoBehaviour
 		infoPanel.AddButton(prayBtn, delegate(int index) 
 		                    {
 								LPCValue cost = ScriptM.Formula<LPCValue>("CALC_TOURNAMENT_PRAY_COST", TournamentM.GetUserPrayCount());
-								string u = string.Empty ;
-								int num = 0 ;
+								string currency = string.Empty ;
+								int price = 0 ;
 								if(cost.AsMapping.ContainsKey("money"))
 								{
-									u = L.TournamentFight_1;
-									num = cost.AsMapping["money"].AsInt;
+									currency = L.TournamentFight_1;
+									price = cost.AsMapping["money"].AsInt;
 								}
 								else if(cost.AsMapping.ContainsKey("gem"))
 								{
-									u = L.TournamentFight_2;
-									num = cost.AsMapping["gem"].AsInt;
+									currency = L.TournamentFight_2;
+									price = cost.AsMapping["gem"].AsInt;
 								}
 
-								// The remaining blessings are shown as a hard-coded 5 minus the
-								// used count, matching PRAY_COUNT.
-								MenuFactory.ShowBoolDialog(string.Format(L.TournamentFight_3, "[b6ff83]", 5 - TournamentM.GetUserPrayCount()),
-								                           string.Format(L.TournamentFight_4, num, u),
+								// The remaining blessings are PRAY_COUNT minus the used count.
+								MenuFactory.ShowBoolDialog(string.Format(L.TournamentFight_3, "[b6ff83]", PRAY_COUNT - TournamentM.GetUserPrayCount()),
+								                           string.Format(L.TournamentFight_4, price, currency),
 								                           delegate(GameObject dialog) 
 								                           {
 									CmdBuySpesialTournamentStatus.Go(0, 0);
