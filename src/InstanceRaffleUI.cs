@@ -6,7 +6,7 @@ using Logic;
 using Logic.LPC;
 /// <summary>
 /// Drives the post-dungeon reward wheel: manual and automatic spins, per-spin cost display, selling
-/// a won item and returning to the map. Many actions are gated by isFinshed, the tick of the last
+/// a won item and returning to the map. Many actions are gated by spinTick, the tick of the last
 /// spin request, which blocks input for 5000 ms after a spin starts.
 /// </summary>
 public class InstanceRaffleUI : MonoBehaviour
@@ -36,7 +36,7 @@ public class InstanceRaffleUI : MonoBehaviour
     /// Tick of the last spin request, or 0 when no spin is pending. The loop-finish handler and
     /// failed cost checks reset it to 0 so the 5000 ms gate opens at once.
     /// </summary>
-    private int isFinshed = 0;
+    private int spinTick = 0;
 
     int selectedIndex = -1;
     bool isAutoRuning = false;
@@ -142,7 +142,7 @@ public class InstanceRaffleUI : MonoBehaviour
                 }
 
                 // Settings cannot be opened during auto-spin or while a spin is in flight.
-                if (isAutoRuning || GameUtil.Tick - isFinshed < 5000 || transform == null)
+                if (isAutoRuning || GameUtil.Tick - spinTick < 5000 || transform == null)
                 {
                     return;
                 }
@@ -183,10 +183,10 @@ public class InstanceRaffleUI : MonoBehaviour
                 freeIcon.gameObject.SetActive(false);
                 gemLabel.text = "[ffc75a]" + ME.user.QueryGem();
                 // Spins already used are read from the server's gamble list, not counted locally.
-                int timeCouts = GetHasSelectedTimes();
-                RaffleTimes.text = string.Format(L.InstanceRaffleUI_10, leftTime - timeCouts);
+                int usedTimes = GetHasSelectedTimes();
+                RaffleTimes.text = string.Format(L.InstanceRaffleUI_10, leftTime - usedTimes);
                 //显示花费
-                if (timeCouts >= leftTime)
+                if (usedTimes >= leftTime)
                 {
                     RaffleCost.text = string.Empty;
                     moneyIcon.gameObject.SetActive(false);
@@ -216,13 +216,13 @@ public class InstanceRaffleUI : MonoBehaviour
                 tempSlots.PutItemInSlots(Cirle.seletedItem.v,
                         curRid);
                 Cirle.seletedItem.mask.gameObject.SetActive(true);
-                isFinshed = 0;
+                spinTick = 0;
 
                 //自动摇奖
-                List<int> Setting = InstanceRaffleSetting.GetCurSellSetting();
+                List<int> sellSettings = InstanceRaffleSetting.GetCurSellSetting();
                 // Each entry in the sell setting runs through DoGamebleBySetting. Values 0 and 1
                 // auto-sell the result, and any value above 1 would start a batch of spins.
-                foreach (int item_index in Setting)
+                foreach (int item_index in sellSettings)
                 {
                     DoGamebleBySetting(item_index);
                 }
@@ -359,7 +359,7 @@ public class InstanceRaffleUI : MonoBehaviour
     {
         // Selling is refused within 5000 ms of a spin request, while the wheel result is still
         // unsettled.
-        if (GameUtil.Tick - isFinshed >= 5000)
+        if (GameUtil.Tick - spinTick >= 5000)
         {
             Property prop = Rid.FindObjectByRid(InstanceRaffleSlot.lastSlot.rid);
             int classId = prop == null ? 0 : prop.GetClassID();
@@ -470,7 +470,7 @@ public class InstanceRaffleUI : MonoBehaviour
         int times = leftTime - GetHasSelectedTimes();
         while (j < Mathf.Min(i, times) && times != 0)
         {
-            while (GameUtil.Tick - isFinshed < 5000)
+            while (GameUtil.Tick - spinTick < 5000)
             {
                 yield return null;
             }
@@ -492,7 +492,7 @@ public class InstanceRaffleUI : MonoBehaviour
         }
 
         // Waits out the last spin's 5000 ms gate before re-enabling manual input.
-        while (GameUtil.Tick - isFinshed < 5000)
+        while (GameUtil.Tick - spinTick < 5000)
         {
             yield return null;
         }
@@ -505,7 +505,7 @@ public class InstanceRaffleUI : MonoBehaviour
 
     void OnClickEventHandler(GameObject go)
     {
-        if(!canContinue() || GameUtil.Tick - isFinshed < 5000)
+        if(!canContinue() || GameUtil.Tick - spinTick < 5000)
         {
             return;
         }
@@ -517,7 +517,7 @@ public class InstanceRaffleUI : MonoBehaviour
         curRid = string.Empty;
 
         Operation.CmdGambleChoose.Do(GambleMode);
-        isFinshed = GameUtil.Tick;
+        spinTick = GameUtil.Tick;
         preDone = false;        
         NewBie.RecordNewbieOp("Gamble", "GamebleMode="+GambleMode);
     }
@@ -566,11 +566,11 @@ public class InstanceRaffleUI : MonoBehaviour
     bool canContinue()
     {
         gambleCost = InstanceM.GetGambleCost();
-        int timesCouts = GetHasSelectedTimes();
-        if (leftTime - timesCouts == 0 || gambleCost == null)
+        int usedTimes = GetHasSelectedTimes();
+        if (leftTime - usedTimes == 0 || gambleCost == null)
         {
             App.alart.Show(L.InstanceRaffleUI_2);
-            isFinshed = 0;
+            spinTick = 0;
             RaffleCost.text = string.Empty;
             moneyIcon.gameObject.SetActive(false);            
             return false;
@@ -581,7 +581,7 @@ public class InstanceRaffleUI : MonoBehaviour
         if (string.IsNullOrEmpty(posName))
         {
             App.alart.Show(L.InstanceRaffleUI_3);
-            isFinshed = 0;
+            spinTick = 0;
             return false;
         }
 
@@ -609,7 +609,7 @@ public class InstanceRaffleUI : MonoBehaviour
 
             return true;
         }
-        if(timesCouts == 0)
+        if(usedTimes == 0)
         {
             if (!isAutoRuning)
             {
@@ -622,27 +622,27 @@ public class InstanceRaffleUI : MonoBehaviour
         {
             // The 2nd and 3rd spins (1 or 2 used) cost money, as do all paid spins in gappMode.
             // From the 4th spin on they cost gems.
-            if (OptionM.gappMode || timesCouts >= 1 && timesCouts<= 2 ) // cost money ;
+            if (OptionM.gappMode || usedTimes >= 1 && usedTimes<= 2 ) // cost money ;
             {
                 moneyIcon.gameObject.SetActive(true);
                 freeIcon.gameObject.SetActive(false);
-                int money = gambleCost.AsMapping["cost_info"].AsArray[timesCouts].AsMapping["money"].AsInt;
+                int money = gambleCost.AsMapping["cost_info"].AsArray[usedTimes].AsMapping["money"].AsInt;
                 if (money > ME.user.Query<int>("money"))
                 {
                     App.alart.Show(L.InstanceRaffleUI_5);
-                    isFinshed = 0;
+                    spinTick = 0;
                     return false;
                 }                
             }
-            else if (timesCouts >= 3) // cost gem;
+            else if (usedTimes >= 3) // cost gem;
             {
                 moneyIcon.gameObject.SetActive(true);
                 freeIcon.gameObject.SetActive(false);
-                int gem = gambleCost.AsMapping["cost_info"].AsArray[timesCouts].AsMapping["gem"].AsInt;
+                int gem = gambleCost.AsMapping["cost_info"].AsArray[usedTimes].AsMapping["gem"].AsInt;
                 if (gem > ME.user.QueryGem())
                 {
                     App.alart.Show(L.InstanceRaffleUI_6);
-                    isFinshed = 0;
+                    spinTick = 0;
                     return false;
                 }
             }
@@ -653,8 +653,8 @@ public class InstanceRaffleUI : MonoBehaviour
 
     void UpdateRaffleTimes()
     {
-        int timesCouts = GetHasSelectedTimes();
-        RaffleTimes.text = string.Format(L.InstanceRaffleUI_10, leftTime - timesCouts);
+        int usedTimes = GetHasSelectedTimes();
+        RaffleTimes.text = string.Format(L.InstanceRaffleUI_10, leftTime - usedTimes);
     }
 
     void OnListUpdate(string msg ,LPCValue para)
@@ -695,7 +695,7 @@ public class InstanceRaffleUI : MonoBehaviour
     #region 返回及购买区
     void OnReturnEventHandler(int index)
     {
-        if (GameUtil.Tick - isFinshed < 5000)
+        if (GameUtil.Tick - spinTick < 5000)
         {
             return;
         }
