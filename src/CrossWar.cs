@@ -172,11 +172,11 @@ public class CrossWar : MonoBehaviour
 
     void InitMenuBtn()
     {
-        foreach (GameObject gleft in menuBtns)
+        foreach (GameObject btn in menuBtns)
         {
-            gleft.GetComponent<CButton>().ClickHandler += MenuClicked;
+            btn.GetComponent<CButton>().ClickHandler += MenuClicked;
             // Button order must match menuBtnName and panels.
-            gleft.GetComponentInChildren<UILabel>().text = menuBtnName[menuBtns.IndexOf(gleft)];
+            btn.GetComponentInChildren<UILabel>().text = menuBtnName[menuBtns.IndexOf(btn)];
         }
         if (!inTeam)
         {

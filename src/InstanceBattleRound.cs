@@ -13,14 +13,14 @@ public class InstanceBattleRound : MonoBehaviour {
         Scheduler.Call(delegate {
  
             Dbase d =  InstanceM.GetScore();
-            int temp = d.Query("score_table/round", 0);
-            int loseTemp = d.Query("score_table/lose", 0);
+            int rounds = d.Query("score_table/round", 0);
+            int loses = d.Query("score_table/lose", 0);
             // With 5 rounds and 2 losses the jumper counts up to 7.
-            int t = temp + loseTemp;
+            int total = rounds + loses;
 
             NumJumper jumper = GetComponent<NumJumper>();
             if(jumper)
-                jumper.Jump(t);
+                jumper.Jump(total);
         });
     }
 }

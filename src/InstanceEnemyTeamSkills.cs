@@ -32,11 +32,11 @@ public class InstanceEnemyTeamSkills : MonoBehaviour {
 
             // These keys hold other sections of the score table rather than named teams, so they
             // are skipped here.
-            List<string> exers = new List<string> { "normal", "hidden", "boss", "attrib_bonus" };
+            List<string> otherSections = new List<string> { "normal", "hidden", "boss", "attrib_bonus" };
 
             foreach (var key in enemyMapping.Keys) {
                  
-                if (exers.Contains(key))
+                if (otherSections.Contains(key))
                     continue;
                  
                 LPCMapping info = enemyMapping[key].AsMapping;
@@ -78,14 +78,13 @@ public class InstanceEnemyTeamSkills : MonoBehaviour {
                     if (info != null) {
                         // Keys are class ids and values are kill amounts; classes without a name
                         // property are skipped and take no row.
-                        foreach (int classid in info.Keys) {
+                        foreach (int classId in info.Keys) {
 
-                            int classId = classid;
                             LPCValue name = PropertyM.BasicQuery(classId, "name");
                             if (name == null)
                                 continue;
                             string value = name.AsString;
-                            int ammount = info[classid].AsInt;
+                            int ammount = info[classId].AsInt;
 
                             GameObject go = GameObjectLoader.InstantiateLayer(prefab.gameObject, this.gameObject.transform);
                             go.SetActive(true);

@@ -377,9 +377,9 @@ public class InstanceMapRound
     /// </summary>
     public bool HasRecvBonus()
     {
-        foreach (int _i in RoundBonusID.Values)
+        foreach (int state in RoundBonusID.Values)
         {
-            if ((_i & 2) != 2)
+            if ((state & 2) != 2)
             {
                 return false;
             }
@@ -396,7 +396,7 @@ public class InstanceMapRound
             string color1 = string.Empty;
             string color2 = string.Empty;
             string color3 = string.Empty;
-            string color4 = string.Empty;
+            string bonusText = string.Empty;
 
             string point = InstanceM.GetRoundProgress(key);
 
@@ -433,7 +433,7 @@ public class InstanceMapRound
             int index = 0;
             LPCValue useMap = InstanceM.GetRoundBonusCount(key);
 
-            int tempcount = (useMap != null && useMap.AsMapping != null) ? useMap.AsMapping.Count : 0;
+            int keyCount = (useMap != null && useMap.AsMapping != null) ? useMap.AsMapping.Count : 0;
             if (useMap != null)
             {
                 if (useMap.AsMapping != null)
@@ -443,7 +443,7 @@ public class InstanceMapRound
                         if (_key == "class_id")
                         {
                             int class_id = useMap.AsMapping[_key].AsInt;
-                            color4 = string.Format("{0}{1}", color4, ItemM.GetItemName(class_id));
+                            bonusText = string.Format("{0}{1}", bonusText, ItemM.GetItemName(class_id));
                         }
                         else
                         {
@@ -456,16 +456,16 @@ public class InstanceMapRound
 
                             // A space follows every entry except the last, so for example "gold+10
                             // exp+5". The check counts all keys, class_id included.
-                            if (index < tempcount - 1)
-                                color4 = string.Format("{0}{1}+{2} ", color4, name, count);
+                            if (index < keyCount - 1)
+                                bonusText = string.Format("{0}{1}+{2} ", bonusText, name, count);
                             else
-                                color4 = string.Format("{0}{1}+{2}", color4, name, count);
+                                bonusText = string.Format("{0}{1}+{2}", bonusText, name, count);
                         }
                         index++;
                     }
                 }
             }
-            retString.Add(string.Format(L.InstanceMapRound_5, color1, point, color2, InstanceM.GetRoundBonusDesc(key), color3, color4));
+            retString.Add(string.Format(L.InstanceMapRound_5, color1, point, color2, InstanceM.GetRoundBonusDesc(key), color3, bonusText));
         } 
         
         return retString;

@@ -20,39 +20,39 @@ public class InstanceMopBonus : MonoBehaviour {
             if (d.Query("score_table/attrib_bonus") == null)
                 return;
 
-            LPCArray nodesValue = d.Query("score_table/attrib_bonus").AsArray as LPCArray;
+            LPCArray nodesValue = d.Query("score_table/attrib_bonus").AsArray;
 
             if (nodesValue == null || nodesValue.Count <= 0)
                 return;
 
             // Bonus types that count as seasonal chips; only the last one found is kept, since
-            // ac_c is overwritten.
-            List<string> ac = new List<string> { "national_chip", "spring_chip", "christmas_chip", "weekend_chip", "ac_ins_chip" };
+            // chipBonus is overwritten.
+            List<string> chipTypes = new List<string> { "national_chip", "spring_chip", "christmas_chip", "weekend_chip", "ac_ins_chip" };
 
-            List<LPCValue> temp = new List<LPCValue>();
+            List<LPCValue> bonuses = new List<LPCValue>();
 
-            LPCValue ac_c = null;
+            LPCValue chipBonus = null;
             for (int j = 0; j < nodesValue.Count; j++) {
-                var i = nodesValue[j];
-                if (ac.Contains(i.AsMapping["bonus_type"].AsString)) {
-                    ac_c = i;
+                var bonus = nodesValue[j];
+                if (chipTypes.Contains(bonus.AsMapping["bonus_type"].AsString)) {
+                    chipBonus = bonus;
                 }
                 else {
-                    temp.Add(i);
+                    bonuses.Add(bonus);
                 }
             }
 
             // Moves the chip bonus to the first row while the others keep their order.
-            if (ac_c != null)
-                temp.Insert(0, ac_c);
+            if (chipBonus != null)
+                bonuses.Insert(0, chipBonus);
 
-            for (int i = 0; i < temp.Count; i++) {
+            for (int i = 0; i < bonuses.Count; i++) {
 
                 // Non-mapping entries are skipped but still use up their index, leaving a gap of
                 // yDistance.
-                if (!temp[i].IsMapping || temp[i].AsMapping == null)
+                if (!bonuses[i].IsMapping || bonuses[i].AsMapping == null)
                     continue;
-                LPCMapping node = temp[i].AsMapping;
+                LPCMapping node = bonuses[i].AsMapping;
 
                 GameObject go = GameObjectLoader.InstantiateLayer(prefab.gameObject, this.gameObject.transform);
                 go.SetActive(true);
