@@ -159,7 +159,7 @@ public class CrossWarFight : MonoBehaviour {
         }
         else if (t <= 0)
         {
-            time.text = string.Format(L.CrossWarFight_1);
+            time.text = L.CrossWarFight_1;
         }
         else
         {

@@ -199,7 +199,7 @@ public class TournamentFight : MonoBehaviour
 	{
 		if(TournamentM.GetStep() <= 0)								// 淘汰赛
 		{
-			 roundLabel.text = string.Format(L.TournamentFight_5) ;
+			 roundLabel.text = L.TournamentFight_5 ;
 		}
 		else if(TournamentM.GetStep() % 2 == 1 && TournamentM.GetNextRoundTime() - Communicate.ServerTime > 0)		// 精英赛 正好到时间点
 		{
@@ -346,9 +346,9 @@ public class TournamentFight : MonoBehaviour
 				playerA = fighters.AsArray[i];
 			}
 
-			GameObject p1 = GameObjectLoader.InstantiateLayer(player1, player1.transform.parent) ;
-			p1.SetActive(true);
-			TournamentPlayer tp = p1.AddComponent<TournamentPlayer>();
+			GameObject slot = GameObjectLoader.InstantiateLayer(player1, player1.transform.parent) ;
+			slot.SetActive(true);
+			TournamentPlayer tp = slot.AddComponent<TournamentPlayer>();
 			if(playerA != null && playerA.IsArray && playerA.AsArray.Count > 0)
 			{
 				tp.SetData(playerA.AsArray[0]);
@@ -359,9 +359,9 @@ public class TournamentFight : MonoBehaviour
 			}
 			players.Add(tp);
 
-			p1 = GameObjectLoader.InstantiateLayer(player2, player2.transform.parent) ;
-			p1.SetActive(true);
-			tp = p1.AddComponent<TournamentPlayer>();
+			slot = GameObjectLoader.InstantiateLayer(player2, player2.transform.parent) ;
+			slot.SetActive(true);
+			tp = slot.AddComponent<TournamentPlayer>();
 			if(playerA != null && playerA.IsArray && playerA.AsArray.Count > 1)
 			{
 				tp.SetData(playerA.AsArray[1]);
