@@ -113,7 +113,7 @@ public class InstancePanel_Item : MonoBehaviour
 		level.text = "Lv." + data.Level;
 		name = index.ToString();
 		instanceName.text = "[ffc75a]" + data.Cn();
-		gameObject.transform.localScale = new Vector3(1.00f, 1.00f, 1.00f);
+		gameObject.transform.localScale = Vector3.one;
 		tagTexture.mainTexture = InstancePanel2.instance.tagList[0];
 
 		// The tag checks run in order and each later match overwrites the earlier one, so the last

@@ -18,7 +18,7 @@ public class Tournament : MonoBehaviour
 	public GameObject prayBtn;					// 祈祷纳贡按钮
 	public UIGrid grid;							// 奖励
 	public GameObject itemPrefab;				// 奖励格子预设
-	public System.Collections.Generic.List<ActivityItem> items = new System.Collections.Generic.List<ActivityItem>();	// 所有物品条目
+	public List<ActivityItem> items = new List<ActivityItem>();	// 所有物品条目
 	public Texture returnBtn;					// 退出按钮
 	public Texture rewardBtn;					// 领取奖金按钮
 	public Texture jigsawBtn;					//  拼图活动按钮
