@@ -115,23 +115,22 @@ public class TournamentFight : MonoBehaviour
 		infoPanel.AddButton(prayBtn, delegate(int index) 
 		                    {
 								LPCValue cost = ScriptM.Formula<LPCValue>("CALC_TOURNAMENT_PRAY_COST", TournamentM.GetUserPrayCount());
-								string u = string.Empty ;
-								int num = 0 ;
+								string currency = string.Empty ;
+								int price = 0 ;
 								if(cost.AsMapping.ContainsKey("money"))
 								{
-									u = L.TournamentFight_1;
-									num = cost.AsMapping["money"].AsInt;
+									currency = L.TournamentFight_1;
+									price = cost.AsMapping["money"].AsInt;
 								}
 								else if(cost.AsMapping.ContainsKey("gem"))
 								{
-									u = L.TournamentFight_2;
-									num = cost.AsMapping["gem"].AsInt;
+									currency = L.TournamentFight_2;
+									price = cost.AsMapping["gem"].AsInt;
 								}
 
-								// The remaining blessings are shown as a hard-coded 5 minus the
-								// used count, matching PRAY_COUNT.
-								MenuFactory.ShowBoolDialog(string.Format(L.TournamentFight_3, "[b6ff83]", 5 - TournamentM.GetUserPrayCount()),
-								                           string.Format(L.TournamentFight_4, num, u),
+								// The remaining blessings are PRAY_COUNT minus the used count.
+								MenuFactory.ShowBoolDialog(string.Format(L.TournamentFight_3, "[b6ff83]", PRAY_COUNT - TournamentM.GetUserPrayCount()),
+								                           string.Format(L.TournamentFight_4, price, currency),
 								                           delegate(GameObject dialog) 
 								                           {
 									CmdBuySpesialTournamentStatus.Go(0, 0);
@@ -200,7 +199,7 @@ public class TournamentFight : MonoBehaviour
 	{
 		if(TournamentM.GetStep() <= 0)								// 淘汰赛
 		{
-			 roundLabel.text = string.Format(L.TournamentFight_5) ;
+			 roundLabel.text = L.TournamentFight_5 ;
 		}
 		else if(TournamentM.GetStep() % 2 == 1 && TournamentM.GetNextRoundTime() - Communicate.ServerTime > 0)		// 精英赛 正好到时间点
 		{
@@ -347,9 +346,9 @@ public class TournamentFight : MonoBehaviour
 				playerA = fighters.AsArray[i];
 			}
 
-			GameObject p1 = GameObjectLoader.InstantiateLayer(player1, player1.transform.parent) ;
-			p1.SetActive(true);
-			TournamentPlayer tp = p1.AddComponent<TournamentPlayer>();
+			GameObject slot = GameObjectLoader.InstantiateLayer(player1, player1.transform.parent) ;
+			slot.SetActive(true);
+			TournamentPlayer tp = slot.AddComponent<TournamentPlayer>();
 			if(playerA != null && playerA.IsArray && playerA.AsArray.Count > 0)
 			{
 				tp.SetData(playerA.AsArray[0]);
@@ -360,9 +359,9 @@ public class TournamentFight : MonoBehaviour
 			}
 			players.Add(tp);
 
-			p1 = GameObjectLoader.InstantiateLayer(player2, player2.transform.parent) ;
-			p1.SetActive(true);
-			tp = p1.AddComponent<TournamentPlayer>();
+			slot = GameObjectLoader.InstantiateLayer(player2, player2.transform.parent) ;
+			slot.SetActive(true);
+			tp = slot.AddComponent<TournamentPlayer>();
 			if(playerA != null && playerA.IsArray && playerA.AsArray.Count > 1)
 			{
 				tp.SetData(playerA.AsArray[1]);
