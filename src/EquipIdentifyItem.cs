@@ -25,7 +25,7 @@ public class EquipIdentifyItem : MonoBehaviour
     int moneyCost;
 
     LPC.LPCValue data;
-    int ti = 0;
+    int lastClickTick = 0;
     bool canIdentify = false;
 
     void Awake()
@@ -67,9 +67,9 @@ public class EquipIdentifyItem : MonoBehaviour
 
             // GameUtil.Tick is compared in milliseconds, so 5000 is a 5-second lockout after each
             // sent request.
-            if (GameUtil.Tick - ti < 5000)   //5秒内无法再次点
+            if (GameUtil.Tick - lastClickTick < 5000)   //5秒内无法再次点
                 return;
-            ti = GameUtil.Tick;
+            lastClickTick = GameUtil.Tick;
 
             LPC.LPCValue mapping = LPC.LPCValueFactory.CreateMapping();
             mapping.AsMapping.Add("equipment_rid", LPC.LPCValueFactory.Create(rid));
@@ -85,7 +85,7 @@ public class EquipIdentifyItem : MonoBehaviour
     /// </summary>
     public void SetData(string rid, int i, LPC.LPCValue v)
     {
-        ti = 0;
+        lastClickTick = 0;
         this.rid = rid;
         index = i;
         data = v;
@@ -103,7 +103,7 @@ public class EquipIdentifyItem : MonoBehaviour
             // The config row for the equipment slot holds one property template per tier, under
             // keys "prop0", "prop1" and so on.
             LPC.LPCValue generateProp = LPC.LPCRestoreString.RestoreFromString(identifyRow.Query<string>(string.Format("prop{0}", index)));
-            string addDesc = ScriptM.Formula<string>("GENERATE_IDENTIFY_EQUIP_PROPS", new object[] { p, generateProp });
+            string addDesc = ScriptM.Formula<string>("GENERATE_IDENTIFY_EQUIP_PROPS", p, generateProp);
             desc.text = string.Format(L.BlackSmith_15, addDesc);
         }
         else
@@ -129,7 +129,7 @@ public class EquipIdentifyItem : MonoBehaviour
             LPC.LPCValue minProp = LPC.LPCRestoreString.RestoreFromString(identifyRow.Query<string>(string.Format("prop{0}", index)));
             // The formula returning true means the tier is already at its maximum, so the button
             // greys out with no cost shown.
-            bool noIdentify = ScriptM.Formula<bool>("CALC_IDENTIFY_MAX_VALUE", new object[] { p, minProp, data });
+            bool noIdentify = ScriptM.Formula<bool>("CALC_IDENTIFY_MAX_VALUE", p, minProp, data);
             if (noIdentify == true)
             {
                 canIdentify = false;
@@ -155,7 +155,7 @@ public class EquipIdentifyItem : MonoBehaviour
             }
         }
 
-        int freeMoneyCost = ScriptM.Formula<int>("CALC_IDENTIFY_EQUIP_COST", new object[] { p, index, v });
+        int cost = ScriptM.Formula<int>("CALC_IDENTIFY_EQUIP_COST", p, index, v);
         // The very first identify on an equipment with no entries is free and costs neither coins
         // nor gems.
         if ((identified == null || identified.IsArray == false || identified.AsArray.Count == 0)
@@ -171,8 +171,8 @@ public class EquipIdentifyItem : MonoBehaviour
         {
             // 免费鉴定一条
             gemCost = 0;
-            moneyCost = freeMoneyCost;
-            costLabel.text = freeMoneyCost.ToString();
+            moneyCost = cost;
+            costLabel.text = cost.ToString();
 
             costLabel.transform.parent.gameObject.SetActive(true);
             unit.mainTexture = BlackSmithUI.singleton.moneyTex;
@@ -183,8 +183,8 @@ public class EquipIdentifyItem : MonoBehaviour
         else
         {
             moneyCost = 0;
-            gemCost = freeMoneyCost;
-            costLabel.text = freeMoneyCost.ToString();
+            gemCost = cost;
+            costLabel.text = cost.ToString();
 
             costLabel.transform.parent.gameObject.SetActive(true);
             unit.mainTexture = BlackSmithUI.singleton.gemTex;

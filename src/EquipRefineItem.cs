@@ -23,7 +23,7 @@ public class EquipRefineItem : MonoBehaviour
     string rid;
     bool bCanRefine;
 
-    int ti = 0;
+    int lastClickTick = 0;
 
     void Awake()
     {
@@ -59,15 +59,15 @@ public class EquipRefineItem : MonoBehaviour
                 return;
             }
 
-            if (GameUtil.Tick - ti < 5000)   //5秒内无法再次点
+            if (GameUtil.Tick - lastClickTick < 5000)   //5秒内无法再次点
                 return;
-            ti = GameUtil.Tick;
+            lastClickTick = GameUtil.Tick;
 
             Property p = Rid.FindObjectByRid(rid);
             // The level is read again at click time, so the request always targets the next level
             // on the object, not the row's own index.
             int refine_level = p.QueryAttrib("refine_level");
-            int refineDegree = ScriptM.Formula<int>("CALC_REFINE_BLACKSMITH_DEGREE", new object[] { refine_level + 1 });
+            int refineDegree = ScriptM.Formula<int>("CALC_REFINE_BLACKSMITH_DEGREE", refine_level + 1);
             int degree = p.QueryAttrib("blacksmith_degree");
             // If the blacksmith degree is too low, the player only gets a message and nothing is
             // sent to the server.
@@ -87,8 +87,8 @@ public class EquipRefineItem : MonoBehaviour
 
     public void SetData(string rid,int index,bool bRefine,bool bShowCost)
     {
-        // Resetting ti clears the 5-second lock whenever the row is redrawn.
-        ti = 0;
+        // Resetting lastClickTick clears the 5-second lock whenever the row is redrawn.
+        lastClickTick = 0;
         this.rid = rid;
         Property p = Rid.FindObjectByRid(rid);
         // An unknown rid leaves the row's earlier state and costs unchanged.
@@ -96,7 +96,7 @@ public class EquipRefineItem : MonoBehaviour
             return;
         if (bRefine)
         {
-            int add = ScriptM.Formula<int>("CALC_REFINE_EQUIP_ADD_ATT", new object[] { index });
+            int add = ScriptM.Formula<int>("CALC_REFINE_EQUIP_ADD_ATT", index);
             desc.text = "[ffc75a]" + string.Format( L.EquipRefineUI_3, add);
             costLabel.transform.parent.gameObject.SetActive(false);
             GrayCtr.StartGray(btn);
@@ -110,20 +110,20 @@ public class EquipRefineItem : MonoBehaviour
             costLabel.transform.parent.gameObject.SetActive(bShowCost);
             // The level's required degree changes only the text colour and wording. Whether the
             // row can be tapped depends only on bShowCost.
-            int degree = ScriptM.Formula<int>("CALC_REFINE_BLACKSMITH_DEGREE", new object[] { index });
-            int dianmingDegree = p.QueryAttrib("blacksmith_degree");
-            if (dianmingDegree < degree)
+            int degree = ScriptM.Formula<int>("CALC_REFINE_BLACKSMITH_DEGREE", index);
+            int equipDegree = p.QueryAttrib("blacksmith_degree");
+            if (equipDegree < degree)
             {
                 desc.text = "[8e8e8e]" + string.Format(L.EquipRefineUI_4, degree);
             }
             else
             {
-                int add = ScriptM.Formula<int>("CALC_REFINE_EQUIP_ADD_ATT", new object[] { index });
+                int add = ScriptM.Formula<int>("CALC_REFINE_EQUIP_ADD_ATT", index);
                 desc.text = string.Format(L.EquipRefineUI_2, add);
             }
             if (bShowCost)
             {
-                int cost = ScriptM.Formula<int>("CALC_REFINE_GEM_COST", new object[] { p, index });
+                int cost = ScriptM.Formula<int>("CALC_REFINE_GEM_COST", p, index);
                 moneyCost = 0;
                 gemCost = cost;
                 costLabel.text = cost.ToString();
