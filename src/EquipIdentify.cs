@@ -94,10 +94,10 @@ public class EquipIdentify : MonoBehaviour
     {
         for (int i = 0; i < MAX_IDENTIFY_NUM; ++i)
         {
-            GameObject desc = GameObjectLoader.InstantiateLayer(itemPrefab, grid.transform);
-            desc.SetActive(true);
-            EquipIdentifyItem label = desc.AddComponent<EquipIdentifyItem>();
-            items.Add(label);
+            GameObject row = GameObjectLoader.InstantiateLayer(itemPrefab, grid.transform);
+            row.SetActive(true);
+            EquipIdentifyItem item = row.AddComponent<EquipIdentifyItem>();
+            items.Add(item);
         }
         grid.Reposition();
     }
@@ -107,8 +107,7 @@ public class EquipIdentify : MonoBehaviour
     /// </summary>
     void UpdateScrollBar()
     {
-        float percent = scrollBarValue / ((float)items.Count - 1f);
-        scrollBar.scrollValue = percent;
+        scrollBar.scrollValue = scrollBarValue / (items.Count - 1f);
     }
 
     public void SetEquip(string rid)

@@ -74,10 +74,10 @@ public class EquipRefineUI : MonoBehaviour
     {
         for (int i = 0; i < MAX_REFINE_NUM; ++i)
         {
-            GameObject desc = GameObjectLoader.InstantiateLayer(itemPrefab, grid.transform);
-            desc.SetActive(true);
-            EquipRefineItem label = desc.AddComponent<EquipRefineItem>();
-            items.Add(label);
+            GameObject row = GameObjectLoader.InstantiateLayer(itemPrefab, grid.transform);
+            row.SetActive(true);
+            EquipRefineItem item = row.AddComponent<EquipRefineItem>();
+            items.Add(item);
         }
     }
 
