@@ -27,11 +27,11 @@ public class MagicAnim : MonoBehaviour {
     /// keys.
     /// </summary>
     public void OnMsgComming() {
-        LPCValue t = InstanceM.GetInstanceScore();
-        if (t == null) return;
+        LPCValue score = InstanceM.GetInstanceScore();
+        if (score == null) return;
 
-        LPCMapping old = t.AsMapping["old_value"].AsMapping;
-        LPCMapping data = t.AsMapping["new_value"].AsMapping;
+        LPCMapping old = score.AsMapping["old_value"].AsMapping;
+        LPCMapping data = score.AsMapping["new_value"].AsMapping;
 
         if (old[L.InstanceReport_5].AsInt != 0) {
             normalIcon.GetComponent<UISprite>().spriteName = "蓝";
@@ -39,7 +39,7 @@ public class MagicAnim : MonoBehaviour {
         else {
             // Only a change from 0 to 1 plays the delayed light-up.
             if (data[L.InstanceReport_5].AsInt == 1)
-                Coroutine.DispatchService(_go(normalIcon), this.gameObject, null);
+                Coroutine.DispatchService(_LightIcon(normalIcon), this.gameObject, null);
         }
 
         if (old[L.InstanceReport_6].AsInt != 0) {
@@ -47,7 +47,7 @@ public class MagicAnim : MonoBehaviour {
         }
         else {
             if (data[L.InstanceReport_6].AsInt == 1)
-                Coroutine.DispatchService(_go(advIcon), this.gameObject, null);
+                Coroutine.DispatchService(_LightIcon(advIcon), this.gameObject, null);
         }
 
         if (old[L.InstanceReport_7].AsInt != 0) {
@@ -55,7 +55,7 @@ public class MagicAnim : MonoBehaviour {
         }
         else {
             if (data[L.InstanceReport_7].AsInt == 1)
-                Coroutine.DispatchService(_go(perfectIcon), this.gameObject, null);
+                Coroutine.DispatchService(_LightIcon(perfectIcon), this.gameObject, null);
         }
 
     }
@@ -80,7 +80,7 @@ public class MagicAnim : MonoBehaviour {
                    "onupdate", "OnMagicEventHandler",
                    "time", magicTime));
 
-            // Called after the tween has been queued so the delays of _go line up with it.
+            // Called after the tween has been queued so the delays of _LightIcon line up with it.
             OnMsgComming();
         });
     }
@@ -89,7 +89,7 @@ public class MagicAnim : MonoBehaviour {
         gameObject.transform.localScale = size;
     }
 
-    private IEnumerator _go(GameObject ob) {
+    private IEnumerator _LightIcon(GameObject ob) {
 
         // With defaults this is 1000 * (0.1 + 0.2 + 0.5) = 800 ms, which lights the icon once the
         // badge has settled.

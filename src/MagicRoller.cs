@@ -29,22 +29,20 @@ public class MagicRoller : MonoBehaviour {
     }
 
     IEnumerator _Play() {
-        float t = internalValue;
+        float step = internalValue;
         while (true) {
             // Exact float equality: reversal at the top happens only when alpha hits max exactly,
             // which the clamp gives when max is 1.
             if (sprite.alpha.Equals(max)) {
-                t = -internalValue;
+                step = -internalValue;
             }
 
             // At or below min the direction turns upward again.
             if (sprite.alpha <= min) {
-                t = internalValue;
+                step = internalValue;
             }
 
-            float temp = sprite.alpha + t;
-
-            sprite.alpha = Mathf.Clamp(temp, 0f, 1f);
+            sprite.alpha = Mathf.Clamp(sprite.alpha + step, 0f, 1f);
             yield return null;
         }
     }
