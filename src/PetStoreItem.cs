@@ -200,12 +200,12 @@ public class PetStoreItem : MonoBehaviour
         // ends at num 4.
         POS.Read(pos, out id, out page, out num);
 
-        string positemp = POS.Make(id, page, ++num);
-        while (ME.user.baggage.GetCarryByPos(positemp) != null)
+        string nextPos = POS.Make(id, page, ++num);
+        while (ME.user.baggage.GetCarryByPos(nextPos) != null)
         {
-            CmdSwitchProperty.Go(pos, positemp);
-            pos = positemp;
-            positemp = POS.Make(id, page, ++num);
+            CmdSwitchProperty.Go(pos, nextPos);
+            pos = nextPos;
+            nextPos = POS.Make(id, page, ++num);
         }
     }
 
@@ -232,11 +232,11 @@ public class PetStoreItem : MonoBehaviour
                 // into this slot. If it is not on that page, no switch is sent.
                 Dictionary<string, Property> pageCarry = ME.user.baggage.GetPageCarry(2);
                 string srcPos = "";
-                foreach (string pOS in pageCarry.Keys)
+                foreach (string carryPos in pageCarry.Keys)
                 {
-                    if (pageCarry[pOS].GetRid() == srcRid)
+                    if (pageCarry[carryPos].GetRid() == srcRid)
                     {
-                        srcPos = pOS;
+                        srcPos = carryPos;
                         break;
                     }
                 }
@@ -350,12 +350,12 @@ public class PetStoreItem : MonoBehaviour
         dragItem.canDrag = true;
 
         // Load Texture
-        string temp = rid;
+        string loadingRid = rid;
         ResourceCtr.DownLoad(TextureLoader.GetMonsterIconbyClassId(pet.GetClassID()),
                 delegate(UnityEngine.Object ob)
                 {
                     //非空性、以及防止该携带物被更改
-                    if (icon != null && rid == temp)
+                    if (icon != null && rid == loadingRid)
                         icon.mainTexture = ob as UnityEngine.Texture;
                 },
                 ResourceCtr.PRIORITY.NORMAL,
