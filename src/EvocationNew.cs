@@ -140,7 +140,7 @@ public class EvocationNew : PetStore
         {
         GameObject prefabROInfo = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
             GameObject objRO = GameObjectLoader.InstantiateLayer(prefabROInfo, this.panelGather.transform.parent);
-            this.infoPanel = (ScrollInfoPanel)objRO.GetComponent<ScrollInfoPanel>();
+            this.infoPanel = objRO.GetComponent<ScrollInfoPanel>();
 
             InitMaxPage();
             InitPets();

@@ -65,8 +65,8 @@ public class GodKingdomUI : MonoBehaviour
             }
 
             GameObject infoPanelOb = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
-            GameObject parent = (GameObject)GameObjectLoader.InstantiateLayer(infoPanelOb, transform);
-            infoPanel = parent.GetComponent<ScrollInfoPanel>();
+            GameObject infoPanelCopy = GameObjectLoader.InstantiateLayer(infoPanelOb, transform);
+            infoPanel = infoPanelCopy.GetComponent<ScrollInfoPanel>();
             infoPanel.AddAttribInfo("money", moneyIcon);
             infoPanel.AddAttribInfo("gem", gemIcon);
             // The return button is added first, so it holds index 0; the action button in ShowDesc

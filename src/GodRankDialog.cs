@@ -28,12 +28,12 @@ public class GodRankDialog : MonoBehaviour {
 
              if (firstSelect != null)
              {
-                 GodRankDialogItem o = firstSelect.GetComponent<GodRankDialogItem>();
-                 if (o != null)
+                 GodRankDialogItem firstItem = firstSelect.GetComponent<GodRankDialogItem>();
+                 if (firstItem != null)
                  {
                      // The first item starts selected so confirming without a click still picks a
                      // title.
-                     GodRankDialogItem.selectedItem = o;
+                     GodRankDialogItem.selectedItem = firstItem;
                      GodRankDialogItem.selectedItem.Seleted(true);
                  }
              }

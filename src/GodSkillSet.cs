@@ -128,9 +128,9 @@ public class PetExSkillUI : MonoBehaviour
         Scheduler.Call(() =>
         {
             singleton = this;
-            GameObject effectOb = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
-            GameObject parent = (GameObject)GameObjectLoader.InstantiateLayer(effectOb, transform);
-            infoPanel = parent.GetComponent<ScrollInfoPanel>();
+            GameObject infoPanelOb = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
+            GameObject infoPanelCopy = GameObjectLoader.InstantiateLayer(infoPanelOb, transform);
+            infoPanel = infoPanelCopy.GetComponent<ScrollInfoPanel>();
             infoPanel.AddButton(returnTex, (int index) =>
             {
                 Destroy(gameObject);
@@ -140,8 +140,8 @@ public class PetExSkillUI : MonoBehaviour
             GameObjectLoader.InstantiateLayer(back, transform);
 
             GameObject prefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/Title");
-            GameObject o = GameObjectLoader.InstantiateLayer(prefab, transform);
-            title = o.GetComponent<CommonTitle>();
+            GameObject titleOb = GameObjectLoader.InstantiateLayer(prefab, transform);
+            title = titleOb.GetComponent<CommonTitle>();
 
             for (int i = 0; i < buttons.Count; i++)
             {
@@ -184,9 +184,9 @@ public class PetExSkillUI : MonoBehaviour
 
     void InitItem()
     {
-        foreach (var i in skill)
+        foreach (var slot in skill)
         {
-            i.AddComponent<PetExSkillItem>();
+            slot.AddComponent<PetExSkillItem>();
         }
 
         //Item skill
@@ -226,8 +226,8 @@ public class PetExSkillUI : MonoBehaviour
         {
             ResourceCtr.DownLoad("prefabs/PetExSkill/PetExSkill", (UnityEngine.Object prefab) =>
             {
-                GameObject o = GameObject.Find("新界面");
-                GameObjectLoader.InstantiateLayer(prefab as GameObject, o.transform);
+                GameObject parent = GameObject.Find("新界面");
+                GameObjectLoader.InstantiateLayer(prefab as GameObject, parent.transform);
                 // Relies on the new copy's Awake having set singleton; setup in Awake is deferred
                 // through Scheduler.Call, so title may not exist yet when SetProperty runs.
                 singleton.SetProperty(pet, item);

@@ -53,9 +53,9 @@ public class PortraitShop : MonoBehaviour
             label1.text = L.PortraitShop_1;
             label2.text = L.PortraitShop_2;
             label3.text = L.PortraitShop_3;
-            GameObject infoP = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
-            GameObject infoPan = GameObjectLoader.InstantiateLayer(infoP, transform);
-            infoPanel = infoPan.GetComponent<ScrollInfoPanel>();
+            GameObject infoPanelOb = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
+            GameObject infoPanelCopy = GameObjectLoader.InstantiateLayer(infoPanelOb, transform);
+            infoPanel = infoPanelCopy.GetComponent<ScrollInfoPanel>();
 
             GameObject bg = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/Background");
             GameObjectLoader.InstantiateLayer(bg, transform.FindChild("Panel"));
@@ -201,8 +201,8 @@ public class PortraitShop : MonoBehaviour
         {
             // Every page change selects the first cell, which also redraws the info panel for that
             // row.
-            PortraitItem i = items[0].GetComponent<PortraitItem>();
-            i.SetSelectd(true);
+            PortraitItem first = items[0].GetComponent<PortraitItem>();
+            first.SetSelectd(true);
         }
         grid.Reposition();
     }
@@ -244,17 +244,17 @@ public class PortraitShop : MonoBehaviour
         
 
         string curColor = ColorLPC.GetNGUIColor(ColorLPC.GetColorString(data.Query<int>("color")));       
-        string res = data.Query<string>("attrib");
+        string attrib = data.Query<string>("attrib");
         if (curPorDesc != null)
         {
-            if (string.IsNullOrEmpty(res))
+            if (string.IsNullOrEmpty(attrib))
             {               
                 curPorDesc.text = L.PortraitShop_9;
             }
             else
             {
                 //总描述
-                curPorDesc.text = PortraitM.GetPropDesc(res, curColor);
+                curPorDesc.text = PortraitM.GetPropDesc(attrib, curColor);
             }
         }
     }
