@@ -34,10 +34,10 @@ public class EnchantMatUI : MonoBehaviour
             });
             for (int type = 1; type <= 4; type++)
             {
-                int t = type;
+                int buyType = type;
                 infoPanel.AddButton(type % 2 == 1 ? buyTex : buy10Tex, (int index) =>
                 {
-                    DoBuyEnchant(t, null);
+                    DoBuyEnchant(buyType, null);
                 });
                 infoPanel.SetButtonCost(type, prices[type], type <= 2 ? moneyTex : gemTex);
             }
