@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class JigsawSelectItem : MonoBehaviour
 {
-  public static JigsawSelectItem selectedItem = (JigsawSelectItem) null;
+  public static JigsawSelectItem selectedItem = null;
   public int suitId;
   private UITexture icon;
   private UILabel jigsawName;
@@ -16,12 +16,12 @@ public class JigsawSelectItem : MonoBehaviour
   {
     // The child lookups run deferred, so SetData called right after AddComponent may still find
     // jigsawName null and skip the name.
-    Scheduler.Call((Scheduler.SafeCallFunc) (() =>
+    Scheduler.Call(() =>
     {
       this.jigsawName = U3DUtil.FindChildDeep(this.gameObject, "Name").GetComponent<UILabel>();
       this.icon = U3DUtil.FindChildDeep(this.gameObject, "Icon").GetComponent<UITexture>();
       this.selectedOb = U3DUtil.FindChildDeep(this.gameObject, "selectOb");
-    }));
+    });
   }
 
   private void OnClick()
@@ -34,16 +34,16 @@ public class JigsawSelectItem : MonoBehaviour
     if (selected)
     {
       // Unticks the prior choice first so only one selectObject shows.
-      if ((Object) JigsawSelectItem.selectedItem != (Object) null)
+      if (JigsawSelectItem.selectedItem != null)
         JigsawSelectItem.selectedItem.SetSelected(false);
       SoundPlay.Play("ef_btn_001", false, false);
       JigsawSelectItem.selectedItem = this;
     }
     this.selectedOb.SetActive(selected);
-    if (!((Object) this.jigsawName != (Object) null))
+    if (this.jigsawName == null)
       return;
     // Requires the dialog singleton to be set, and writes the name on deselect too.
-    JigsawActivityDialog.singleton.selectName.text = string.Format("[ffc75a]{0}", (object) this.jigsawName.text);
+    JigsawActivityDialog.singleton.selectName.text = string.Format("[ffc75a]{0}", this.jigsawName.text);
   }
 
   public void SetData(IRow row)
@@ -52,13 +52,13 @@ public class JigsawSelectItem : MonoBehaviour
       return;
     this.suitId = row.Query<int>("suit");
     string iconName = row.Query<string>("tag_icon");
-    if ((Object) this.jigsawName != (Object) null)
+    if (this.jigsawName != null)
       this.jigsawName.text = row.Query<string>("name");
-    ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(iconName), (ResourceCtr.DownLoadHook) (ob =>
+    ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(iconName), ob =>
     {
-      if (!((Object) this.icon != (Object) null))
+      if (this.icon == null)
         return;
       this.icon.GetComponent<UITexture>().mainTexture = ob as Texture;
-    }), ResourceCtr.PRIORITY.NORMAL, 0);
+    }, ResourceCtr.PRIORITY.NORMAL, 0);
   }
 }
