@@ -44,12 +44,12 @@ public class RankRewardDialog : MonoBehaviour
         isShowing = true;
         var prefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/dialog/RankRewardDialog");
         var go = GameObjectLoader.InstantiateLayer(prefab, GameObject.Find("Model").transform);
-        var creditRewardDialog = go.GetComponent<RankRewardDialog>();
+        var dialog = go.GetComponent<RankRewardDialog>();
         packages = all;
         startPackage = selected;
         selectPacket = packageId;
-        creditRewardDialog.ShowSelectItems(selected);
-        creditRewardDialog.SetArrowStatus(creditRewardDialog.page);
+        dialog.ShowSelectItems(selected);
+        dialog.SetArrowStatus(dialog.page);
     }
 
     private void Awake()
@@ -129,11 +129,11 @@ public class RankRewardDialog : MonoBehaviour
             var item = reward.AsMapping["items"].AsArray[i];
             var cloneItem = GameObjectLoader.InstantiateLayer(itemOb, panel);
             cloneItem.SetActive(true);
-            // Spacing shrinks as the row grows. Example: 5 items give nn 0, spacing 110 and x from
-            // -220 to 220. 3 items give nn 10, spacing 130 and x from -120 to 140.
-            int nn = (reward.AsMapping["items"].AsArray.Count - MAX_ITEM_NUM) * -5;
+            // Spacing shrinks as the row grows. Example: 5 items give spread 0, spacing 110 and x
+            // from -220 to 220. 3 items give spread 10, spacing 130 and x from -120 to 140.
+            int spread = (reward.AsMapping["items"].AsArray.Count - MAX_ITEM_NUM) * -5;
             cloneItem.transform.localPosition = new Vector3(
-                firstPos[reward.AsMapping["items"].AsArray.Count - 1] - nn + (110 + 2 * nn) * i, p.y, p.z);
+                firstPos[reward.AsMapping["items"].AsArray.Count - 1] - spread + (110 + 2 * spread) * i, p.y, p.z);
             cloneItem.AddComponent<RankSelectItem>().SetData(item);
             oldItems.Add(cloneItem);
         }
@@ -155,12 +155,12 @@ public class RankRewardDialog : MonoBehaviour
 
     public void SetArrowStatus(int page)
     {
-        var lui = leftArrow.GetComponent<UISprite>();
-        if (lui != null)
-            lui.spriteName = page == 1 ? "箭头（置灰）" : "箭头";
-        var rui = rightArrow.GetComponent<UISprite>();
-        if (rui != null)
-            rui.spriteName = page == CountMaxPage() ? "箭头（置灰）" : "箭头";
+        var leftSprite = leftArrow.GetComponent<UISprite>();
+        if (leftSprite != null)
+            leftSprite.spriteName = page == 1 ? "箭头（置灰）" : "箭头";
+        var rightSprite = rightArrow.GetComponent<UISprite>();
+        if (rightSprite != null)
+            rightSprite.spriteName = page == CountMaxPage() ? "箭头（置灰）" : "箭头";
     }
 
     //计算总页数
