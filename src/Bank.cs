@@ -38,7 +38,7 @@ public class Bank : MonoBehaviour
     private int iExcNum_Sel;//选中值
     private int iCostGem;
     private int iGetMoney;
-    private int ti;
+    private int lastExchangeTick;
 
     void Awake()
     {
@@ -49,8 +49,8 @@ public class Bank : MonoBehaviour
             InitLoad();
 
             GameObject ScrollInfoPanelPrefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/InfoPanel");
-            GameObject gameObject = GameObjectLoader.InstantiateLayer(ScrollInfoPanelPrefab, this.transform);
-            infoPanel = gameObject.GetComponent<ScrollInfoPanel>();
+            GameObject infoPanelObj = GameObjectLoader.InstantiateLayer(ScrollInfoPanelPrefab, this.transform);
+            infoPanel = infoPanelObj.GetComponent<ScrollInfoPanel>();
             infoPanel.AddButton(iconReturn, delegate(int index)
             {
                 Handle_Btn_Return_ClickHandler(null);
@@ -142,10 +142,10 @@ public class Bank : MonoBehaviour
     }
     void Handle_Btn_Exchange_ClickHandler(GameObject sender)
     {
-        // Ignores presses within 5 seconds of the last request; UpdateBank resets ti once
-        // bank_times changes, so the next exchange is allowed at once.
-        if (GameUtil.Tick - ti < 5 * 1000) return;
-        ti = GameUtil.Tick;
+        // Ignores presses within 5 seconds of the last request; UpdateBank resets
+        // lastExchangeTick once bank_times changes, so the next exchange is allowed at once.
+        if (GameUtil.Tick - lastExchangeTick < 5 * 1000) return;
+        lastExchangeTick = GameUtil.Tick;
 
         if (iExcNum_Sel <= 0) { App.alart.Show(L.Bank_3); return; }
         int gem = Logic.ME.user.QueryGem();
@@ -184,7 +184,7 @@ public class Bank : MonoBehaviour
     /// </summary>
     public void UpdateBank(System.Object para, System.Object[] list)
     {
-        ti = 0;
+        lastExchangeTick = 0;
         ShowStart();
     }
     /// <summary>
@@ -217,7 +217,7 @@ public class Bank : MonoBehaviour
         for (int i = 1; i <= iExcNum_Sel; i++)
         {
             n = iExcNum_Cur + i;
-            iCostGem += ScriptM.Formula<int>("CALC_BANK_EXCHANGE_COST", new object[] { n });
+            iCostGem += ScriptM.Formula<int>("CALC_BANK_EXCHANGE_COST", n);
         }
 
         iGetMoney = 0;
@@ -226,7 +226,7 @@ public class Bank : MonoBehaviour
             n = iExcNum_Cur + i;
             // Money per exchange depends on the same ordinal and on the current player level, read
             // again on every loop.
-            iGetMoney += ScriptM.Formula<int>("CALC_BANK_EXCHANGE_GET", new object[] { n, ME.user.QueryAttrib("level") });
+            iGetMoney += ScriptM.Formula<int>("CALC_BANK_EXCHANGE_GET", n, ME.user.QueryAttrib("level"));
         }
         if (lab_CostGem != null) lab_CostGem.text = "[ffc75a]" + iCostGem.ToString();
         if (lab_GetMoney != null) lab_GetMoney.text = "[ffc75a]" + iGetMoney.ToString();
