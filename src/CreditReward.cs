@@ -97,18 +97,18 @@ public class CreditReward : ActivityPanel
         }
         else
         {
-            bool empty = false;
+            bool found = false;
             foreach (ActivityItem item in items)
             {
                 if (item.data.AsMapping["cnt"].AsInt > 0)
                 {
                     ItemSelected(item);
-                    empty = true;
+                    found = true;
                     break;
                 }
             }
 
-            if (!empty)
+            if (!found)
             {
                 ItemSelected(items[0]);
             }

@@ -200,7 +200,7 @@ public class DailyCheckReward : ActivityPanel
         // The badge count is 1 if today's sign-in is not done, plus one per claimable step, read
         // from reward data rather than items. For example, not signed in with two claimable steps
         // gives 3. It is 0 before newbie step 1400.
-        LPCValue grs = GetRewardData();
+        LPCValue rewards = GetRewardData();
         int sign_in = ME.user.QueryAttrib("sign_in");
         int sign_in_bonus = ME.user.QueryAttrib("sign_in_bonus");
 
@@ -213,9 +213,9 @@ public class DailyCheckReward : ActivityPanel
                 hint++;
             }
 
-            for (int i = 0; i < grs.AsArray.Count; i++)
+            for (int i = 0; i < rewards.AsArray.Count; i++)
             {
-                step = grs.AsArray[i].AsMapping["step"].AsInt;
+                step = rewards.AsArray[i].AsMapping["step"].AsInt;
                 if (step <= sign_in && step > sign_in_bonus)
                 {
                     hint++;

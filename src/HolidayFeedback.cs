@@ -178,21 +178,21 @@ public class HolidayFeedback : ActivityPanel
     /// </summary>
     bool GetHolidayFinished(int id)
     {
-        LPCValue trs = GetRewardData();
+        LPCValue rewards = GetRewardData();
         int vipLevel = VipM.GetUserVipRankLevel();
 
-        if (vipLevel == 0 || id < 0 || id >= trs.AsArray.Count)
+        if (vipLevel == 0 || id < 0 || id >= rewards.AsArray.Count)
             return false;
 
         if (id == 0)    // vip0开启，可以领
             return true;
 
-        int reqVipLevel = trs.AsArray[id].AsMapping["vip"].AsInt;
+        int reqVipLevel = rewards.AsArray[id].AsMapping["vip"].AsInt;
 
         if (vipLevel >= reqVipLevel)
             return true;
 
-        if (id > 0 && vipLevel > trs.AsArray[id - 1].AsMapping["vip"].AsInt)  // 当前vip比前一个reward的vip等级大
+        if (id > 0 && vipLevel > rewards.AsArray[id - 1].AsMapping["vip"].AsInt)  // 当前vip比前一个reward的vip等级大
             return true;
 
         return false;

@@ -63,13 +63,13 @@ public class HumanInvadeItem : MonoBehaviour
     public void Init(int stepId)
     {
         this.stepId = stepId;
-        IRow gnoStepData = GroupM.GetStepData(stepId);
-        if (gnoStepData == null)
+        IRow stepData = GroupM.GetStepData(stepId);
+        if (stepData == null)
             return;
 
-        int iconId = gnoStepData.Query<int>("icon");
+        int iconId = stepData.Query<int>("icon");
 
-        level.text = string.Format("LV.{0}", gnoStepData.Query<int>("level"));
+        level.text = string.Format("LV.{0}", stepData.Query<int>("level"));
         // The texture arrives later through a callback, and the card may be destroyed by then, so
         // icon is checked before use.
         ResourceCtr.DownLoad("Textures/monsterIcon/monstericon_" + TextureLoader.GetGappIcon(iconId), (ob) => { if (icon != null) icon.mainTexture = ob as Texture; }, ResourceCtr.PRIORITY.NORMAL);
@@ -85,14 +85,14 @@ public class HumanInvadeItem : MonoBehaviour
             if (isGray)
             {
                 GrayCtr.StartGray(go);
-                instanceName.text = string.Format("[a87c44]{0}", gnoStepData.Query<string>("name"));
+                instanceName.text = string.Format("[a87c44]{0}", stepData.Query<string>("name"));
                 gridLeft.spriteName = "副本格子（置灰）";
                 gridRight.spriteName = "副本格子（置灰）";
             }
             else
             {
                 GrayCtr.StopGray(go);
-                instanceName.text = string.Format("[ffc75a]{0}", gnoStepData.Query<string>("name"));
+                instanceName.text = string.Format("[ffc75a]{0}", stepData.Query<string>("name"));
                 // A step listed by IsTodayBeSkill gets the fork mark and a dimmed icon. Every
                 // other step resets to full white, because a reused card may still carry the
                 // dimmed colour.
@@ -150,10 +150,10 @@ public class HumanInvadeItem : MonoBehaviour
     {
         string bossDes = string.Empty;
 
-        int iconId = GroupM.GetMonsterLevel(stepId);
+        int monsterLevel = GroupM.GetMonsterLevel(stepId);
         // The monster level is the input to the reward formula. The same value fills both reward
         // lines below.
-        int commonAward = ScriptM.Formula<int>("CALC_ALLIANCE_AWARD", iconId);
+        int commonAward = ScriptM.Formula<int>("CALC_ALLIANCE_AWARD", monsterLevel);
 
         bossDes += string.Format("[ffc75a]{0}", GroupM.GetStepDesc(stepId));
         bossDes += L.HumanInvadeItem_1;

@@ -339,13 +339,13 @@ namespace Logic
         /// </summary>
         public static int HolidayRewardNum()
         {
-            LPCValue trs = ScriptM.Formula<LPCValue>("CALC_FEEDBACK_ACTIVITY_REWARD");
+            LPCValue rewards = ScriptM.Formula<LPCValue>("CALC_FEEDBACK_ACTIVITY_REWARD");
             int vipLevel = VipM.GetUserVipRankLevel();
             int num = 0;
-            for (int i = 0; vipLevel > 0 && i < trs.AsArray.Count; i++)
+            for (int i = 0; vipLevel > 0 && i < rewards.AsArray.Count; i++)
             {
-                bool finished = i == 0 || vipLevel >= trs.AsArray[i].AsMapping["vip"].AsInt
-                    || vipLevel > trs.AsArray[i - 1].AsMapping["vip"].AsInt;
+                bool finished = i == 0 || vipLevel >= rewards.AsArray[i].AsMapping["vip"].AsInt
+                    || vipLevel > rewards.AsArray[i - 1].AsMapping["vip"].AsInt;
                 if (finished && !GetHolidayFBBonus(i))
                 {
                     num++;
