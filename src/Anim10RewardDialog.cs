@@ -199,19 +199,19 @@ public class Anim10RewardDialog:MonoBehaviour
         // hidden.
         for (int i = 0; i < items.Count; i++)
         {
-            GameObject mission = items[i];
+            GameObject item = items[i];
 
             if (reward.AsArray.Count > i)
             {
-                mission.gameObject.SetActive(true);
+                item.SetActive(true);
                 // AddComponent runs on every call, so a reused slot gains another AnimRewardItem;
                 // GetComponent then returns the first one.
-                mission.AddComponent<AnimRewardItem>();
-                mission.GetComponent<AnimRewardItem>().SetItem(reward.AsArray[i]);
+                item.AddComponent<AnimRewardItem>();
+                item.GetComponent<AnimRewardItem>().SetItem(reward.AsArray[i]);
             }
             else
             {
-                mission.gameObject.SetActive(false);
+                item.SetActive(false);
             }
         }
 

@@ -160,9 +160,9 @@ public class OnlineRewardDialog : MonoBehaviour
             if (!string.IsNullOrEmpty(name) && bonus.AsMapping.ContainsKey("amount") && bonus.AsMapping["amount"].AsInt >= 0)
             {
                 int amount = bonus.AsMapping["amount"].AsInt;
-                string str = amount >= 0 ? "+" : "-";
+                string sign = amount >= 0 ? "+" : "-";
                 if (cloneItem.GetComponent<RewardItem>().info != null)
-                    cloneItem.GetComponent<RewardItem>().info.text = "[ffc75a]" + string.Format("{0} {1}{2}", name, str, Mathf.Abs(amount));
+                    cloneItem.GetComponent<RewardItem>().info.text = "[ffc75a]" + string.Format("{0} {1}{2}", name, sign, Mathf.Abs(amount));
             }
         }
     }
