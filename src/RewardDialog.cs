@@ -71,27 +71,27 @@ public class RewardDialog : MonoBehaviour
 	public static void ShowReward(LPCValue result)
 	{
 		RewardDialog.isShowing = true;
-		GameObject original = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/dialog/rewardDialog");
-		GameObject gameObject = GameObjectLoader.InstantiateLayer(original, GameObject.Find("Model").transform);
-		RewardDialog component = gameObject.GetComponent<RewardDialog>();
+		GameObject prefab = ResourceLoader<GameObject, DefaultParser>.RawObject("prefabs/dialog/rewardDialog");
+		GameObject go = GameObjectLoader.InstantiateLayer(prefab, GameObject.Find("Model").transform);
+		RewardDialog component = go.GetComponent<RewardDialog>();
 		// Counter is incremented before the check, so the check always passes; each dialog is
 		// pushed 100 units nearer in z, e.g. the second open one sits at z - 200.
 		RewardDialog.counter++;
 		if (RewardDialog.counter > 0)
 		{
-			Transform transform = gameObject.transform.FindChild("rewardDialogPanel");
-			Vector3 localPosition = transform.localPosition;
-			transform.localPosition = new Vector3(localPosition.x, localPosition.y, localPosition.z - 100f * (float)RewardDialog.counter);
+			Transform dialogPanel = go.transform.FindChild("rewardDialogPanel");
+			Vector3 localPosition = dialogPanel.localPosition;
+			dialogPanel.localPosition = new Vector3(localPosition.x, localPosition.y, localPosition.z - 100f * RewardDialog.counter);
 			// The backdrop texture is hidden so stacked dialogs do not darken the screen again and
 			// again.
-			transform.FindChild("Texture").gameObject.SetActive(false);
+			dialogPanel.FindChild("Texture").gameObject.SetActive(false);
 		}
 		if (component != null)
 		{
 			// Equal to counter only while this is the newest dialog; Update uses this to pick the
 			// top one.
 			component.index = RewardDialog.counter;
-			int num = 0;
+			int layout = 0;
 			// A "desc" entry wins over a later "enchase" entry because the loop stops at the first
 			// match.
 			for (int i = 0; i < result.AsArray.Count; i++)
@@ -99,16 +99,16 @@ public class RewardDialog : MonoBehaviour
 				LPCValue lPCValue = result.AsArray[i];
 				if (lPCValue.AsMapping["bonus_type"].AsString == "desc")
 				{
-					num = 1;
+					layout = 1;
 					break;
 				}
 				if (lPCValue.AsMapping["bonus_type"].AsString == "enchase")
 				{
-					num = 2;
+					layout = 2;
 					break;
 				}
 			}
-			switch (num)
+			switch (layout)
 			{
 			case 0:
 				component.tip.text = L.RewardDIALOG_1;
@@ -211,14 +211,14 @@ public class RewardDialog : MonoBehaviour
 	public void SetEvocationNewReward(LPCValue reward)
 	{
 		Vector3 localPosition = this.item.transform.localPosition;
-		int num = reward.AsArray.Count;
+		int iconCount = reward.AsArray.Count;
 		this.bonusValue = reward;
-		if (num <= 0)
+		if (iconCount <= 0)
 		{
 			return;
 		}
-		// With three entries this leaves num = 1, so icons start from firstPos[0].
-		num -= 2;
+		// With three entries this leaves iconCount = 1, so icons start from firstPos[0].
+		iconCount -= 2;
 		for (int i = 0; i < reward.AsArray.Count; i++)
 		{
 			LPCValue lPCValue = reward.AsArray[i];
@@ -238,27 +238,27 @@ public class RewardDialog : MonoBehaviour
 			}
 			else if (asString == "pet")
 			{
-				GameObject gameObject = GameObjectLoader.InstantiateLayer(this.item, this.panel);
-				gameObject.SetActive(true);
+				GameObject itemOb = GameObjectLoader.InstantiateLayer(this.item, this.panel);
+				itemOb.SetActive(true);
 				// x uses the overall array index i, so non-icon entries also push later icons
 				// along by 90.
-				gameObject.transform.localPosition = new Vector3((float)(this.firstPos[num - 1] + 90 * i), localPosition.y, localPosition.z);
-				gameObject.GetComponent<RewardItem>().SetItem(lPCValue);
+				itemOb.transform.localPosition = new Vector3(this.firstPos[iconCount - 1] + 90 * i, localPosition.y, localPosition.z);
+				itemOb.GetComponent<RewardItem>().SetItem(lPCValue);
 				this.title.text = "[b6ff83]" + PetM.GetRecommendDesc(lPCValue.AsMapping["class_id"].AsInt);
 			}
 			else if (asString == "upgrade")
 			{
-				GameObject gameObject2 = GameObjectLoader.InstantiateLayer(this.item, this.panel);
-				gameObject2.SetActive(true);
-				gameObject2.transform.localPosition = new Vector3((float)(this.firstPos[num - 1] + 90 * i), localPosition.y, localPosition.z);
-				gameObject2.GetComponent<RewardItem>().SetItem(lPCValue);
+				GameObject itemOb = GameObjectLoader.InstantiateLayer(this.item, this.panel);
+				itemOb.SetActive(true);
+				itemOb.transform.localPosition = new Vector3(this.firstPos[iconCount - 1] + 90 * i, localPosition.y, localPosition.z);
+				itemOb.GetComponent<RewardItem>().SetItem(lPCValue);
 			}
 			else
 			{
-				GameObject gameObject3 = GameObjectLoader.InstantiateLayer(this.item, this.panel);
-				gameObject3.SetActive(true);
-				gameObject3.transform.localPosition = new Vector3((float)(this.firstPos[num - 1] + 90 * i), localPosition.y, localPosition.z);
-				gameObject3.GetComponent<RewardItem>().SetItem(lPCValue);
+				GameObject itemOb = GameObjectLoader.InstantiateLayer(this.item, this.panel);
+				itemOb.SetActive(true);
+				itemOb.transform.localPosition = new Vector3(this.firstPos[iconCount - 1] + 90 * i, localPosition.y, localPosition.z);
+				itemOb.GetComponent<RewardItem>().SetItem(lPCValue);
 				string targetName = Logic.RewardM.GetTargetName(asString);
 				if (!string.IsNullOrEmpty(targetName))
 				{
@@ -266,29 +266,20 @@ public class RewardDialog : MonoBehaviour
 					// shows the name without a number.
 					if (lPCValue.AsMapping.ContainsKey("amount") && lPCValue.AsMapping["amount"].AsInt >= 0)
 					{
-						int i2 = lPCValue.AsMapping["amount"].AsInt;
-						if (i2 == 0)
+						int amount = lPCValue.AsMapping["amount"].AsInt;
+						if (amount == 0)
 						{
-							UILabel uILabel = this.detail;
-							uILabel.text += string.Format("{0}{1}\n", "[ffc75a]", targetName);
+							this.detail.text += string.Format("{0}{1}\n", "[ffc75a]", targetName);
 						}
 						else
 						{
-							string text = (i2 >= 0) ? "+" : "-";
-							UILabel uILabel = this.detail;
-							uILabel.text += string.Format("{0}{1} {2}{3}\n", new object[]
-							{
-								"[ffc75a]",
-								targetName,
-								text,
-								Mathf.Abs(i2)
-							});
+							string sign = (amount >= 0) ? "+" : "-";
+							this.detail.text += string.Format("{0}{1} {2}{3}\n", "[ffc75a]", targetName, sign, Mathf.Abs(amount));
 						}
 					}
 					else
 					{
-						UILabel uILabel = this.detail;
-						uILabel.text += string.Format("{0}{1}\n", "[ffc75a]", targetName);
+						this.detail.text += string.Format("{0}{1}\n", "[ffc75a]", targetName);
 					}
 				}
 			}
@@ -302,8 +293,8 @@ public class RewardDialog : MonoBehaviour
 	public void SetEnchaseReward(LPCValue reward)
 	{
 		this.bonusValue = reward;
-		int num = reward.AsArray.Count;
-		if (num <= 0)
+		int count = reward.AsArray.Count;
+		if (count <= 0)
 		{
 			return;
 		}
@@ -317,15 +308,14 @@ public class RewardDialog : MonoBehaviour
 			}
 			else if (asString == "enchase")
 			{
-				GameObject gameObject = GameObjectLoader.InstantiateLayer(this.item, this.panel);
-				gameObject.SetActive(true);
+				GameObject itemOb = GameObjectLoader.InstantiateLayer(this.item, this.panel);
+				itemOb.SetActive(true);
 				Vector3 localPosition = this.item.transform.localPosition;
-				gameObject.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
-				gameObject.GetComponent<RewardItem>().SetItem(lPCValue);
-				int asInt = lPCValue.AsMapping["id"].AsInt;
-				UILabel uILabel = this.desc;
-				uILabel.text += BlackSmithUIM.GetEnchaseColor(asInt) + BlackSmithUIM.GetEnchasePosDasc(asInt, true) + "\n";
-				this.desc.text += BlackSmithUIM.GetEnchasePropDasc(asInt, true);
+				itemOb.transform.localPosition = new Vector3(0f, localPosition.y, localPosition.z);
+				itemOb.GetComponent<RewardItem>().SetItem(lPCValue);
+				int enchaseId = lPCValue.AsMapping["id"].AsInt;
+				this.desc.text += BlackSmithUIM.GetEnchaseColor(enchaseId) + BlackSmithUIM.GetEnchasePosDasc(enchaseId, true) + "\n";
+				this.desc.text += BlackSmithUIM.GetEnchasePropDasc(enchaseId, true);
 			}
 		}
 	}
@@ -338,17 +328,17 @@ public class RewardDialog : MonoBehaviour
 	{
 		Vector3 localPosition = this.item.transform.localPosition;
 		this.bonusValue = reward;
-		int num = reward.AsArray.Count;
-		if (num <= 0)
+		int iconCount = reward.AsArray.Count;
+		if (iconCount <= 0)
 		{
 			return;
 		}
 		// A trailing title is taken out of the count so icons centre on the real rewards only,
 		// e.g. 3 entries with a title gives firstPos[1] = -45.
-		LPCValue lPCValue = reward.AsArray[num - 1];
+		LPCValue lPCValue = reward.AsArray[iconCount - 1];
 		if (lPCValue.AsMapping["bonus_type"].AsString == "title")
 		{
-			num--;
+			iconCount--;
 		}
 		for (int i = 0; i < reward.AsArray.Count; i++)
 		{
@@ -365,167 +355,155 @@ public class RewardDialog : MonoBehaviour
 			}
 			else
 			{
-				GameObject gameObject = GameObjectLoader.InstantiateLayer(this.item, this.panel);
-				gameObject.SetActive(true);
-				gameObject.transform.localPosition = new Vector3((float)(this.firstPos[num - 1] + 90 * i), localPosition.y, localPosition.z);
-				gameObject.GetComponent<RewardItem>().SetItem(lPCValue);
+				GameObject itemOb = GameObjectLoader.InstantiateLayer(this.item, this.panel);
+				itemOb.SetActive(true);
+				itemOb.transform.localPosition = new Vector3(this.firstPos[iconCount - 1] + 90 * i, localPosition.y, localPosition.z);
+				itemOb.GetComponent<RewardItem>().SetItem(lPCValue);
 				if (asString == "item")
 				{
-					int asInt = lPCValue.AsMapping["class_id"].AsInt;
-					LPCValue lPCValue2 = lPCValue.AsMapping["color"];
-					string text = "[d9d9d9]";
-					if (lPCValue2 != null)
+					int classId = lPCValue.AsMapping["class_id"].AsInt;
+					LPCValue colorValue = lPCValue.AsMapping["color"];
+					string color = "[d9d9d9]";
+					if (colorValue != null)
 					{
-						text = ColorLPC.GetNGUIColor(lPCValue2.AsInt);
+						color = ColorLPC.GetNGUIColor(colorValue.AsInt);
 					}
 					// For this class_id, a non-zero lineage_id selects the lineage-named format;
 					// zero shows the plain item name.
-					if (asInt == 52600)
+					if (classId == 52600)
 					{
-						int asInt2 = lPCValue.AsMapping["lineage_id"].AsInt;
-						if (asInt2 != 0)
+						int lineageId = lPCValue.AsMapping["lineage_id"].AsInt;
+						if (lineageId != 0)
 						{
-							this.detail.text += string.Format(L.RewardDialog_1, LineageM.GetLineageName(asInt2), ItemM.GetItemName(asInt), text);
+							this.detail.text += string.Format(L.RewardDialog_1, LineageM.GetLineageName(lineageId), ItemM.GetItemName(classId), color);
 						}
 						else
 						{
-							UILabel uILabel = this.detail;
-							uILabel.text = uILabel.text + text + ItemM.GetItemName(asInt) + "\n";
+							this.detail.text += color + ItemM.GetItemName(classId) + "\n";
 						}
 					}
-					else if (asInt == 54507)
+					else if (classId == 54507)
 					{
-						string text2 = string.Empty;
-						Dictionary<string, string> descTable = ItemM.GetDescTable(asInt);
-						int num2 = -1;
-						int num3 = -1;
+						string skillDesc = string.Empty;
+						Dictionary<string, string> descTable = ItemM.GetDescTable(classId);
+						int skillLevel = -1;
+						int skillId = -1;
 						if (lPCValue != null)
 						{
 							if (lPCValue.AsMapping["skill_level"] != null)
 							{
-								num2 = lPCValue.AsMapping["skill_level"].AsInt;
+								skillLevel = lPCValue.AsMapping["skill_level"].AsInt;
 							}
 							if (lPCValue.AsMapping["skill_id"] != null)
 							{
-								num3 = lPCValue.AsMapping["skill_id"].AsInt;
+								skillId = lPCValue.AsMapping["skill_id"].AsInt;
 							}
 						}
 						// A missing skill id or level ends the whole loop, so later rewards get
 						// neither an icon nor a text line.
-						if (num3 == -1 || num2 == -1)
+						if (skillId == -1 || skillLevel == -1)
 						{
 							break;
 						}
-						Dbase skillInfo = SkillM.GetSkillInfo(num3);
+						Dbase skillInfo = SkillM.GetSkillInfo(skillId);
 						string name = skillInfo.Query("name", string.Empty);
-						string levelDesc = SkillM.skillLevelDesc[num2];
-						string skillColor = SkillM.GetSkillColor(num2);
-						text2 = string.Format(L.RewardDialog_2, new object[]
-						{
-							skillColor,
-							descTable["name"],
-							name,
-							levelDesc
-						});
-						this.detail.text += string.Format("{0}\n", text2);
+						string levelDesc = SkillM.skillLevelDesc[skillLevel];
+						string skillColor = SkillM.GetSkillColor(skillLevel);
+						skillDesc = string.Format(L.RewardDialog_2, skillColor, descTable["name"], name, levelDesc);
+						this.detail.text += string.Format("{0}\n", skillDesc);
 					}
-					else if (asInt == 54508)
+					else if (classId == 54508)
 					{
-						int num4 = -1;
+						int exSkillId = -1;
 						if (lPCValue != null && lPCValue.AsMapping["ex_skill_id"] != null)
 						{
-							num4 = lPCValue.AsMapping["ex_skill_id"].AsInt;
+							exSkillId = lPCValue.AsMapping["ex_skill_id"].AsInt;
 						}
-						if (num4 == -1)
+						if (exSkillId == -1)
 						{
 							// As above, an unknown ex skill stops the loop instead of skipping
 							// just this entry.
 							break;
 						}
-						IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", num4);
+						IRow row = GameConfig_ios_ex_skills.instance.FindByKey("id", exSkillId);
 						if (row == null)
 						{
 							break;
 						}
 						string nGUIColor = ColorLPC.GetNGUIColor(row.Query<int>("color"));
-						string text3 = row.Query<string>("name");
-						this.detail.text += string.Format("{0}{1}{2}\n", nGUIColor, text3, ItemM.GetDescTable(asInt)["name"]);
+						string exSkillName = row.Query<string>("name");
+						this.detail.text += string.Format("{0}{1}{2}\n", nGUIColor, exSkillName, ItemM.GetDescTable(classId)["name"]);
 					}
 					else if (lPCValue.AsMapping["amount"] != null && lPCValue.AsMapping["amount"].AsInt > 1)
 					{
-						UILabel uILabel = this.detail;
-						uILabel.text = uILabel.text + text + ItemM.GetItemName(asInt) + L.RewardDialog_6 + lPCValue.AsMapping["amount"].AsInt.ToString() + "\n";
+						this.detail.text += color + ItemM.GetItemName(classId) + L.RewardDialog_6 + lPCValue.AsMapping["amount"].AsInt.ToString() + "\n";
 					}
 					else
 					{
-						UILabel uILabel = this.detail;
-						uILabel.text = uILabel.text + text + ItemM.GetItemName(asInt) + "\n";
+						this.detail.text += color + ItemM.GetItemName(classId) + "\n";
 					}
 				}
 				else if (asString == "pet")
 				{
-					LPCValue lPCValue3 = lPCValue.AsMapping["color"];
-					string petTypeByColor = PetM.GetPetTypeByColor(lPCValue3.AsInt);
-					int asInt3 = lPCValue.AsMapping["class_id"].AsInt;
+					LPCValue petColor = lPCValue.AsMapping["color"];
+					string petTypeByColor = PetM.GetPetTypeByColor(petColor.AsInt);
+					int petClassId = lPCValue.AsMapping["class_id"].AsInt;
 					// The colour tag is put in front of the format string so the whole line takes
 					// the pet's colour.
-					this.detail.text += string.Format(ColorLPC.GetNGUIColor(lPCValue3.AsInt) + L.RewardDialog_3, petTypeByColor, PropertyM.QueryMonsterBase(asInt3).Query("name", string.Empty));
+					this.detail.text += string.Format(ColorLPC.GetNGUIColor(petColor.AsInt) + L.RewardDialog_3, petTypeByColor, PropertyM.QueryMonsterBase(petClassId).Query("name", string.Empty));
 				}
 				else if (asString == "god")
 				{
-					int asInt4 = lPCValue.AsMapping["rank"].AsInt;
-					this.detail.text += string.Format(L.RewardDialog_4, "[ffc75a]", MiracleM.GetGodName(asInt4));
+					int godRank = lPCValue.AsMapping["rank"].AsInt;
+					this.detail.text += string.Format(L.RewardDialog_4, "[ffc75a]", MiracleM.GetGodName(godRank));
 				}
 				else if (asString == "totem")
 				{
-					string asString2 = lPCValue.AsMapping["pos"].AsString;
-					string posType = EquipM.pos2type[asString2].ToString();
-					UILabel uILabel = this.detail;
-					uILabel.text = uILabel.text + "[ffc75a]" + posType + L.RewardDialog_5 + "\n";
+					string pos = lPCValue.AsMapping["pos"].AsString;
+					string posType = EquipM.pos2type[pos].ToString();
+					this.detail.text += "[ffc75a]" + posType + L.RewardDialog_5 + "\n";
 				}
 				else if (asString == "ac_ins_chip")
 				{
 					string externalName = ActivityM.GetActivityChipCn();
 					if (lPCValue.AsMapping.ContainsKey("amount") && lPCValue.AsMapping["amount"].AsInt >= 0)
 					{
-						int asInt5 = lPCValue.AsMapping["amount"].AsInt;
+						int amount = lPCValue.AsMapping["amount"].AsInt;
 						// An amount of zero adds no text line, though the icon was already placed.
-						if (asInt5 > 0)
+						if (amount > 0)
 						{
-							UILabel uILabel = this.detail;
-							uILabel.text += string.Format("{0} +{1}\n", externalName, asInt5);
+							this.detail.text += string.Format("{0} +{1}\n", externalName, amount);
 						}
 					}
 					else
 					{
-						UILabel uILabel = this.detail;
-						uILabel.text += string.Format("{0}{1}\n", "[ffc75a]", externalName);
+						this.detail.text += string.Format("{0}{1}\n", "[ffc75a]", externalName);
 					}
 				}
 				else if (asString == "darkgolden" || asString == "suit" || asString == "pet_equip" || asString == "normal")
 				{
-					int num6 = 0;
+					int classId = 0;
 					if (lPCValue.AsMapping["class_id"] != null)
 					{
-						num6 = lPCValue.AsMapping["class_id"].AsInt;
+						classId = lPCValue.AsMapping["class_id"].AsInt;
 					}
 					else
 					{
-						int asInt6 = lPCValue.AsMapping["id"].AsInt;
+						int equipId = lPCValue.AsMapping["id"].AsInt;
 						if (asString == "darkgolden")
 						{
-							num6 = ActivityM.GetDarkEquipClassID(asInt6);
+							classId = ActivityM.GetDarkEquipClassID(equipId);
 						}
 						else if (lPCValue.AsMapping["step"] != null)
 						{
-							num6 = ActivityM.GetSuitEquipClassID(asInt6, lPCValue.AsMapping["step"].AsInt);
+							classId = ActivityM.GetSuitEquipClassID(equipId, lPCValue.AsMapping["step"].AsInt);
 						}
 					}
-					Dictionary<string, string> descTable2 = ItemM.GetDescTable(num6);
-					if (descTable2.ContainsKey("name"))
+					Dictionary<string, string> descTable = ItemM.GetDescTable(classId);
+					if (descTable.ContainsKey("name"))
 					{
-						string nGUIColor2 = ColorLPC.GetNGUIColor(descTable2["color"]);
-						this.detail.text += nGUIColor2 + descTable2["name"] + "\n";
+						string color = ColorLPC.GetNGUIColor(descTable["color"]);
+						this.detail.text += color + descTable["name"] + "\n";
 					}
 				}
 				else
@@ -533,36 +511,27 @@ public class RewardDialog : MonoBehaviour
 					string targetName = Logic.RewardM.GetTargetName(lPCValue.AsMapping["bonus_type"].AsString);
 					if (!string.IsNullOrEmpty(targetName))
 					{
-						string text4 = "[ffc75a]";
+						string color = "[ffc75a]";
 						if (lPCValue.AsMapping.ContainsKey("color"))
 						{
-							text4 = ColorLPC.GetNGUIColor(lPCValue.AsMapping["color"].AsInt);
+							color = ColorLPC.GetNGUIColor(lPCValue.AsMapping["color"].AsInt);
 						}
 						if (lPCValue.AsMapping.ContainsKey("amount") && lPCValue.AsMapping["amount"].AsInt >= 0)
 						{
-							int i2 = lPCValue.AsMapping["amount"].AsInt;
-							if (i2 == 0)
+							int amount = lPCValue.AsMapping["amount"].AsInt;
+							if (amount == 0)
 							{
-								UILabel uILabel = this.detail;
-								uILabel.text += string.Format("{0}{1}\n", text4, targetName);
+								this.detail.text += string.Format("{0}{1}\n", color, targetName);
 							}
 							else
 							{
-								string text5 = (i2 >= 0) ? "+" : "-";
-								UILabel uILabel = this.detail;
-								uILabel.text += string.Format("{0}{1} {2}{3}\n", new object[]
-								{
-									text4,
-									targetName,
-									text5,
-									Mathf.Abs(i2)
-								});
+								string sign = (amount >= 0) ? "+" : "-";
+								this.detail.text += string.Format("{0}{1} {2}{3}\n", color, targetName, sign, Mathf.Abs(amount));
 							}
 						}
 						else
 						{
-							UILabel uILabel = this.detail;
-							uILabel.text += string.Format("{0}{1}\n", text4, targetName);
+							this.detail.text += string.Format("{0}{1}\n", color, targetName);
 						}
 					}
 				}
