@@ -30,31 +30,31 @@ public class RewardItem : MonoBehaviour
 		if (asString == "item" || asString == "darkgolden" || asString == "suit" || asString == "pet_equip" || asString == "normal")
 		{
 			this.itemFrame.SetActive(true);
-			int num = 0;
+			int classId = 0;
 			if (asString == "darkgolden")
 			{
-				num = ActivityM.GetDarkEquipClassID(bonus.AsMapping["id"].AsInt);
+				classId = ActivityM.GetDarkEquipClassID(bonus.AsMapping["id"].AsInt);
 			}
 			else if (asString == "suit" && bonus.AsMapping["step"] != null)
 			{
-				num = ActivityM.GetSuitEquipClassID(bonus.AsMapping["id"].AsInt, bonus.AsMapping["step"].AsInt);
+				classId = ActivityM.GetSuitEquipClassID(bonus.AsMapping["id"].AsInt, bonus.AsMapping["step"].AsInt);
 			}
 			else
 			{
-				num = bonus.AsMapping["class_id"].AsInt;
+				classId = bonus.AsMapping["class_id"].AsInt;
 			}
-			if (num == 54507)
+			if (classId == 54507)
 			{
 				int skillID = -1;
-				string text = string.Empty;
+				string iconName = string.Empty;
 				if (bonus.AsMapping["skill_id"] != null)
 				{
 					skillID = bonus.AsMapping["skill_id"].AsInt;
 				}
 				if (skillID != -1)
 				{
-					text = SkillM.GetSkillBookIcon(skillID);
-					ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(text), delegate(UnityEngine.Object texture)
+					iconName = SkillM.GetSkillBookIcon(skillID);
+					ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(iconName), delegate(UnityEngine.Object texture)
 					{
 						// Textures load asynchronously; the null check covers an icon destroyed
 						// before the load completes.
@@ -65,18 +65,18 @@ public class RewardItem : MonoBehaviour
 					}, ResourceCtr.PRIORITY.NORMAL, 0);
 				}
 			}
-			else if (num == 54508)
+			else if (classId == 54508)
 			{
 				int skillID = -1;
-				string text = string.Empty;
+				string iconName = string.Empty;
 				if (bonus.AsMapping["ex_skill_id"] != null)
 				{
 					skillID = bonus.AsMapping["ex_skill_id"].AsInt;
 				}
 				if (skillID != -1)
 				{
-					text = SkillM.GetExSkillIcon(skillID).ToString();
-					ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(text), delegate(UnityEngine.Object texture)
+					iconName = SkillM.GetExSkillIcon(skillID).ToString();
+					ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(iconName), delegate(UnityEngine.Object texture)
 					{
 						if (this.icon != null)
 						{
@@ -87,7 +87,7 @@ public class RewardItem : MonoBehaviour
 			}
 			else
 			{
-				ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(num), delegate(UnityEngine.Object texture)
+				ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(classId), delegate(UnityEngine.Object texture)
 				{
 					if (this.icon != null)
 					{
@@ -99,8 +99,7 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "ac_ins_chip")
 		{
 			this.itemFrame.SetActive(true);
-			string text2 = "national_chip";
-			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(text2), delegate(UnityEngine.Object texture)
+			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("national_chip"), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -111,8 +110,8 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "pet")
 		{
 			this.petFrame.SetActive(true);
-			int asInt = bonus.AsMapping["class_id"].AsInt;
-			ResourceCtr.DownLoad(TextureLoader.GetMonsterIconbyClassId(asInt), delegate(UnityEngine.Object texture)
+			int petClassId = bonus.AsMapping["class_id"].AsInt;
+			ResourceCtr.DownLoad(TextureLoader.GetMonsterIconbyClassId(petClassId), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -123,9 +122,8 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "god")
 		{
 			this.petFrame.SetActive(true);
-			int asInt2 = bonus.AsMapping["rank"].AsInt;
-			string text3 = "Textures/monsterIcon/monstericon_" + MiracleM.GetGodIcon(asInt2);
-			ResourceCtr.DownLoad(text3, delegate(UnityEngine.Object texture)
+			int godRank = bonus.AsMapping["rank"].AsInt;
+			ResourceCtr.DownLoad("Textures/monsterIcon/monstericon_" + MiracleM.GetGodIcon(godRank), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -136,9 +134,8 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "totem")
 		{
 			this.itemFrame.SetActive(true);
-			string asString2 = bonus.AsMapping["pos"].AsString;
-			string text4 = "totem" + asString2;
-			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(text4), delegate(UnityEngine.Object texture)
+			string pos = bonus.AsMapping["pos"].AsString;
+			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("totem" + pos), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -149,8 +146,7 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "upgrade")
 		{
 			this.itemFrame.SetActive(true);
-			string name = "upgrade";
-			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(name), delegate(UnityEngine.Object texture)
+			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture("upgrade"), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -161,8 +157,7 @@ public class RewardItem : MonoBehaviour
 		else if (asString == "enchase")
 		{
 			this.itemFrame.SetActive(true);
-			string name2 = TextureLoader.GetItemIconTexture(Logic.RewardM.GetIconName(asString + "_" + bonus.AsMapping["id"].AsInt));
-			ResourceCtr.DownLoad(name2, delegate(UnityEngine.Object texture)
+			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(Logic.RewardM.GetIconName(asString + "_" + bonus.AsMapping["id"].AsInt)), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -173,8 +168,7 @@ public class RewardItem : MonoBehaviour
 		else
 		{
 			this.itemFrame.SetActive(true);
-			string name3 = Logic.RewardM.GetIconName(asString);
-			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(name3), delegate(UnityEngine.Object texture)
+			ResourceCtr.DownLoad(TextureLoader.GetItemIconTexture(Logic.RewardM.GetIconName(asString)), delegate(UnityEngine.Object texture)
 			{
 				if (this.icon != null)
 				{
@@ -184,34 +178,33 @@ public class RewardItem : MonoBehaviour
 			// Generic rewards also get a rarity frame sprite chosen by their NGUI colour tag; any
 			// other colour hides the sprite.
 			UISprite component = U3DUtil.FindChildDeep(this.itemFrame, "Color").GetComponent<UISprite>();
-			LPCValue lPCValue = bonus.AsMapping["color"];
-			string text5 = "[d9d9d9]";
-			if (lPCValue != null)
+			LPCValue colorValue = bonus.AsMapping["color"];
+			string color = "[d9d9d9]";
+			if (colorValue != null)
 			{
-				text5 = ColorLPC.GetNGUIColor(lPCValue.AsInt);
+				color = ColorLPC.GetNGUIColor(colorValue.AsInt);
 			}
-			string text6 = text5;
-			if (text6 != null)
+			if (color != null)
 			{
-				if (text6 == "[46bfb8]")
+				if (color == "[46bfb8]")
 				{
 					component.gameObject.SetActive(true);
 					component.spriteName = "图标（蓝）";
 					return;
 				}
-				if (text6 == "[e4751b]")
+				if (color == "[e4751b]")
 				{
 					component.gameObject.SetActive(true);
 					component.spriteName = "图标（暗金）";
 					return;
 				}
-				if (text6 == "[ffc75a]")
+				if (color == "[ffc75a]")
 				{
 					component.gameObject.SetActive(true);
 					component.spriteName = "图标（黄）";
 					return;
 				}
-				if (text6 == "[b6ff83]")
+				if (color == "[b6ff83]")
 				{
 					component.gameObject.SetActive(true);
 					component.spriteName = "图标（绿）";
