@@ -210,10 +210,10 @@ public abstract class SdkBase : MonoBehaviour
         {
             Relogin();
         }
-        int ti = GameUtil.Tick;
-        while (GameUtil.Tick - ti < 120000)
+        int startTick = GameUtil.Tick;
+        while (GameUtil.Tick - startTick < 120000)
         {
-            if (GameUtil.Tick - ti < 5000)
+            if (GameUtil.Tick - startTick < 5000)
             {
                 GrayCtr.StopGray(button);
             }
@@ -253,14 +253,14 @@ public abstract class SdkBase : MonoBehaviour
     /// <summary>
     /// 登录完成后，将会调用此函数来处理，具体处理见子类的处理
     /// </summary>
-    /// <param name="r">The red component.</param>
-    public virtual void OnLoginResult(string r)
+    /// <param name="result">The platform's answer: key=value pairs joined by "&amp;".</param>
+    public virtual void OnLoginResult(string result)
     {
         Debug.LogWarning("登录完成");
         //下面是从字符串中获得各种值
 
         //先取出固定的
-        string[] fixed3rds = GameUtil.Explode(r, "&");
+        string[] fixed3rds = GameUtil.Explode(result, "&");
         foreach (string f in fixed3rds)
         {
             int i = f.IndexOf("=");
