@@ -118,7 +118,7 @@ public class ScrollInfoPanel : MonoBehaviour
         {
             // 1.5 is the 960x640 reference ratio. On narrower screens the text grows by 960/rate -
             // 640. For example, a ratio of 1.2 adds 160.
-            float rate = (float)Screen.width / (float)Screen.height;
+            float rate = (float)Screen.width / Screen.height;
             if (rate >= 1.5f)
             {
                 scrollText.maxHeight = textHeight;
@@ -469,21 +469,20 @@ public class ScrollInfoPanel : MonoBehaviour
 
         // Shifts the cost panel 8 units right for each extra digit, capped at 32. For example, 250
         // gives 16.
-        int _cost = cost;
         int dis = 0;
-        if (_cost < 10)
+        if (cost < 10)
         {
             dis = 0;
         }
-        else if (_cost < 100)
+        else if (cost < 100)
         {
             dis = 8;
         }
-        else if (_cost < 1000)
+        else if (cost < 1000)
         {
             dis = 16;
         }
-        else if (_cost < 10000)
+        else if (cost < 10000)
         {
             dis = 24;
         }
