@@ -241,8 +241,8 @@ public class MainMenuItem : MonoBehaviour {
     {
 		// Seconds since today's reset mark; within the first couple of seconds after it the shared
 		// hint caches are emptied so every tip is reevaluated.
-		int days = Communicate.ServerTime - GameUtil.GetTodayTime(5);
-		if (days > 0 && days < 2)
+		int sinceReset = Communicate.ServerTime - GameUtil.GetTodayTime(5);
+		if (sinceReset > 0 && sinceReset < 2)
 		{
 			IsFade = new Dictionary<string, bool>();
 			fadePicture = new Dictionary<string, UISprite>();
@@ -297,8 +297,8 @@ public class MainMenuItem : MonoBehaviour {
 					}
 					if (fadePicture != null && fadePicture.Count > 0 && IsFade != null && IsFade.ContainsKey(itemName))
 					{
-						UISprite tip2 = fadePicture[itemName];
-						if (tip2 != null)
+						UISprite fadeSprite = fadePicture[itemName];
+						if (fadeSprite != null)
 						{
 							tip.gameObject.SetActive(IsFade[itemName]);
 						}
