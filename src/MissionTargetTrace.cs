@@ -25,7 +25,7 @@ public class MissionTargetTrace : MonoBehaviour
     /// <summary>
     /// When true, the buttons slide back to StartPos instead of out to their targets.
     /// </summary>
-    private bool bReserve = false;	
+    private bool bReverse = false;	
 
     /// <summary>
     /// Counts the calls of Move and ReverseMove; the coroutines of an earlier call stop, so they do
@@ -86,7 +86,7 @@ public class MissionTargetTrace : MonoBehaviour
         Vector3 targetPos;
         int move = moves;
         
-        if(bReserve)
+        if(bReverse)
         {
             targetPos = StartPos;
         }    
@@ -122,7 +122,7 @@ public class MissionTargetTrace : MonoBehaviour
         Vector3 targetPos;
         int move = moves;
 
-        if (bReserve)
+        if (bReverse)
         {
             targetPos = StartPos;
         }
@@ -148,7 +148,7 @@ public class MissionTargetTrace : MonoBehaviour
 
     public void Move()
     {
-        bReserve = false;
+        bReverse = false;
         moves++;
         ReturnBtnMoveAnimation();
         SettingBtnMoveAnimation();
@@ -156,9 +156,9 @@ public class MissionTargetTrace : MonoBehaviour
 
     public void ReverseMove()
     {
-        // Both coroutines read bReserve as they start, so the flag is set before they are
+        // Both coroutines read bReverse as they start, so the flag is set before they are
         // dispatched.
-        bReserve = true;
+        bReverse = true;
         moves++;
         ReturnBtnMoveAnimation();
         SettingBtnMoveAnimation();
