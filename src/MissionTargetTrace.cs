@@ -108,7 +108,7 @@ public class MissionTargetTrace : MonoBehaviour
             yield return null;            
         }
 
-        ReturnBtn.transform.localPosition = new Vector3(targetPos.x, targetPos.y, targetPos.z);          
+        ReturnBtn.transform.localPosition = targetPos;          
         
     }
     
@@ -142,7 +142,7 @@ public class MissionTargetTrace : MonoBehaviour
             yield return null;
         }
 
-        SettingBtn.transform.localPosition = new Vector3(targetPos.x, targetPos.y, targetPos.z);
+        SettingBtn.transform.localPosition = targetPos;
 
     }
 
