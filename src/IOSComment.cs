@@ -124,13 +124,13 @@ using Logic.LPC;
         {
             // The reward list is built locally as a single fixed entry instead of coming from a
             // formula.
-            LPCValue array = LPCValueFactory.CreateArray();
+            LPCValue rewards = LPCValueFactory.CreateArray();
             LPCValue mapping = LPCValueFactory.CreateMapping();
             mapping.AsMapping.Add("type", LPCValueFactory.Create("item"));
             mapping.AsMapping.Add("icon", LPCValueFactory.Create("money"));
             mapping.AsMapping.Add("desc", LPCValueFactory.Create("[ffc75a]金币（属性）\n[d9d9d9]可购买各类物品、收集魂力、强化装备图腾。\n\n【数量】100000"));
-            array.AsArray.Add(mapping);
+            rewards.AsArray.Add(mapping);
 
-            return array;
+            return rewards;
         }
     }
