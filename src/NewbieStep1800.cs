@@ -708,10 +708,10 @@ public class NewbieStep1800 : MonoBehaviour
         while ((step = NewBie.Step) < 1930) yield return null;
         while (BlackSmithUI.singleton == null) yield return null;
         // panels[0] is taken as the enchant panel; the loop waits until it is active.
-        EnchantUI equipe = BlackSmithUI.singleton.panels[0].GetComponent<EnchantUI>();
-        while (equipe == null || !equipe.gameObject.activeInHierarchy)
+        EnchantUI enchantUI = BlackSmithUI.singleton.panels[0].GetComponent<EnchantUI>();
+        while (enchantUI == null || !enchantUI.gameObject.activeInHierarchy)
         {
-            equipe = BlackSmithUI.singleton.panels[0].GetComponent<EnchantUI>();
+            enchantUI = BlackSmithUI.singleton.panels[0].GetComponent<EnchantUI>();
             yield return null;
         }
 
@@ -720,9 +720,9 @@ public class NewbieStep1800 : MonoBehaviour
         bool selected;
         // Every item named "白狼利牙" gets an arrow and is waited on in turn; clicking its upgrade
         // button sets step 1940.
-        while (index < equipe.items.Count)
+        while (index < enchantUI.items.Count)
         {
-            EnchantItem item = equipe.items[index].GetComponent<EnchantItem>();
+            EnchantItem item = enchantUI.items[index].GetComponent<EnchantItem>();
             if (item != null && BlackSmithUIM.GetPropertyName(item.propId) == "白狼利牙")
             {
                 selected = false;
