@@ -3,8 +3,8 @@ using Logic;
 using Logic.LPC;
 
 /// <summary>
-/// Panel granting a reward for binding a phone. Judging by the checks below, mobile_auth 0 is
-/// unbound and 1 is bound with the reward unclaimed.
+/// Panel granting a reward for binding a phone. mobile_auth 0 is unbound and 1 is bound with the
+/// reward unclaimed.
 /// </summary>
 public class BindingPhone : ActivityPanel
 {
