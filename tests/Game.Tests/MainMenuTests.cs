@@ -55,8 +55,6 @@ namespace Game.Tests
         }
 
         bool Got(string cmd) { return scene.game.RunUntil(() => { lock (received) return received.Contains(cmd); }); }
-        // The screen opens, or (while its prefab belongs to a later issue) its download was tried.
-        bool Opened(string bundle, string path) { return scene.game.RunUntil(() => ResourceM.CheckFail(bundle) || GameObject.Find(path) != null); }
         void Expand()
         {
             scene.game.Run("tap " + M + "Player");
@@ -276,7 +274,7 @@ namespace Game.Tests
             Assert.Equal("monstericon_25", GameObject.Find(M + "Portrait/Frame/icon").GetComponent<UITexture>().mainTexture.name);
             Assert.False(Active(M + "Portrait/InitIcon"));
             scene.game.Run("tap " + M + "Portrait/Frame");
-            Assert.True(Opened("prefabs/PortraitShop/ui_PortraitShop", H + "ui_PortraitShop(Clone)"));
+            Assert.True(scene.game.RunUntil(() => Active(H + "ui_PortraitShop(Clone)")));
         }
 
         [Theory]
