@@ -60,7 +60,7 @@ public class App : MonoBehaviour
         }
 
         // Keeps the screen on during loading and play.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // The message tables must be loaded before any subsystem that sends or parses packets is
         // initialised.

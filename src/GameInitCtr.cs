@@ -51,7 +51,7 @@ public class GameInitCtr : MonoBehaviour
     /// <returns></returns>
     IEnumerator Init()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // The movie blocks while playing; the short wait lets it finish before loading continues.
         Handheld.PlayFullScreenMovie("cg_480.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.AspectFill);
         yield return new WaitForSeconds(0.5f);
