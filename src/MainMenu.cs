@@ -295,8 +295,7 @@ public class MainMenu : MonoBehaviour {
             Logic.Operation.CmdRequestEvocationInfo.Go();
         }
         FullScreenUICtr.Open(path, delegate(GameObject prefab) {
-            GameObject floor = prefab;
-            string floorName = LayerMask.LayerToName(floor.layer);
+            string floorName = LayerMask.LayerToName(prefab.layer);
             GameObject parent = GameObject.Find(layerTable[floorName].ToString());
             
             //When the item loaded is with layer named "newUI",
