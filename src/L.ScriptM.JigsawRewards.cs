@@ -1,5 +1,5 @@
 /// <summary>
-/// 公式（ScriptM.4）的文字：拼图套装奖励说明
+/// 公式（ScriptM.JigsawRewards）的文字：拼图套装奖励说明
 /// </summary>
 public static partial class L
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 公式（ScriptM.6）的文字：聚魂说明
+/// 公式（ScriptM.HpBankAllianceEvocation）的文字：聚魂说明
 /// </summary>
 public static partial class L
 {
