@@ -52,7 +52,7 @@ public partial class ScriptM
 	    mapping.AsMapping.Add("level", LPCValueFactory.Create(10));
 	    mapping.AsMapping.Add("prop", prop_item);
 
-	    // This entry is not appended yet. The checks at 48 and 63 decide whether it lands before
+	    // This entry is not appended yet. The level checks below (< 11, < 15) decide whether it lands before
 	    // or after the tier-11 entry, or whether it is dropped.
 	    prop = mapping;
     	if (skill_level < 11 && prop != null) {
@@ -200,8 +200,8 @@ public partial class ScriptM
 	    prop_item.AsArray.Add( LPCValueFactory.Create(1) );
 	    mapping.AsMapping.Add("level", LPCValueFactory.Create(10));
 	    mapping.AsMapping.Add("prop", prop_item);
-	    // Held back like the other reward entries. It is appended at 183 or 199, or overwritten at
-	    // 213 once skill_level reaches 15.
+	    // Held back like the other reward entries. It is appended by the checks below (< 11, < 15), or
+	    // overwritten by the tier-15 entry once skill_level reaches 15.
 	    prop = mapping;
 
     	if (skill_level < 11 && prop != null) {

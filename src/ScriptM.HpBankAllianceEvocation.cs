@@ -57,7 +57,7 @@ public partial class ScriptM
     private static object CALC_BANK_EXCHANGE_GET(int n, int level)
     {
         int rate = 1000 + 100 * Math.Max(1, level);
-        return Formula<int>("CALC_BANK_EXCHANGE_COST", new object[] { n }) * rate;
+        return Formula<int>("CALC_BANK_EXCHANGE_COST", n) * rate;
     }
 
     /// <summary>

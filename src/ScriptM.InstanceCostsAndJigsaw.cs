@@ -15,7 +15,7 @@ public partial class ScriptM {
 
         // Max HP comes from the character level, not the buff level, so the same buff level scales
         // with how strong the user is.
-        int userMaxHp = Formula<int>("CALC_LEVEL_MAX_HP", new object[] { user_level });
+        int userMaxHp = Formula<int>("CALC_LEVEL_MAX_HP", user_level);
 
         // Clamp before the factor is computed so a negative or over-range level cannot push any
         // band past its width.
@@ -667,9 +667,9 @@ public partial class ScriptM {
     {
         string result = string.Empty;
         int iUserLevel = ME.user.Query<int>("level");
-        int iUserMaxHp = Formula<int>("CALC_LEVEL_MAX_HP", new object[] { iUserLevel });
+        int iUserMaxHp = Formula<int>("CALC_LEVEL_MAX_HP", iUserLevel);
         // The multiply is done in double and then truncated, so 0.35 * 1001 = 350.35 shows as 350.
-        int iTmpValue = (int)(0.35 * iUserMaxHp);
+        int iHpBonus = (int)(0.35 * iUserMaxHp);
 
         result += L.CALC_JIGSAW_REWARD_SUIT_17_1;
         result += L.CALC_JIGSAW_REWARD_SUIT_17_2;
@@ -685,7 +685,7 @@ public partial class ScriptM {
         result += L.CALC_JIGSAW_REWARD_SUIT_17_12;
         // Fragment 13 is a format string whose {0} slot is filled with the HP value. It is the
         // only fragment here passed through string.Format.
-        result += string.Format(L.CALC_JIGSAW_REWARD_SUIT_17_13, iTmpValue);
+        result += string.Format(L.CALC_JIGSAW_REWARD_SUIT_17_13, iHpBonus);
         result += L.CALC_JIGSAW_REWARD_SUIT_17_14;
         result += L.CALC_JIGSAW_REWARD_SUIT_17_15;
         result += L.CALC_JIGSAW_REWARD_SUIT_17_16;
