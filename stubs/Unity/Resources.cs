@@ -172,12 +172,7 @@ namespace UnityEngine
                 return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
             }
             object o = Activator.CreateInstance(type);
-            foreach (JsonProperty p in v.EnumerateObject())
-            {
-                object box = o;
-                SetField(box, p.Name, p.Value, links, root);
-                o = box;
-            }
+            foreach (JsonProperty p in v.EnumerateObject()) SetField(o, p.Name, p.Value, links, root);
             return o;
         }
 

@@ -153,7 +153,7 @@ namespace Game.Tests
         [InlineData(21, 200)]
         public void BankExchangeCostByExchange(int n, int gem)
         {
-            Assert.Equal(gem, ScriptM.Formula<int>("CALC_BANK_EXCHANGE_COST", new object[] { n }));
+            Assert.Equal(gem, ScriptM.Formula<int>("CALC_BANK_EXCHANGE_COST", n));
         }
 
         [Theory]
@@ -164,7 +164,7 @@ namespace Game.Tests
         [InlineData(0, 12, 0)]
         public void BankExchangeGetIsCostTimesLevelRate(int n, int level, int money)
         {
-            Assert.Equal(money, ScriptM.Formula<int>("CALC_BANK_EXCHANGE_GET", new object[] { n, level }));
+            Assert.Equal(money, ScriptM.Formula<int>("CALC_BANK_EXCHANGE_GET", n, level));
         }
     }
 }
